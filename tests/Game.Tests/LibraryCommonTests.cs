@@ -1,0 +1,18 @@
+using System;
+using Library.Common;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LibraryCommonTests
+    {
+        [Fact]
+        public void BitConverterExReadsInTheByteOrderAsked()
+        {
+            byte[] buf = { 0x00, 0x12, 0x34, 0x56, 0x78 };
+            Assert.Equal(0x12345678, cBitConverterEx.ToInt32(buf, 1, cBitConverterEx.Endian.Big));
+            Assert.Equal(0x78563412, cBitConverterEx.ToInt32(buf, 1, cBitConverterEx.Endian.Little));
+            Assert.Equal(new byte[] { 0x00, 0x12, 0x34, 0x56, 0x78 }, buf);
+        }
+    }
+}
