@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using System.Collections.Generic;
 
-using Library.Common.telvarenDefine;
+using static Library.Common.telvarenDefine;
 using DG.Tweening;
 using UnityEngine.UI;
 

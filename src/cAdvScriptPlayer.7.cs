@@ -861,7 +861,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 		public	int		isAtlas;
 		public	int		index;
 
-		public tagBackgroundImg( string _name, int _isAtlas, int _index ){
+		public tagBackgroundImg( string _name, int _isAtlas = 0, int _index = 0 ){
 			name = _name;
 			isAtlas = _isAtlas;
 			index = _index;
@@ -871,6 +871,15 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 	[System.Serializable]
     public class cEventConnectData
     {
+        // Names for the connect types and data slots that other pieces pass as raw integers.
+        public enum eTYPE { STATUS_UPDOWN = (int)cServerConnectManager.eConnectType.EventUserStatusUpdate, PLAYER_UPDATE = (int)cServerConnectManager.eConnectType.EventPlayerStatusUpdate, SET_ITEM = (int)cServerConnectManager.eConnectType.EventItemGet, KIKAN_UPDATE = (int)cServerConnectManager.eConnectType.EventFlagHoist }
+        public enum eSTATUS_TYPE { KIAI = (int)cServerConnectManager.eUserStatusType.Kiai, KP = (int)cServerConnectManager.eUserStatusType.KP, MONEY = (int)cServerConnectManager.eUserStatusType.Money }
+        public enum eSTATUS_DATASET { STATUS_TYPE = 0, VALUE = 1 }
+        public enum eKIKAN_DATASET { TYPE = 0 }
+        public enum eSET_ITEM_DATASET { ITEM_PARA = 0 }
+        // TEXT_CHANGE (the finisher roll failed, already shown locally) ends the chain with the save.
+        public enum EConnectType { SET_SENSHU_SENTAKUDATAREAD = (int)cServerConnectManager.eConnectType.ProBallPlayerEntry, CAPTAIN_POPUP = (int)cServerConnectManager.eConnectType.CaptainEntry, POPUPBASE = (int)cServerConnectManager.eConnectType.EventHissatsuGet, TEXT_CHANGE = (int)cServerConnectManager.eConnectType.ClubDataSave }
+
         [SerializeField]
         private int connectType;        //コネクトタイプ
         [SerializeField]

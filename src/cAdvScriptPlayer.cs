@@ -562,6 +562,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
     /// </summary>
     private string fontColorEnd = "</color>";
     private string fontColorName = string.Empty;
+    private Dictionary<string, int> adr = null;
     
     private List<cManagerBind> charLoadWait = new List<cManagerBind>();
 

@@ -6,8 +6,9 @@ using System.IO;
 using CielaSpike;
 using System;
 using Library.UtilityUnityEx;
-using Library.Common.telvarenDefine;
-using Library.Common.telvarenUtility;
+using Library.Common;
+using static Library.Common.telvarenDefine;
+using static Library.Common.telvarenUtility;
 
 /// <summary>
 /// アセットバンドル管理クラス
@@ -25,6 +26,8 @@ public class cAssetBundleManager : Library.DesignPattern.cSingleton<cAssetBundle
 	{
 		AddLast,    /*!< 最後尾に追加 */
 		NextConnect,/*!< 直近で接続 */
+		Never = AddLast, Protect = AddLast, Deny = AddLast, eInterruptMode_Disable = AddLast,	/*!< 割り込まない */
+		Always = NextConnect, Release = NextConnect, AllowSync = NextConnect, eInterruptMode_Enable = NextConnect,	/*!< 割り込む */
 	}
 
 	/// <summary>マニフェスト</summary>

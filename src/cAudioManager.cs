@@ -7,7 +7,7 @@ using UnityEngine.Audio;
 using UnityEngine.Assertions;
 using UnityEngine.Events;
 using CielaSpike;
-using PrefabPath;
+using static PrefabPath;
 using Library.Common;
 
 //================================================================================

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Library.Common.telvarenDefine;
+using static Library.Common.telvarenDefine;
 using telvarenGenericDefine.ProHero;
 
 /// <summary>
@@ -171,7 +171,7 @@ public class cFacePlateSpriteChanger : MonoBehaviour {
 
 		// The raw rarity is turned into a list index first. The same index then picks both the
 		// rarity plate and the rarity icon, so the two lists must stay in the same order.
-		int _w_rare = cGlobalData.GetRareNo( (int)para.rare );
+		int _w_rare = cGlobalData.GetRareNo( para.rare );
 		plate.SetRarePlateImg( GetRarePlate( _w_rare ) );
 		plate.SetRareIconImg( GetRareIcon( _w_rare ) );
 
@@ -186,7 +186,7 @@ public class cFacePlateSpriteChanger : MonoBehaviour {
 		// can reach.
 		plate.SetPositionNameImg( GetPosiName( 10 ) );
 
-		int _w_rare = cGlobalData.GetRareNo( (int)para.rare );
+		int _w_rare = cGlobalData.GetRareNo( para.rare );
 		plate.SetRarePlateImg( GetRarePlate( _w_rare ) );
 		plate.SetRareIconImg( GetRareIcon( _w_rare ) );
 
@@ -200,7 +200,7 @@ public class cFacePlateSpriteChanger : MonoBehaviour {
 		// Managers share the coach colour slot but read name index 9, not the coach's 10.
 		plate.SetPositionNameImg( GetPosiName( 9 ) );
 
-		int _w_rare = cGlobalData.GetRareNo( (int)para.rare );
+		int _w_rare = cGlobalData.GetRareNo( para.rare );
 		plate.SetRarePlateImg( GetRarePlate( _w_rare ) );
 		plate.SetRareIconImg( GetRareIcon( _w_rare ) );
 
@@ -210,7 +210,7 @@ public class cFacePlateSpriteChanger : MonoBehaviour {
     //-------------------------------------------------------------
     public void SetPelvetorManagerPlate( cPelvetorManagerPlate plate , cManagerCharData.Parameta para )
     {
-		int _w_rare = cGlobalData.GetRareNo( (int)para.rare );
+		int _w_rare = cGlobalData.GetRareNo( para.rare );
 		plate.SetRarePlateImg( GetRarePlate( _w_rare ) );
 		plate.SetRareIconImg( GetRareIcon( _w_rare ) );
 

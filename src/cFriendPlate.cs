@@ -1,5 +1,5 @@
 using UnityEngine;
-using Library.Common.telvarenDefine;
+using static Library.Common.telvarenDefine;
 using UnityEngine.UI;
 
 /// <summary>

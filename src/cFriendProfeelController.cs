@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Library.Common.telvarenDefine;
+using static Library.Common.telvarenDefine;
 
 /// <summary>
 /// Profile panel for one friend; text setters ignore unassigned fields.

@@ -2535,11 +2535,11 @@ public class cGakuseiPelvetorController : cMonoBehaviourEx
 			{
 				if ( tabFlg == TAB_SENSHU )
 				{
-					narabikaeCtrl.OpenNarabikaePopup( cPelvetorNarabikae.ePopMode.SENSHU );
+					narabikaeCtrl.OpenNarabikaePopup( (int)cPelvetorNarabikae.ePopMode.SENSHU );
 				}
 				else if ( tabFlg == TAB_MANAGER )
 				{
-					narabikaeCtrl.OpenNarabikaePopup( cPelvetorNarabikae.ePopMode.MANAGER );
+					narabikaeCtrl.OpenNarabikaePopup( (int)cPelvetorNarabikae.ePopMode.MANAGER );
 				}
 			}
 

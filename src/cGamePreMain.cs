@@ -91,7 +91,7 @@ public class cGamePreMain : MonoBehaviour
 
 		// Only the two game types below pick a title. Any other type leaves both title objects in
 		// their scene state.
-		if( cGlobalData.nowplayGameType == eGameType.eGameTypeKoushien)
+		if( cGlobalData.nowplayGameType == (int)eGameType.eGameTypeKoushien)
 		{
 			m_TitleObj[0].SetActive( true );
 			m_TitleObj[1].SetActive( false );
@@ -99,7 +99,7 @@ public class cGamePreMain : MonoBehaviour
 			// 現在行われている大会のタイトルをセットする
 			m_GameMain.SetNowGameTitle( m_TitleImg );
 		}
-		else if( cGlobalData.nowplayGameType == eGameType.eGameTypeBig)
+		else if( cGlobalData.nowplayGameType == (int)eGameType.eGameTypeBig)
 		{
 			m_TitleObj[0].SetActive( false );
 			m_TitleObj[1].SetActive( true );
@@ -123,7 +123,7 @@ public class cGamePreMain : MonoBehaviour
 		m_Process = 1;
 
 
-		if( cGlobalData.nowplayGameType == eGameType.eGameTypeKoushien)
+		if( cGlobalData.nowplayGameType == (int)eGameType.eGameTypeKoushien)
 		{
 			// Title ids not listed here leave both the local ballpark and the stadium objects as
 			// they were.
@@ -160,7 +160,7 @@ public class cGamePreMain : MonoBehaviour
 				break;
 			}
 		}
-		else if( cGlobalData.nowplayGameType == eGameType.eGameTypeBig)
+		else if( cGlobalData.nowplayGameType == (int)eGameType.eGameTypeBig)
 		{
             SetKoushienTexture( 0 );
             

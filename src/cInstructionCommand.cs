@@ -4,6 +4,10 @@ using UnityEngine.EventSystems;
 
 public class cInstructionCommand : MonoBehaviour
 {
+	// コマンド(ボタン番号). 打者は DEFAULT_B_BONE まで、投手はその後: 強振, ミート, バント, 待て, 必殺 / 直球, 変化球, ボール球, 必殺
+	public enum CommandType { DEFAULT_B_BUNT, DEFAULT_B_HITTING, DEFAULT_B_SPEARED, DEFAULT_B_SCISSOR, DEFAULT_B_BONE, DEFAULT_P_FASTBALL, DEFAULT_P_VARIOUSBALL, DEFAULT_P_UNSCARED, DEFAULT_P_SPECIAL }
+	// 表示するコマンド(SetActiveCommandType の _type)
+	public enum CommandActive { BATTER, PITCHER }
 	
 	/// <summary>
 	/// コマンドの表示オブジェクト

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Library.Common.telvarenDefine;
+using static Library.Common.telvarenDefine;
 
 /// <summary>
 /// 機材データ.

@@ -693,7 +693,7 @@ public class cKyoukaShidouController : cMonoBehaviourEx {
 
             if (hitFlg == true)
             {
-                var rarityDataSensyu = cSystem.DatabaseMgr.GetRarity((int)m_SelectSensyuDataTbl[i].rare, 0);
+                var rarityDataSensyu = cSystem.DatabaseMgr.GetRarity(m_SelectSensyuDataTbl[i].rare, 0);
                 float standardExp = (float)rarityDataSensyu.base_exp;
                 float expF = standardExp;
                 if (m_SelectSensyuDataTbl[i].lvfst > 1)
@@ -768,7 +768,7 @@ public class cKyoukaShidouController : cMonoBehaviourEx {
 
             if (hitFlg == true)
             {
-                var rarityDataManager = cSystem.DatabaseMgr.GetRarity((int)m_SelectManagerDataTbl[i].rare, 1);
+                var rarityDataManager = cSystem.DatabaseMgr.GetRarity(m_SelectManagerDataTbl[i].rare, 1);
                 float standardExp = (float)rarityDataManager.base_exp;
                 float expF = standardExp ;
                 if (m_SelectManagerDataTbl[i].lviya > 1)

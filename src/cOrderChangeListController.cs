@@ -145,8 +145,8 @@ public sealed class cOrderChangeListController : cItemControllerLimited
 
                 // Both panels get the data even though only one is visible, so switching between
                 // them needs no further refresh.
-                m_Pitcher.SetInformation(this.DefaultItem.MemberInfo);
-                m_Fielder.SetInformation(this.DefaultItem.MemberInfo);
+                m_Pitcher.SetInformation(this.DefaultItem.MemberInfo as cOrderController.cAccessStatusSetInfo);
+                m_Fielder.SetInformation(this.DefaultItem.MemberInfo as cOrderController.cAccessStatusSetInfo);
             }
             m_DetailButton.SafeSetActivate(false, false);
             m_DecideButton.SafeSetActivate(false, false);

@@ -2134,10 +2134,10 @@ public class cPelvetorBuinController : cMonoBehaviourEx
 
 			if(narabikaeCtrl != null){
 				if(tabFlg == TAB_SENSHU){
-					narabikaeCtrl.OpenNarabikaePopup(cPelvetorNarabikae.eTabType.TAB_SENSHU);
+					narabikaeCtrl.OpenNarabikaePopup((int)cPelvetorNarabikae.eTabType.TAB_SENSHU);
 				}
 				else if(tabFlg == TAB_MANAGER){
-					narabikaeCtrl.OpenNarabikaePopup(cPelvetorNarabikae.eTabType.TAB_MANAGER);
+					narabikaeCtrl.OpenNarabikaePopup((int)cPelvetorNarabikae.eTabType.TAB_MANAGER);
 				}
 			}
 		}

@@ -9,6 +9,8 @@ using System.Collections.Generic;
 public class cPelvetorNarabikae : MonoBehaviour
 {
     //種別
+    public enum ePopMode { SENSHU, MANAGER }            //SORT_TYPE_* と同じ値
+    public enum eTabType { TAB_SENSHU, TAB_MANAGER }
     private readonly int SORT_TYPE_SENSHU = 0;   //選手
     /// <summary>
     /// sortType picks which order value and panel are used; any other value shows the staff panel

@@ -371,7 +371,7 @@ public class cProfeelController : cMonoBehaviourEx
 		// The asset path is "manager/{kind}_{fuku}" and the name is "{kind}_{fuku}". For example,
 		// kind "a" with fuku 2 gives "manager/a_2" and "a_2". The image is disabled just before
 		// this call.
-		cManagerBind mboundFace = Library.Common.cManagerBind.Create(m_MyManagerImg, (string.Concat("manager/", kind.ToString(), "_", fukuType.ToString())), (string.Concat(kind.ToString(), "_", fukuType.ToString())), Library.Common.telvarenDefine.eManagerFaceType.Normal);
+		cManagerBind mboundFace = cManagerBind.Create(m_MyManagerImg, (string.Concat("manager/", kind.ToString(), "_", fukuType.ToString())), (string.Concat(kind.ToString(), "_", fukuType.ToString())), Library.Common.telvarenDefine.eManagerFaceType.Normal);
 		// Once loading finishes, the image is resized to its sprite's native pixel size. A load
 		// with no sprite keeps its existing size.
 		mboundFace.OnLoadFinished = (obj => {

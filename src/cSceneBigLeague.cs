@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 using HutongGames.PlayMaker;
 
-using PrefabPath = cHotfixResourceManager.PrefabPath;
+using static PrefabPath;
 using FsmGameObject = HutongGames.PlayMaker.FsmGameObject;
 using FsmString = HutongGames.PlayMaker.FsmString;
 
@@ -1025,7 +1025,7 @@ public sealed class cSceneBigLeague : cScene
 
 								// m_UseItemData is read again in the ItemUse response, so it must
 								// stay set until that response arrives.
-								cSystem.ServerMgr.Connect_ItemUse(cSystem.SceneCtrl.Scene, m_UseItemData.GetUseId());
+								cSystem.ServerMgr.Connect_ItemUse(cSystem.SceneCtrl.Scene, m_UseItemData.GetUseId(), 1, -1);
 							}
 						});
 					}

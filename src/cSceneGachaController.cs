@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using Library.Common.telvarenDefine;
+using static Library.Common.telvarenDefine;
 using Library.Common;
 using HutongGames.PlayMaker;
 

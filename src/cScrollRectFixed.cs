@@ -136,7 +136,7 @@ public class cScrollRectFixed : ScrollRect, IEventSystemHandler, IPointerDownHan
         get{
             // Vertical scrolling uses negated y so both axes grow positive in the paging
             // direction.
-            return ( InfinityScroll.Direction == telvarenDefine.eDirection.Forward ? -velocity.y : velocity.x );
+            return ( InfinityScroll.Direction == cInfiniteScroll.eDirection.Vertical ? -velocity.y : velocity.x );
         }
     }
 
@@ -154,11 +154,11 @@ public class cScrollRectFixed : ScrollRect, IEventSystemHandler, IPointerDownHan
                     m_RectTransform = transform.GetChild(0).GetComponent<RectTransform>();
                 }
             }
-            return (InfinityScroll.Direction == telvarenDefine.eDirection.Forward ? -m_RectTransform.anchoredPosition.y : m_RectTransform.anchoredPosition.x);
+            return (InfinityScroll.Direction == cInfiniteScroll.eDirection.Vertical ? -m_RectTransform.anchoredPosition.y : m_RectTransform.anchoredPosition.x);
         }
 
         set{
-            if(InfinityScroll.Direction == telvarenDefine.eDirection.Forward){
+            if(InfinityScroll.Direction == cInfiniteScroll.eDirection.Vertical){
                 // Setting zeros the other axis, so the content is pinned on the cross axis.
                 m_RectTransform.anchoredPosition = new Vector2(0f,-value);
             }else{

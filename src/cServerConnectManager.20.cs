@@ -246,6 +246,16 @@ public partial class cServerConnectManager : cSingleton<cServerConnectManager>
 		Money	= 3,
 	}
 
+	/// <summary>
+	/// Login bonus day status (cBonusesInfo.status)
+	/// </summary>
+	public enum eBonusStatus
+	{
+		BONUS_OK,
+		BONUS_NOT_RECEIVED,
+		BONUS_RECEIVED,
+	}
+
 	#endregion
 	#region structure
 

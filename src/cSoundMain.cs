@@ -26,6 +26,7 @@ public class cSoundMain : MonoBehaviour {
 		JINGLE_023			,
 		JINGLE_024			,
 		JINGLE_025			,
+		JINGLE_000 = JINGLE_START, JINGLE_007 = JINGLE_025,	// 旧名(範囲の最初と最後)
 	}
 
 	public enum eAUDIO_SE

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-using Library.Common.telvarenDefine;
+using static Library.Common.telvarenDefine;
 
 /// <summary>
 /// ストレージ容量チェック

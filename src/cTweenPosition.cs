@@ -259,7 +259,7 @@ public class cTweenPosition : cUiTweener
 
     if( m_pOnFinished != null )
     {
-      m_pOnFinished();
+      m_pOnFinished.Invoke();
     }
 
     enabled = false;

@@ -247,7 +247,7 @@ public class cTweenRotation : cUiTweener
 
     if( m_pOnFinished != null )
     {
-      m_pOnFinished();
+      m_pOnFinished.Invoke();
     }
 
     enabled = false;

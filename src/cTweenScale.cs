@@ -247,7 +247,7 @@ public class cTweenScale : cUiTweener
 
     if( m_pOnFinished != null )
     {
-      m_pOnFinished();
+      m_pOnFinished.Invoke();
     }
 
     enabled = false;

@@ -6,7 +6,6 @@ public static partial class cUSEncoder
 {
     public partial class ToSJISString
     {
-        static ushort[] table = null;
     }
 
     /// <summary>

@@ -204,7 +204,7 @@ namespace Library.Common
             // The prefix counts UTF-8 bytes, not characters.
             byte[] buf = new byte[(int)this.ReadShort()];
             this.Read(ref buf);
-            return System.Text.Encoding.UTF8.GetString(buf);
+            return global::System.Text.Encoding.UTF8.GetString(buf);
         }
 
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using System;
 
 namespace Library.Common{
-	public class cUnixTimeUtility{
+	public static class cUnixTimeUtility{
 		/// <summary>
 		/// Kind is Utc so that differences with UtcNow give real elapsed time.
 		/// </summary>
@@ -28,7 +28,7 @@ namespace Library.Common{
 		public static TimeSpan CompareTimeEpoch(double time){
 			return cUnixTimeUtility.CompareTimeEpoch(cUnixTimeUtility.ConvertToDateTime(time));
 		}
-		public static TimeSpan CompareTimeEpoch(DateTime Date){
+		public static TimeSpan CompareTimeEpoch(this DateTime Date){
 			// Subtraction ignores DateTimeKind, so a local Date gives a span shifted by the local
 			// UTC offset.
 			return Date - cUnixTimeUtility.UNIX_EPOCH;
@@ -52,7 +52,7 @@ namespace Library.Common{
 		public static TimeSpan CompareTimeNowUtc(DateTime Date){
 			return DateTime.UtcNow - Date;
 		}
-		public static DateTime AddDateTime(DateTime BaseTime,double time){
+		public static DateTime AddDateTime(this DateTime BaseTime,double time){
 			return BaseTime.AddSeconds(time);
 		}
 		public static DateTime ConvertToDateTime(TimeSpan timespan){

@@ -3,7 +3,7 @@ using System;
 
 namespace Library.Common
 {
-	using Random = System.Random;
+	using Random = global::System.Random;
 
 	/// <summary>
 	/// HLSLの組み込み関数を一部実装

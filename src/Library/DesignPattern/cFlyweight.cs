@@ -1,6 +1,6 @@
 namespace Library.DesignPattern
 {
-	using System.Collections.Generic;
+	using global::System.Collections.Generic;
 	using UnityEngine;
 
 	/// <summary>
@@ -150,7 +150,7 @@ namespace Library.DesignPattern
 		/// 開放
 		/// </summary>
 		/// <param name="obj">開放したいオブジェクト</param>
-		protected void Release( ref Base obj, bool bForceDelete )
+		protected void Release( ref Base obj, bool bForceDelete = false )
 		{
 			foreach ( var info in this.mInfos )
 			{

@@ -1,4 +1,5 @@
 using HutongGames.PlayMaker;
+using UnityEngine;
 
 namespace HutongGames.PlayMaker.Actions
 {
@@ -88,7 +89,7 @@ namespace HutongGames.PlayMaker.Actions
 			if (cachedBehaviour != pComponent || cachedMethodInfo == null) {
 				errorString = string.Empty;
 				if (!DoCache ()) {
-					global::Debug.LogError (errorString);
+					UnityEngine.Debug.LogError (errorString);
 					base.Finish ();
 					return;
 				}

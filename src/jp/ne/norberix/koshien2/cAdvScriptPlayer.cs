@@ -1,4 +1,3 @@
-namespace jp.ne.norberix.koshien2{
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
@@ -1310,5 +1309,4 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx {
 		nextPushRun();
 	}
 
-}
 }
