@@ -227,7 +227,7 @@ public sealed class cBigLeagueRanking : cActor
 		if (m_ScrollController && m_Info != null && m_Info.RankingList != null)
 		{			
 			// A type beyond the stored lists yields a null list instead of an index error.
-			m_ScrollController.SetListData((int)type >= m_Info.RankingList.Length ? null : m_Info.RankingList[(int)type]);
+			m_ScrollController.SetListData((int)type >= m_Info.RankingList.Length ? null : m_Info.RankingList[(int)type], false);
 			m_ScrollController.SetScrollValue(default_position);
 		}
 	}

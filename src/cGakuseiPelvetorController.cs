@@ -4961,7 +4961,7 @@ public class cGakuseiPelvetorController : cMonoBehaviourEx
 			}
 		}
 		// 通信開始
-		cSystem.ServerMgr.Connect_DormitoryRetire( this, sensyuTable.ToArray(), managerTable.ToArray() );
+		cSystem.ServerMgr.Connect_DormitoryRetire( this, sensyuTable.ToArray(), managerTable.ToArray(), null );
 	}
 
 	/// <summary>

@@ -949,7 +949,7 @@ public class cGamenaiMainController : cMonoBehaviourEx
 
     public void OnUnitListConnectStart()
     {
-        cSystem.ServerMgr.Connect_UnitList(this);
+        cSystem.ServerMgr.Connect_UnitList(this, cServerConnectManager.eGetPlayerManager.All, cServerConnectManager.eGetPlayerManagerGrade.All, true, true, cServerConnectManager.eGetPlayerManagerGrade.All);
     }
 
     public void UnitListConnenctSuccess()

@@ -1425,7 +1425,7 @@ public class cKyoukaShidouController : cMonoBehaviourEx {
             //あとの処理は強化アニメの方に任せる
             if (m_PelvetorCtrl != null)
             {
-                m_PelvetorCtrl.OnStartBuildupAnime(hendouPlayerCNT);
+                m_PelvetorCtrl.OnStartBuildupAnime(hendouPlayerCNT, 0);
             }
 
             cGlobalData.AddDebugStr("KyoukaShidouConnectResult :: 6");
@@ -1476,7 +1476,7 @@ public class cKyoukaShidouController : cMonoBehaviourEx {
 
         // The value 1 and the three nulls are passed through to the server call exactly as given.
         // The selected IDs travel in tmp.
-        cSystem.ServerMgr.Connect_DormitoryBallPlayerEdit( this , 1 ,  id , null , null , null , tmp );
+        cSystem.ServerMgr.Connect_DormitoryBallPlayerEdit( this , 1 ,  id , null , null , null , tmp , false );
     }
 
     // ----------------------------------------------

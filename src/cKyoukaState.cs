@@ -85,7 +85,7 @@ public class cKyoukaState : MonoBehaviour {
 	}
 
 	// 経験値数値を記入
-	public void SetExpData(float expnow,float expafter,bool levelupFlag){
+	public void SetExpData(float expnow,float expafter = 0.0f,bool levelupFlag = false){
 		// When a level-up is flagged the current bar is emptied whatever expnow holds, so only the
 		// upgraded bar shows progress.
 		if (!levelupFlag) {

@@ -1289,7 +1289,7 @@ public sealed class cSceneTitle : cScene
 
     public void AndroidAudioLoad()
     {
-        cSystem.AudioMgr.LoadSoundAndroid();
+        cSystem.AudioMgr.LoadSoundAndroid(null);
         TransitionFSM("TRANSITION");
     }
 

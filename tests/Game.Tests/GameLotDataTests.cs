@@ -39,17 +39,20 @@ namespace Game.Tests
 			return cGameLotData.LotResult(team, batter, new cBaseBallMain.Count(), 0, ref skills, ref bat, ref pit, false);
 		}
 
-		// Pitch outcomes come out in the CommandTable's shares for an even match-up; a batter far above the pitcher
-		// puts the ball in play 1.5 times as often, as HitPercentTable says, the extra taken from strikes.
+		// Pitch outcomes come out in the CommandTable row's shares for an even match-up; a batter far above the pitcher
+		// puts the ball in play as many times more often as HitPercentTable says (1.5 here), the extra taken from strikes.
 		[Fact]
 		public void PitchesFollowCommandTableAndTheStatGap()
 		{
 			EngineLoop.Reset();
-			LoadMasterData();
+			var data = LoadMasterData();
+			data.HitPercentTable.param = new List<cExcelData_HitPercentTable.Param> {
+				new cExcelData_HitPercentTable.Param { border = 0, percent = 100 }, new cExcelData_HitPercentTable.Param { border = 99999, percent = 150 } };
+			var row = data.CommandTable.param.Find(x => x.pitcher == (int)cGameLotData.ePITCHERCOMMAND.FAST && x.batter == (int)cGameLotData.eBATTINGCOMMAND.MEET);
 			cSystem.SetRandomSeed(7);
 			var team = Fielding(Player(1, 1, 1000, 1000, 5000, 5000));
 
-			foreach (var (tec, strike, inPlay) in new[] { (5000, 0.25, 0.28), (9000, 0.11, 0.42) })
+			foreach (var (tec, more) in new[] { (5000, 0), (9000, row.hit / 2) })
 			{
 				var batter = Player(10, 3, 1000, tec, 1000, 1000);
 				var counts = new Dictionary<cGameLotData.eBATTINGRESULT, int>();
@@ -61,10 +64,12 @@ namespace Game.Tests
 					if (r > cGameLotData.eBATTINGRESULT.FOUL) r = cGameLotData.eBATTINGRESULT.HITENION;
 					counts[r] = (counts.TryGetValue(r, out int n) ? n : 0) + 1;
 				}
-				Assert.InRange(counts[cGameLotData.eBATTINGRESULT.STRIKE] / 4000.0, strike - 0.03, strike + 0.03);
-				Assert.InRange(counts[cGameLotData.eBATTINGRESULT.BALL] / 4000.0, 0.22, 0.28);
-				Assert.InRange(counts[cGameLotData.eBATTINGRESULT.FOUL] / 4000.0, 0.19, 0.25);
-				Assert.InRange(counts[cGameLotData.eBATTINGRESULT.HITENION] / 4000.0, inPlay - 0.03, inPlay + 0.03);
+				void Share(cGameLotData.eBATTINGRESULT r, int expected) =>
+					Assert.InRange(counts.TryGetValue(r, out int n) ? n / 4000.0 : 0, expected / 10000.0 - 0.03, expected / 10000.0 + 0.03);
+				Share(cGameLotData.eBATTINGRESULT.STRIKE, row.strike - more);
+				Share(cGameLotData.eBATTINGRESULT.BALL, row.ball);
+				Share(cGameLotData.eBATTINGRESULT.FOUL, row.foul);
+				Share(cGameLotData.eBATTINGRESULT.HITENION, row.hit + more);
 			}
 		}
 

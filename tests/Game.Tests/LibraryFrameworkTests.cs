@@ -42,6 +42,22 @@ namespace Game.Tests
 			}
 		}
 
+		// The base Awake builds m_pInfo; work queued before Start runs only once the engine has started the actor.
+		[Fact]
+		public void ActorRunsQueuedWorkAfterAwakeAndStart()
+		{
+			EngineLoop.Reset();
+			var go = new GameObject("Actor");
+			var actor = go.AddComponent<cActor>();
+			Assert.Same(go, actor._pInfo.GameObject);
+			int runs = 0;
+			actor.PlayCoroutine(() => { runs++; return true; });
+			Assert.Equal(0, runs);
+
+			EngineLoop.RunFrames(2);
+			Assert.Equal(1, runs);
+		}
+
 		[Fact]
 		public void DestroyedPopupTellsItsObserverItsIdOnce()
 		{
