@@ -326,13 +326,13 @@ public partial class cServerConnectManager : cSingleton<cServerConnectManager>
 
     public class cIdName
     {
-        public int id { get; private set; }
-        public string name { get; private set; }
+        public int id { get; protected set; }
+        public string name { get; protected set; }
     }
 
     public class cIdNameNum : cIdName
     {
-        public int num { get; private set; }
+        public int num { get; protected set; }
     }
 
     public sealed class cAppInfo
@@ -351,13 +351,13 @@ public partial class cServerConnectManager : cSingleton<cServerConnectManager>
             public int fuku { get; private set; }
         }
 
-        public int user_id { get; private set; }
-        public string name { get; private set; }
-        public string school_name { get; private set; }
-        public int level { get; private set; }
-        public string comment { get; private set; }
-        public string login_recode { get; private set; }
-        public cMyManagerInfo mymanager { get; private set; }
+        public int user_id { get; protected set; }
+        public string name { get; protected set; }
+        public string school_name { get; protected set; }
+        public int level { get; protected set; }
+        public string comment { get; protected set; }
+        public string login_recode { get; protected set; }
+        public cMyManagerInfo mymanager { get; protected set; }
     }
 
     public sealed class cBallPlayerInfo

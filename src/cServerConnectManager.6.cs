@@ -337,68 +337,68 @@ public partial class cServerConnectManager : Library.DesignPattern.cSingleton<cS
 			/// </summary>
 			public abstract class cUnitBase : cIdName
 			{
-				public string familyname { get; private set; }
-				public string familynamey { get; private set; }
-				public string namey { get; private set; }
-				public string rare { get; private set; }
-				public bool charlock { get; private set; }
+				public string familyname { get; protected set; }
+				public string familynamey { get; protected set; }
+				public string namey { get; protected set; }
+				public string rare { get; protected set; }
+				public bool charlock { get; protected set; }
 			}
 			public abstract class cPlayerBase : cUnitBase
 			{
 				//選手用ステータス。
-				public int sotaiid { get; private set; }
-				public telvarenDefine.eBattingType battingdominant { get; private set; }
-				public telvarenDefine.ePitchingType pitchingdominant { get; private set; }
+				public int sotaiid { get; protected set; }
+				public telvarenDefine.eBattingType battingdominant { get; protected set; }
+				public telvarenDefine.ePitchingType pitchingdominant { get; protected set; }
 				/// <summary>
 				/// The motion arrays are assigned by reference into the save record, so the record
 				/// and this reply share the same arrays.
 				/// </summary>
-				public int[] pitchingmotion { get; private set; }
-				public int[] battingmotion { get; private set; }
-				public telvarenDefine.eDefenceType mainposition { get; private set; }
-				public telvarenDefine.ePitchingType pitchtype { get; private set; }
-				public int uniform { get; private set; }
-				public int basepow { get; private set; }
-				public int basetec { get; private set; }
-				public int baserun { get; private set; }
-				public int basefst { get; private set; }
-				public int basebrk { get; private set; }
-				public int basesta { get; private set; }
-				public int maxpow { get; private set; }
-				public int maxtec { get; private set; }
-				public int maxrun { get; private set; }
-				public int maxfst { get; private set; }
-				public int maxbrk { get; private set; }
-				public int maxsta { get; private set; }
-				public int typeblk1 { get; private set; }
-				public int typeblk2 { get; private set; }
-				public int typeblk3 { get; private set; }
-				public int skill { get; private set; }
-				public int body { get; private set; }
-				public int eye { get; private set; }
-				public int eyebro { get; private set; }
-				public int nose { get; private set; }
-				public int mouth { get; private set; }
-				public int ear { get; private set; }
-				public int hair { get; private set; }
-				public int skin { get; private set; }
-				public int grab { get; private set; }
-				public int equip { get; private set; }
-				public int lvunit { get; private set; }
-				public int lvpow { get; private set; }
-				public int lvtec { get; private set; }
-				public int lvrun { get; private set; }
-				public int lvfst { get; private set; }
-				public int lvbrk { get; private set; }
-				public int lvsta { get; private set; }
-				public int lvskill { get; private set; }
-				public int exppow { get; private set; }
-				public int exptec { get; private set; }
-				public int exprun { get; private set; }
-				public int expfst { get; private set; }
-				public int expbrk { get; private set; }
-				public int expsta { get; private set; }
-				public bool npc { get; private set; }
+				public int[] pitchingmotion { get; protected set; }
+				public int[] battingmotion { get; protected set; }
+				public telvarenDefine.eDefenceType mainposition { get; protected set; }
+				public telvarenDefine.ePitchingType pitchtype { get; protected set; }
+				public int uniform { get; protected set; }
+				public int basepow { get; protected set; }
+				public int basetec { get; protected set; }
+				public int baserun { get; protected set; }
+				public int basefst { get; protected set; }
+				public int basebrk { get; protected set; }
+				public int basesta { get; protected set; }
+				public int maxpow { get; protected set; }
+				public int maxtec { get; protected set; }
+				public int maxrun { get; protected set; }
+				public int maxfst { get; protected set; }
+				public int maxbrk { get; protected set; }
+				public int maxsta { get; protected set; }
+				public int typeblk1 { get; protected set; }
+				public int typeblk2 { get; protected set; }
+				public int typeblk3 { get; protected set; }
+				public int skill { get; protected set; }
+				public int body { get; protected set; }
+				public int eye { get; protected set; }
+				public int eyebro { get; protected set; }
+				public int nose { get; protected set; }
+				public int mouth { get; protected set; }
+				public int ear { get; protected set; }
+				public int hair { get; protected set; }
+				public int skin { get; protected set; }
+				public int grab { get; protected set; }
+				public int equip { get; protected set; }
+				public int lvunit { get; protected set; }
+				public int lvpow { get; protected set; }
+				public int lvtec { get; protected set; }
+				public int lvrun { get; protected set; }
+				public int lvfst { get; protected set; }
+				public int lvbrk { get; protected set; }
+				public int lvsta { get; protected set; }
+				public int lvskill { get; protected set; }
+				public int exppow { get; protected set; }
+				public int exptec { get; protected set; }
+				public int exprun { get; protected set; }
+				public int expfst { get; protected set; }
+				public int expbrk { get; protected set; }
+				public int expsta { get; protected set; }
+				public bool npc { get; protected set; }
 
 				//jsonデーターに反映するための関数.
 				public cCharactorDataJson.Parameta SetJsonParameta()
@@ -585,34 +585,34 @@ public partial class cServerConnectManager : Library.DesignPattern.cSingleton<cS
 			//監督用ステータス。
 			public abstract class cManagerBase : cUnitBase
 			{
-				public int sotaiid { get; private set; }
-				public string kind { get; private set; }
-				public int fuku { get; private set; }
-				public int evid { get; private set; }
-				public int baseiya { get; private set; }
-				public int baseoue { get; private set; }
-				public int basesid { get; private set; }
-				public int basekia { get; private set; }
-				public int basezai { get; private set; }
-				public int maxiya { get; private set; }
-				public int maxoue { get; private set; }
-				public int maxsid { get; private set; }
-				public int maxkia { get; private set; }
-				public int maxzai { get; private set; }
-				public int finisher { get; private set; }
-				public int lvunit { get; private set; }
-				public int lviya { get; private set; }
-				public int lvoue { get; private set; }
-				public int lvsid { get; private set; }
-				public int lvkia { get; private set; }
-				public int lvzai { get; private set; }
-				public int lvfinisher { get; private set; }
-				public int expiya { get; private set; }
-				public int expoue { get; private set; }
-				public int expsid { get; private set; }
-				public int expkia { get; private set; }
-				public int expzai { get; private set; }
-				public string profileText { get; private set; }		//人文字列。
+				public int sotaiid { get; protected set; }
+				public string kind { get; protected set; }
+				public int fuku { get; protected set; }
+				public int evid { get; protected set; }
+				public int baseiya { get; protected set; }
+				public int baseoue { get; protected set; }
+				public int basesid { get; protected set; }
+				public int basekia { get; protected set; }
+				public int basezai { get; protected set; }
+				public int maxiya { get; protected set; }
+				public int maxoue { get; protected set; }
+				public int maxsid { get; protected set; }
+				public int maxkia { get; protected set; }
+				public int maxzai { get; protected set; }
+				public int finisher { get; protected set; }
+				public int lvunit { get; protected set; }
+				public int lviya { get; protected set; }
+				public int lvoue { get; protected set; }
+				public int lvsid { get; protected set; }
+				public int lvkia { get; protected set; }
+				public int lvzai { get; protected set; }
+				public int lvfinisher { get; protected set; }
+				public int expiya { get; protected set; }
+				public int expoue { get; protected set; }
+				public int expsid { get; protected set; }
+				public int expkia { get; protected set; }
+				public int expzai { get; protected set; }
+				public string profileText { get; protected set; }		//人文字列。
 
 				//jsonデーターに反映するための関数.
 				public cManagerCharDataJson.Parameta SetJsonParameta()

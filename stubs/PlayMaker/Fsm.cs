@@ -135,7 +135,7 @@ namespace HutongGames.PlayMaker
 					if (eventTarget.fsmComponent != null) eventTarget.fsmComponent.Fsm.Event(fsmEvent);
 					break;
 				case FsmEventTarget.EventTarget.BroadcastAll:
-					foreach (var f in PlayMakerFSM.All.ToArray()) f.Fsm.Event(fsmEvent);
+					foreach (var f in PlayMakerFSM.All.ToArray()) if (f != null) f.Fsm.Event(fsmEvent);
 					break;
 			}
 		}

@@ -1,3 +1,4 @@
+using Library.Common;
 using Prime31;
 using UnityEngine;
 using Xunit;
