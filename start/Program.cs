@@ -1,0 +1,68 @@
+using System;
+using HutongGames.PlayMaker;
+using HutongGames.PlayMaker.Actions;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Program start: what Unity's player does for this game. It holds the scenes the code loads by name, each
+/// a root object "Scene&lt;Name&gt;" with the game's cScene class and a PlayMaker graph that answers the
+/// events the scene sends (art is blank), loads the first scene "Logo" and runs frames until Title is active.
+/// </summary>
+internal static class Program
+{
+	private const int MAX_FRAMES = 1200;	// 20 s of game time at 60 fps
+
+	private static int Main()
+	{
+		// Logo: Start sends TRANSITION, the graph calls OnTransitionScene (LoadScene("Title") through Transition)
+		AddScene<cSceneLogo>("Logo", "TRANSITION", "OnTransitionScene");
+		// Transition: cSceneTransition loads the destination itself
+		AddScene<cSceneTransition>("Transition");
+		// Title: after the splash TRANSITION starts the download chain, which waits for the domain reply
+		AddScene<cSceneTitle>("Title", "TRANSITION", "OnAssetBundleDownload");
+
+		SceneManager.LoadScene("Logo");
+		string shown = "";
+		bool reached = EngineLoop.RunUntil(() =>
+		{
+			string now = SceneManager.GetActiveScene().name;
+			if (now != shown)
+			{
+				shown = now;
+				Console.WriteLine("[start] frame " + Time.frameCount + ": scene " + now);
+			}
+			return now == "Title";
+		}, MAX_FRAMES);
+
+		Console.WriteLine(reached ? "[start] Title reached" : "[start] Title not reached within " + MAX_FRAMES + " frames");
+		return reached ? 0 : 1;
+	}
+
+	/// <summary>
+	/// Registers the scene: its root object carries a PlayMakerFSM whose state "Idle" goes, on each event,
+	/// to a state that calls the scene's public method of that name (DORRELOR_CallMethod), then the scene class.
+	/// </summary>
+	private static void AddScene<T>(string name, params string[] event_method) where T : cScene
+	{
+		EngineLoop.SceneBuilders[name] = () =>
+		{
+			GameObject root = new GameObject("Scene" + name);
+			PlayMakerFSM fsm = root.AddComponent<PlayMakerFSM>();
+			fsm.Fsm.AddState("Idle");
+			for (int i = 0; i + 1 < event_method.Length; i += 2)
+			{
+				DORRELOR_CallMethod call = new DORRELOR_CallMethod();
+				call.gameObject = new FsmOwnerDefault();
+				call.behaviour = typeof(T).Name;
+				call.methodName = event_method[i + 1];
+				call.parameters = new FsmVar[0];
+				call.storeResult = new FsmVar();
+				fsm.Fsm.AddState(event_method[i + 1], call);
+				fsm.Fsm.AddTransition("Idle", event_method[i], event_method[i + 1]);
+			}
+			fsm.Fsm.Start("Idle");
+			root.AddComponent<T>();
+		};
+	}
+}
