@@ -11,7 +11,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 internal static class Program
 {
-	private const int MAX_FRAMES = 1200;	// 20 s of game time at 60 fps
+	private const int MAX_FRAMES = 1200;	// frame limit
 
 	private static int Main()
 	{
@@ -23,17 +23,7 @@ internal static class Program
 		AddScene<cSceneTitle>("Title", "TRANSITION", "OnAssetBundleDownload");
 
 		SceneManager.LoadScene("Logo");
-		string shown = "";
-		bool reached = EngineLoop.RunUntil(() =>
-		{
-			string now = SceneManager.GetActiveScene().name;
-			if (now != shown)
-			{
-				shown = now;
-				Console.WriteLine("[start] frame " + Time.frameCount + ": scene " + now);
-			}
-			return now == "Title";
-		}, MAX_FRAMES);
+		bool reached = EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Title", MAX_FRAMES);
 
 		Console.WriteLine(reached ? "[start] Title reached" : "[start] Title not reached within " + MAX_FRAMES + " frames");
 		return reached ? 0 : 1;
@@ -47,6 +37,7 @@ internal static class Program
 	{
 		EngineLoop.SceneBuilders[name] = () =>
 		{
+			Console.WriteLine("[start] frame " + Time.frameCount + ": scene " + name);
 			GameObject root = new GameObject("Scene" + name);
 			PlayMakerFSM fsm = root.AddComponent<PlayMakerFSM>();
 			fsm.Fsm.AddState("Idle");
