@@ -747,7 +747,7 @@ public class cFriendMainController : cMonoBehaviourEx
                             {
                                 case cServerConnectManager.eConnectType.FriendList:
                                     {
-                                        var results = subject.SubjectData[i].Argument[1] as cServerConnectManager.cReceiveFriendList;
+                                        var results = m_ReceiveFriendList = subject.SubjectData[i].Argument[1] as cServerConnectManager.cReceiveFriendList;
                                         if( results != null && results.results != null )
                                         {
                                             // AddRange appends to the lists already held. Nothing
@@ -786,9 +786,9 @@ public class cFriendMainController : cMonoBehaviourEx
                                     break;
 
                                 case cServerConnectManager.eConnectType.FriendRequest:
-                                    // The request response is read as the same type the remove
-                                    // response uses, cReceiveFriendRemove.
-                                    var request = subject.SubjectData[i].Argument[1] as cServerConnectManager.cReceiveFriendRemove;
+                                    // The request response is read as the type ConvertByJson gives
+                                    // it, cReceiveFriendRequest.
+                                    var request = subject.SubjectData[i].Argument[1] as cServerConnectManager.cReceiveFriendRequest;
                                     if( request.result )
                                     {
                                         MessagePopOpen( ePopmode.FRIEND_REQUEST );

@@ -33,7 +33,7 @@ public partial class cServerConnectManager : Library.DesignPattern.cSingleton<cS
                     /// <summary>
                     /// 説明文
                     /// </summary>
-                    public string description { get; private set; }
+                    public string description { get; protected set; }
 
                     /// <summary>
                     /// プレゼントアイコン

@@ -305,8 +305,8 @@ public partial class cServerConnectManager : cSingleton<cServerConnectManager>
         {
         }
 
-        public cCommonInfo common { get; private set; }
-        public cErrorInfo error { get; private set; }
+        public cCommonInfo common { get; protected set; }
+        public cErrorInfo error { get; protected set; }
     }
 
     public sealed class cResourceInfo

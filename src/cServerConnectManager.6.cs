@@ -520,17 +520,17 @@ public partial class cServerConnectManager : Library.DesignPattern.cSingleton<cS
 			}
 			public class cProPlayerInfo : cPlayerBase
 			{
-				public int finisher { get; private set; }
-				public int lvblk1 { get; private set; }
-				public int lvblk2 { get; private set; }
-				public int lvblk3 { get; private set; }
-				public int lvfinisher { get; private set; }
-				public int recbats { get; private set; }
-				public int rechit { get; private set; }
-				public int rechomerun { get; private set; }
-				public int recaverage { get; private set; }
-				public int recpitchcount { get; private set; }
-				public int recearnedrun { get; private set; }
+				public int finisher { get; protected set; }
+				public int lvblk1 { get; protected set; }
+				public int lvblk2 { get; protected set; }
+				public int lvblk3 { get; protected set; }
+				public int lvfinisher { get; protected set; }
+				public int recbats { get; protected set; }
+				public int rechit { get; protected set; }
+				public int rechomerun { get; protected set; }
+				public int recaverage { get; protected set; }
+				public int recpitchcount { get; protected set; }
+				public int recearnedrun { get; protected set; }
 
 				//jsonデーターに反映するための関数.
 				public cCharactorDataJson.Parameta SetJsonParametaPro()

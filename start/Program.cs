@@ -1,4 +1,5 @@
 using System;
+using GameServerStandIn;
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
@@ -15,25 +16,44 @@ internal static class Program
 
 	private static int Main()
 	{
-		// Logo: Start sends TRANSITION, the graph calls OnTransitionScene (LoadScene("Title") through Transition)
-		AddScene<cSceneLogo>("Logo", "TRANSITION", "OnTransitionScene");
+		bool reached;
+		// Logo: Start sends TRANSITION; the logo shows until the save data is read, then the graph calls
+		// OnTransitionScene (LoadScene("Title") through Transition)
+		AddScene<cSceneLogo>("Logo", true, "TRANSITION", "OnTransitionScene");
 		// Transition: cSceneTransition loads the destination itself
-		AddScene<cSceneTransition>("Transition");
-		// Title: after the splash TRANSITION starts the download chain, which waits for the domain reply
-		AddScene<cSceneTitle>("Title", "TRANSITION", "OnAssetBundleDownload");
+		AddScene<cSceneTransition>("Transition", false);
+		// Title: after the splash TRANSITION starts the download chain
+		AddScene<cSceneTitle>("Title", false, "TRANSITION", "OnAssetBundleDownload");
 
-		SceneManager.LoadScene("Logo");
-		bool reached = EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Title", MAX_FRAMES);
+		// the game server's stand-in, where the shipped setting points the domain list request
+		Uri domain = new Uri(Resources.Load<cServerConnectSetting>("Settings/ServerConnectSetting").GetAPI(cServerConnectManager.eConnectType.GlobalDomain));
+		using (new GameServer(domain.GetLeftPart(UriPartial.Authority), domain.AbsolutePath + "Android.json", Application.version))
+		{
+			SceneManager.LoadScene("Logo");
+			reached = EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Title", MAX_FRAMES);
+		}
 
 		Console.WriteLine(reached ? "[start] Title reached" : "[start] Title not reached within " + MAX_FRAMES + " frames");
 		return reached ? 0 : 1;
 	}
 
 	/// <summary>
+	/// The logo's time on screen: finishes once cPreferenceManager has read the save data, which cSceneTitle reads at its start.
+	/// </summary>
+	private sealed class WaitSaveData : FsmStateAction
+	{
+		public override void OnUpdate()
+		{
+			if (cSystem.PrefMgr != null && cSystem.PrefMgr.IsLoadedSaveData) Finish();
+		}
+	}
+
+	/// <summary>
 	/// Registers the scene: its root object carries a PlayMakerFSM whose state "Idle" goes, on each event,
 	/// to a state that calls the scene's public method of that name (DORRELOR_CallMethod), then the scene class.
+	/// With wait_save_data the event first passes through a state that waits for the save data.
 	/// </summary>
-	private static void AddScene<T>(string name, params string[] event_method) where T : cScene
+	private static void AddScene<T>(string name, bool wait_save_data, params string[] event_method) where T : cScene
 	{
 		EngineLoop.SceneBuilders[name] = () =>
 		{
@@ -50,7 +70,16 @@ internal static class Program
 				call.parameters = new FsmVar[0];
 				call.storeResult = new FsmVar();
 				fsm.Fsm.AddState(event_method[i + 1], call);
-				fsm.Fsm.AddTransition("Idle", event_method[i], event_method[i + 1]);
+				if (wait_save_data)
+				{
+					fsm.Fsm.AddState("Wait", new WaitSaveData());
+					fsm.Fsm.AddTransition("Idle", event_method[i], "Wait");
+					fsm.Fsm.AddTransition("Wait", "FINISHED", event_method[i + 1]);
+				}
+				else
+				{
+					fsm.Fsm.AddTransition("Idle", event_method[i], event_method[i + 1]);
+				}
 			}
 			fsm.Fsm.Start("Idle");
 			root.AddComponent<T>();

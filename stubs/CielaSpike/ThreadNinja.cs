@@ -19,6 +19,7 @@ namespace CielaSpike
 	public class Task : IEnumerator
 	{
 		readonly IEnumerator routine;
+		readonly System.Collections.Generic.Stack<IEnumerator> nested = new System.Collections.Generic.Stack<IEnumerator>();
 		readonly object gate = new object();
 		volatile TaskState state = TaskState.Init;
 		volatile bool background;
@@ -83,7 +84,15 @@ namespace CielaSpike
 			c = null;
 			try
 			{
-				if (routine.MoveNext()) { c = routine.Current; return state == TaskState.Running; }
+				IEnumerator r = nested.Count > 0 ? nested.Peek() : routine;
+				if (r.MoveNext())
+				{
+					c = r.Current;
+					// A routine yielded in the background runs there to its end before its caller goes on.
+					if (background && c is IEnumerator inner) { nested.Push(inner); c = null; }
+					return state == TaskState.Running;
+				}
+				if (nested.Count > 0) { nested.Pop(); return state == TaskState.Running; }
 				lock (gate) if (state == TaskState.Running) state = TaskState.Done;
 			}
 			catch (Exception e)
