@@ -1,0 +1,326 @@
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class ClubJobsTests
+	{
+		// A box player as the save file holds one.
+		static cCharactorData.Parameta Player(int id)
+		{
+			return JsonUtility.FromJson<cCharactorDataJson.Parameta>("{\"id\":" + id + ",\"sotaiid\":" + id + ",\"familyname\":\"部員" + id
+				+ "\",\"rare\":\"N\",\"lvfst\":1,\"lvbrk\":1,\"lvsta\":1,\"lvtec\":1,\"lvpow\":1,\"lvrun\":1}").CreateParam();
+		}
+
+		// A request to path whose body (JSON escapes undone) holds text.
+		static bool Sent(LocalGameServer server, string path, string text)
+		{
+			return server.Requests.Exists(r => r.StartsWith(path + " ") && Regex.Unescape(r).Contains(text));
+		}
+
+		static void Box(params cCharactorData.Parameta[] players)
+		{
+			cGlobalData.boxCharDataTbl.Clear();
+			cGlobalData.boxCharDataTbl.AddRange(players);
+		}
+
+		// Job 16 (dormitory): a player picked for release leaves the box once the DormitoryRetire reply comes, and the
+		// reply's money is added.
+		[Fact]
+		public void DormitoryRetireReleasesThePickedPlayerForMoney()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/dormitory_retire"] = "{\"results\":{\"money\":500}}";
+				server.Boot<cSceneFriend>("Lobby");
+				var dorm = new GameObject("Pelvetor").AddComponent<cGakuseiPelvetorController>();
+				Box(Player(11), Player(12));
+				cSystem.PrefMgr.UserData.Money = 100;
+
+				dorm.AddTenbuSenshuChar(12);
+				dorm.OnDormitoryRetireConnectStart();
+
+				Assert.True(LocalGameServer.Wait(() => cGlobalData.boxCharDataTbl.Count == 1));
+				Assert.Equal(11, cGlobalData.boxCharDataTbl[0].id);
+				Assert.Equal(600, cSystem.PrefMgr.UserData.Money);
+				Assert.True(Sent(server, "/v1/dormitory_retire", "\"ballplayers\":[12]"));
+			}
+		}
+
+		// Job 16 (dormitory): a capacity extension the server accepts raises the player slots by 3 for one diamond.
+		[Fact]
+		public void CapacityExtendAddsThreeSlotsForADiamond()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/capacity_extend"] = "{\"results\":{}}";
+				server.Boot<cSceneFriend>("Lobby");
+				var dorm = new GameObject("Pelvetor").AddComponent<cGakuseiPelvetorController>();
+				var popup = new GameObject("WakuAddOkPopup").AddComponent<cPopupController>();
+				var text3 = new GameObject("Text3").AddComponent<Text>();
+				LocalGameServer.Set(popup, "m_PopupText3", text3);
+				LocalGameServer.Set(dorm, "m_WakuAddOkPopup", popup);
+				LocalGameServer.Set(dorm, "buttonTuika", new GameObject("Tuika").AddComponent<cButtonTouchEffect>());
+				Box(Player(11));
+				cGlobalData.cardcharactor_max = 30;
+				cSystem.PrefMgr.UserData.Daiya = 5;
+
+				dorm.OnCapacityExtendConnectStart(cServerConnectManager.eCapacityExtendCode.Player);
+
+				Assert.True(LocalGameServer.Wait(() => cGlobalData.cardcharactor_max != 30));
+				Assert.Equal(33, cGlobalData.cardcharactor_max);
+				Assert.Equal(4, cSystem.PrefMgr.UserData.Daiya);
+				Assert.StartsWith("枠：30 → ", text3.text);
+				Assert.True(Sent(server, "/v1/capacity_extend", "\"target_code\":101"));
+			}
+		}
+
+		// Job 19 (strengthening): a material player is used up on the DormitoryBallPlayerEdit reply; its experience raises
+		// the target's levels through the level map, and the cost in Gz is paid.
+		[Fact]
+		public void StrengtheningRaisesTheLevelAndUsesTheMaterial()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/dormitory_ball_player_edit"] = "{\"results\":{\"change_mode\":1,\"kyouka_result\":{\"id\":1,\"success_type\":1,\"get_exp\":250}}}";
+				server.Boot<cSceneFriend>("Lobby");
+				var rows = new List<string>();
+				for (int lv = 1; lv <= 90; lv++) rows.Add("{\"rare\":\"N\",\"lv\":" + lv + ",\"total_exp\":" + (lv - 1) * 100 + "}");
+				var map = LitJson.JsonMapper.ToObject<cServerConnectManager.cReceiveMasterLevelMapList>(
+					"{\"results\":{\"levelmaps\":{\"ballplayer\":[" + string.Join(",", rows) + "],\"manager\":[]}}}");
+				cSystem.DatabaseMgr.StartCoroutine(cSystem.DatabaseMgr.InitLevelmaps(map));
+				Assert.True(LocalGameServer.Wait(() => { var m = cSystem.DatabaseMgr.GetLevelMap("N", 0); return m != null && m.ballplayerList.Count == 90; }));
+				var result = new GameObject("KyoukaResult").AddComponent<cKyoukaResultController>();
+				LocalGameServer.Set(result, "m_KyoukaState", new cKyoukaState[6]);
+				var kyouka = new GameObject("Kyouka").AddComponent<cKyoukaShidouController>();
+				LocalGameServer.Set(kyouka, "buildupResultCtrl", result);
+				LocalGameServer.Set(kyouka, "m_BuildupCtrl", new GameObject("BuildUp").AddComponent<cBuildUpAnime>());
+				LocalGameServer.Set(kyouka, "m_FChanger", new GameObject("FaceSpriteChanger").AddComponent<cFacePlateSpriteChanger>());
+				LocalGameServer.Set(kyouka, "m_KyoukaState", new cKyoukaState[6]);
+				cCharactorData.Parameta target = Player(21), material = Player(22);
+				Box(target, material);
+				LocalGameServer.Set(kyouka, "m_KyoukaSensyu", target);
+				LocalGameServer.Set(kyouka, "m_GzSum", 300);
+				kyouka.GetSelectTableSensyu().Add(material);
+				cSystem.PrefMgr.UserData.Money = 1000;
+
+				kyouka.OK_Press();
+
+				Assert.True(LocalGameServer.Wait(() => cGlobalData.boxCharDataTbl.Count == 1));
+				Assert.Equal(3, target.lvfst);
+				Assert.Equal(250, target.exppow);
+				Assert.Equal(700, cSystem.PrefMgr.UserData.Money);
+				Assert.Same(target, cGlobalData.boxCharDataTbl[0]);
+				Assert.True(Sent(server, "/v1/dormitory_ball_player_edit", "\"base_ballplayers\":[22]"));
+			}
+		}
+
+		// Job 17 (new members): the picked player joins through JoiningEntry; the roster is reloaded, the new club member
+		// takes the first empty batting-order slot, the order is sent, and the screen's graph goes on.
+		[Fact]
+		public void JoiningPlayerIsReloadedIntoTheOrder()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/joining_entry"] = "{\"results\":{}}";
+				server.Replies["/v1/unit_list"] = "{\"results\":{\"join_num\":2,\"base_count_max\":30,\"club_ballplayers\":[{\"id\":5,\"sotaiid\":5,\"familyname\":\"新入\",\"rare\":\"N\",\"mainposition\":2}]}}";
+				server.Replies["/v1/order_entry"] = "{\"results\":{}}";
+				server.Boot<cSceneFriend>("Lobby");
+				var newBuin = new GameObject("NewBuin").AddComponent<cNewBuinController>();
+				var fsm = LocalGameServer.Graph(newBuin, "GOTO");
+				LocalGameServer.Set(newBuin, "mainPlaymakerFSM", fsm);
+				Box(Player(5), Player(6));
+				cGlobalData.teamdata[0] = new cTeamData();
+
+				newBuin.AddNyubuSenshuChar(5);
+				newBuin.OnNyubuTypeTuika();
+				newBuin.OnJoiningEntryConnectStart();
+
+				Assert.True(LocalGameServer.Wait(() => fsm.ActiveStateName == "GOTO"));
+				Assert.Equal(5, cGlobalData.teamdata[0].teammember[0].id);
+				Assert.Equal(5, cGlobalData.teamdata[0].order[0].charactorid);
+				Assert.Equal(2, cGlobalData.nyubuCntMax);
+				Assert.True(Sent(server, "/v1/joining_entry", "\"ballplayers\":[5]"));
+				Assert.True(Sent(server, "/v1/order_entry", "\"charactorid\":5"));
+			}
+		}
+
+		// Job 21 (uniform editor): the Lobby's UniformGet reply becomes the user's uniform; the editor changes a copy, and
+		// once UniformEdit is accepted the edited uniform becomes the user's and a "saved" popup opens.
+		[Fact]
+		public void UniformFromTheServerIsEditedAndSaved()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/uniform_get"] = "{\"results\":{\"colordata\":[\"FF0000\",\"00FF00\",\"0000FF\",\"FFFFFF\",\"FFFFFF\",\"FFFFFF\","
+					+ "\"FFFFFF\",\"FFFFFF\",\"FFFFFF\",\"FFFFFF\",\"FFFFFF\",\"FFFFFF\"],\"headlogo\":\"K\",\"chestlogo\":\"KOSHIEN\",\"uniformlinetype\":2,\"pantslinetype\":1}}";
+				server.Replies["/v1/uniform_edit"] = "{\"results\":{}}";
+				FieldInfo loaded = typeof(cSceneLobby).GetField("dataLoadUserUniformFlg", BindingFlags.Static | BindingFlags.NonPublic);
+				loaded.SetValue(null, false);	// a static: the uniform is asked for once per run
+				server.Boot<cSceneFriend>("Lobby");	// domain and save data first, as after Title
+				var lobby = new GameObject("SceneLobby").AddComponent<cSceneLobby>();
+				LocalGameServer.Set(lobby, "m_GeneralPurposePopup", LocalGameServer.Popup());
+				Assert.True(LocalGameServer.Wait(() => cGlobalData.userUniform.headLogo == "K"));
+				var go = new GameObject("UniformEdit");
+				go.SetActive(false);
+				var edit = go.AddComponent<cUniformEdit>();
+				LocalGameServer.Set(edit, "m_HeadLogo", new GameObject("HeadLogo").AddComponent<Text>());
+
+				edit.LoadEdit();
+				edit.OnEndEditLogoName("T");
+				Assert.Equal("K", cGlobalData.userUniform.headLogo);
+				edit.SaveEdit();
+
+				Assert.True(LocalGameServer.Wait(() => lobby.CurrentPopupCount == 1));
+				Assert.Equal("T", cGlobalData.userUniform.headLogo);
+				Assert.Equal(2, cGlobalData.userUniform.uniformLineType);
+				Assert.True(Sent(server, "/v1/uniform_edit", "\"headlogo\":\"T\""));
+				Assert.True(Sent(server, "/v1/uniform_edit", "\"FF0000\",\"00FF00\""));
+				loaded.SetValue(null, false);
+			}
+		}
+
+		// Job 23 (principal's office): the TrophyList reply shows the trophies won and hides the others; tapping one
+		// opens its popup with the name and description.
+		[Fact]
+		public void TrophyListShowsTheTrophiesWon()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/trophy_list"] = "{\"results\":{\"red_flag_status\":{\"name\":\"春\",\"status\":0},"
+					+ "\"trophie1_status\":{\"name\":\"優勝\",\"status\":3,\"description\":\"甲子園で優勝\",\"get_date\":\"1700000000\"}}}";
+				server.Boot<cSceneFriend>("Lobby");
+				var office = new GameObject("Kouchousitu").AddComponent<cKouchousituController>();
+				var fsm = LocalGameServer.Graph(office, "GOTO");
+				var items = new cTrophyItem[10];
+				for (int i = 0; i < items.Length; i++) items[i] = new GameObject("Trophy" + i).AddComponent<cTrophyItem>();
+				LocalGameServer.Set(office, "flagRedObj", items[0]);
+				LocalGameServer.Set(office, "flagVioletObj", items[1]);
+				LocalGameServer.Set(office, "trophieObj", new[] { items[2], items[3], items[4], items[5], items[6], items[7] });
+				LocalGameServer.Set(office, "tateObj", items[8]);
+				LocalGameServer.Set(office, "ballObj", items[9]);
+				var popup = new GameObject("Popup").AddComponent<cPopupController>();
+				var title = new GameObject("Title").AddComponent<Text>();
+				var body = new GameObject("Body").AddComponent<Text>();
+				LocalGameServer.Set(popup, "m_TitleText", title);
+				LocalGameServer.Set(popup, "m_PopupText2", body);
+				LocalGameServer.Set(office, "popupCtr", popup);
+
+				office.Init();
+				office.OnConnectStart();
+
+				Assert.True(LocalGameServer.Wait(() => fsm.ActiveStateName == "GOTO"));
+				Assert.False(items[0].gameObject.activeSelf);
+				Assert.True(items[2].gameObject.activeSelf);
+				items[2].OnClick();
+				Assert.Equal("■優勝", title.text);
+				Assert.Equal("甲子園で優勝", body.text);
+			}
+		}
+
+		// Job 23 (profile): a typed comment passes the server's word check, is shown and kept, then saved with UserEdit.
+		[Fact]
+		public void ProfileCommentIsCheckedThenSaved()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/ng_word"] = "{\"results\":{\"check_result\":1}}";
+				server.Replies["/v1/user_edit"] = "{\"results\":{}}";
+				server.Boot<cSceneFriend>("Lobby");
+				var profile = new GameObject("Profeel").AddComponent<cProfeelController>();
+				var fsm = LocalGameServer.Graph(profile, "SWITCH_3");
+				var texts = new Text[8];
+				for (int i = 0; i < texts.Length; i++) texts[i] = new GameObject("Item" + i).AddComponent<Text>();
+				LocalGameServer.Set(profile, "profeelFsm", fsm);
+				LocalGameServer.Set(profile, "m_ItemText", texts);
+
+				profile.OnGotoComment();
+				var keyboard = (TouchScreenKeyboard)typeof(cProfeelController).GetField("m_Keyboard", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(profile);
+				keyboard.text = "よろしく";
+				keyboard.active = false;
+
+				Assert.True(LocalGameServer.Wait(() => fsm.ActiveStateName == "SWITCH_3"));
+				Assert.Equal("よろしく", cGlobalData.userComment);
+				Assert.Equal("よろしく", texts[3].text);
+				Assert.True(Sent(server, "/v1/ng_word", "よろしく"));
+				Assert.True(Sent(server, "/v1/user_edit", "\"comment\":\"よろしく\""));
+			}
+		}
+
+		// Job 18 (manager list): the UnitList reply's managers become the box managers and the manager screen builds one
+		// card per manager.
+		[Fact]
+		public void ManagerListBuildsACardPerManager()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/unit_list"] = "{\"results\":{\"base_manager_count_max\":20,\"base_managers\":["
+					+ "{\"id\":31,\"familyname\":\"一\",\"rare\":\"N\",\"kind\":\"a\"},{\"id\":32,\"familyname\":\"二\",\"rare\":\"R\",\"kind\":\"b\"}]}}";
+				server.Boot<cSceneFriend>("Lobby");
+				var managers = new GameObject("MyManager").AddComponent<cMyManagerController>();
+				var grid = new GameObject("Grid");
+				LocalGameServer.Set(managers, "m_PrfPlaymakerFSM", LocalGameServer.Graph(managers, "TRANSITION"));
+				LocalGameServer.Set(managers, "managerParent", grid);
+				LocalGameServer.Set(managers, "sortObj", new GameObject("Sort").AddComponent<cPelvetorNarabikae>().gameObject);
+				LocalGameServer.Set(managers, "scrollbarList", new[] { new GameObject("Scroll").AddComponent<ScrollRect>(), null, null });
+				cGlobalData.boxManagerDataTbl.Clear();
+
+				managers.UnitListConnectStart();
+				Assert.True(LocalGameServer.Wait(() => cGlobalData.boxManagerDataTbl.Count == 2));
+				managers.Init();
+
+				Assert.Equal(2, grid.transform.childCount);
+				Assert.Equal(32, cGlobalData.boxManagerDataTbl[1].id);
+				Assert.Equal(20, cGlobalData.cardmanager_max);
+			}
+		}
+
+		// Job 22 (facilities): the Lobby's MachineList reply fills the equipment data; the facilities panel names the
+		// machine bought, shows "---" for one still at the starting level, and fills the durability gauges (18 of 24:
+		// red and yellow, blue only from 20).
+		[Fact]
+		public void FacilitiesPanelShowsTheMachinesFromTheServer()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/machine_list"] = "{\"results\":{\"machines\":[{\"machine_id\":3,\"name\":\"投球マシン\",\"effect_type\":0,\"level\":3,\"hp\":18,\"max_hp\":24}]}}";
+				server.Replies["/v1/uniform_get"] = "{}";
+				server.Boot<cSceneFriend>("Lobby");
+				var lobby = new GameObject("SceneLobby").AddComponent<cSceneLobby>();
+				cGlobalData.kizaiData.Init();
+
+				lobby.OnMachineListConnect();
+				Assert.True(LocalGameServer.Wait(() => cGlobalData.kizaiData.GetKizaiLevel(0) == 3));
+				var kizai = new GameObject("Kizai").AddComponent<cKizaiController>();
+				var names = new Text[6];
+				Image[] level = new Image[6], blue = new Image[6], yellow = new Image[6], red = new Image[6];
+				for (int i = 0; i < 6; i++)
+				{
+					names[i] = new GameObject("Name" + i).AddComponent<Text>();
+					level[i] = new GameObject("Lv" + i).AddComponent<Image>();
+					blue[i] = new GameObject("B" + i).AddComponent<Image>();
+					yellow[i] = new GameObject("Y" + i).AddComponent<Image>();
+					red[i] = new GameObject("R" + i).AddComponent<Image>();
+				}
+				LocalGameServer.Set(kizai, "kizaiNameList", names);
+				LocalGameServer.Set(kizai, "kizaiLvList", level);
+				LocalGameServer.Set(kizai, "toshulevelSprTbl", new Sprite[5]);
+				LocalGameServer.Set(kizai, "yashulevelSprTbl", new Sprite[5]);
+				LocalGameServer.Set(kizai, "kizaiGaugeListB", blue);
+				LocalGameServer.Set(kizai, "kizaiGaugeListY", yellow);
+				LocalGameServer.Set(kizai, "kizaiGaugeListR", red);
+				kizai.OnInitForGamenaiMain();
+
+				Assert.Equal("投球マシン", names[0].text);
+				Assert.Equal("---", names[1].text);
+				Assert.Equal(0.75f, red[0].fillAmount);
+				Assert.Equal(0.75f, yellow[0].fillAmount);
+				Assert.Equal(0f, blue[0].fillAmount);
+			}
+		}
+	}
+}
