@@ -118,7 +118,6 @@ public static class cExtensions
 	public static void SetLocalPosition( this GameObject obj, Vector3 position )				{ if( obj != null ) { obj.transform.localPosition = position; } }
 	public static void SetLocalPosition( this GameObject obj, float x, float y, float z )	{ obj.SetLocalPosition( new Vector3( x, y, z ) ); }
 	public static void SetLocalPosition( this Component component, Vector3 position )		{ if( component != null ) { component.transform.localPosition = position; } }
-	public static void SetLocalPosition( this Component component, float x, float y, float z ) { component.SetLocalPosition( new Vector3( x, y, z ) ); }
 
 	public static void SetLocalPositionX( this GameObject obj, float x )
 	{
@@ -142,7 +141,6 @@ public static class cExtensions
 	public static void SetLocalScale( this GameObject obj, Vector3 scale )		{ if( obj != null ) { obj.transform.localScale = scale; } }
 	public static void SetLocalScale( this GameObject obj, float scale )		{ obj.SetLocalScale( Vector3.one * scale ); }
 	public static void SetLocalScale( this Component component, Vector3 scale )	{ if( component != null ) { component.transform.localScale = scale; } }
-	public static void SetLocalScale( this Component component, float scale )	{ component.SetLocalScale( Vector3.one * scale ); }
 
 	public static void SetLocalScaleX( this Component component, float x )
 	{

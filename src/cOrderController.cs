@@ -92,13 +92,6 @@ public sealed class cOrderController : cActor
 		/// <summary> 変化球の種類(0は無し) </summary>
 		public enum ePitchingType
 		{
-			None,
-			Slider,
-			Curve,
-			Fork,
-			Sinker,
-			Screw,
-			Shoot,
 		}
 
 		/// <summary> 変化球 </summary>

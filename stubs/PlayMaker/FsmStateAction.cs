@@ -9,7 +9,6 @@ namespace HutongGames.PlayMaker
 	{
 		public Fsm Fsm { get; internal set; }
 		public FsmState State { get; internal set; }
-		public GameObject Owner { get { return Fsm != null ? Fsm.GameObject : null; } }
 		public bool Finished { get; internal set; }
 
 		public virtual void Reset() { }

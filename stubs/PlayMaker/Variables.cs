@@ -40,7 +40,6 @@ namespace HutongGames.PlayMaker
 	public class FsmInt : NamedVariable<int>
 	{
 		public FsmInt() { }
-		public FsmInt(string name) : base(name) { }
 		public static implicit operator FsmInt(int v) { return new FsmInt { Value = v }; }
 	}
 
@@ -54,14 +53,12 @@ namespace HutongGames.PlayMaker
 	public class FsmString : NamedVariable<string>
 	{
 		public FsmString() { Value = ""; }
-		public FsmString(string name) : base(name) { Value = ""; }
 		public static implicit operator FsmString(string v) { return new FsmString { Value = v }; }
 	}
 
 	public class FsmColor : NamedVariable<Color>
 	{
 		public FsmColor() { }
-		public FsmColor(string name) : base(name) { }
 		public static implicit operator FsmColor(Color v) { return new FsmColor { Value = v }; }
 	}
 
@@ -75,16 +72,15 @@ namespace HutongGames.PlayMaker
 	public class FsmVector2 : NamedVariable<Vector2>
 	{
 		public FsmVector2() { }
-		public FsmVector2(string name) : base(name) { }
 		public static implicit operator FsmVector2(Vector2 v) { return new FsmVector2 { Value = v }; }
 	}
 
-	public class FsmVector3 : NamedVariable<Vector3> { public FsmVector3() { } public FsmVector3(string name) : base(name) { } }
-	public class FsmQuaternion : NamedVariable<Quaternion> { public FsmQuaternion() { } public FsmQuaternion(string name) : base(name) { } }
-	public class FsmRect : NamedVariable<Rect> { public FsmRect() { } public FsmRect(string name) : base(name) { } }
-	public class FsmMaterial : NamedVariable<Material> { public FsmMaterial() { } public FsmMaterial(string name) : base(name) { } }
-	public class FsmTexture : NamedVariable<Texture> { public FsmTexture() { } public FsmTexture(string name) : base(name) { } }
-	public class FsmObject : NamedVariable<UnityEngine.Object> { public FsmObject() { } public FsmObject(string name) : base(name) { } }
+	public class FsmVector3 : NamedVariable<Vector3> { public FsmVector3() { } }
+	public class FsmQuaternion : NamedVariable<Quaternion> { public FsmQuaternion() { } }
+	public class FsmRect : NamedVariable<Rect> { public FsmRect() { } }
+	public class FsmMaterial : NamedVariable<Material> { public FsmMaterial() { } }
+	public class FsmTexture : NamedVariable<Texture> { public FsmTexture() { } }
+	public class FsmObject : NamedVariable<UnityEngine.Object> { public FsmObject() { } }
 
 	/// <summary>A variable of any type, or a constant of a given type when no variable is set.</summary>
 	public class FsmVar
@@ -93,8 +89,6 @@ namespace HutongGames.PlayMaker
 		readonly Type type;
 
 		public FsmVar() { }
-		public FsmVar(NamedVariable variable) { NamedVar = variable; variableName = variable.Name; }
-		public FsmVar(Type type, object value) { this.type = type; this.value = value; }
 
 		public string variableName;
 		public NamedVariable NamedVar { get; set; }

@@ -16,7 +16,6 @@ namespace Prime31
 
 	public class GoogleSkuInfo
 	{
-		public string productId { get; set; }
 	}
 
 	public static class GoogleIABManager

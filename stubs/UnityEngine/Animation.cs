@@ -29,8 +29,6 @@ namespace UnityEngine
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
-		public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 
 	public struct AnimatorStateInfo
@@ -40,13 +38,7 @@ namespace UnityEngine
 		internal bool m_loop;
 		public int fullPathHash => m_full;
 		public int shortNameHash => m_short;
-		public int nameHash => m_full;
 		public float normalizedTime => m_time;
-		public float length => m_length;
-		public float speed => m_speed;
-		public bool loop => m_loop;
-		public bool IsName(string name) { int h = Animator.StringToHash(name); return h == m_full || h == m_short; }
-		public bool IsTag(string tag) => false;
 	}
 
 	/// <summary>Keeps parameters and the state it was told to play; normalizedTime runs with Time.deltaTime over the clip's length.</summary>
@@ -67,10 +59,7 @@ namespace UnityEngine
 		}
 		public AnimatorCullingMode cullingMode { get; set; }
 		public float speed { get; set; } = 1f;
-		public bool applyRootMotion { get; set; }
 		public bool isInitialized => m_controller != null && gameObject.activeInHierarchy;
-		public int layerCount => 1;
-		public bool isHuman => false;
 
 		public static int StringToHash(string name)
 		{
@@ -88,18 +77,11 @@ namespace UnityEngine
 		public void SetBool(string name, bool value) { m_params[name] = value; }
 		public bool GetBool(string name) => m_params.TryGetValue(name, out object v) && v is bool b && b;
 		public void SetInteger(string name, int value) { m_params[name] = value; }
-		public int GetInteger(string name) => m_params.TryGetValue(name, out object v) && v is int i ? i : 0;
-		public void SetFloat(string name, float value) { m_params[name] = value; }
-		public float GetFloat(string name) => m_params.TryGetValue(name, out object v) && v is float f ? f : 0f;
 		public void SetTrigger(string name) { m_params[name] = "trigger"; }
-		public void ResetTrigger(string name) { m_params.Remove(name); }
-		public bool IsTriggerSet(string name) => m_params.TryGetValue(name, out object v) && (string)(v as string) == "trigger";
 
 		public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-		public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
 		public void Play(string stateName, int layer, float normalizedTime) { Play(StringToHash(stateName), layer, normalizedTime); }
 		public void Play(int stateNameHash) { Play(stateNameHash, -1, float.NegativeInfinity); }
-		public void Play(int stateNameHash, int layer) { Play(stateNameHash, layer, float.NegativeInfinity); }
 		public void Play(int stateNameHash, int layer, float normalizedTime)
 		{
 			string name;
@@ -121,19 +103,9 @@ namespace UnityEngine
 			m_state.m_speed = 1f;
 			if (!same) EnterState();
 		}
-		public void CrossFade(string stateName, float transitionDuration) { Play(stateName, -1, 0f); }
-		public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName, layer, 0f); }
 		public void CrossFadeInFixedTime(string stateName, float transitionDuration) { Play(stateName, -1, 0f); }
-		public void CrossFadeInFixedTime(string stateName, float transitionDuration, int layer) { Play(stateName, layer, 0f); }
 		public void Rebind() { m_state.m_time = 0f; }
-		public void Update(float deltaTime) { Advance(deltaTime); }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => m_state;
-		public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();
-		public bool IsInTransition(int layerIndex) => false;
-		public float GetLayerWeight(int layerIndex) => 1f;
-		public void SetLayerWeight(int layerIndex, float weight) { }
-		public T GetBehaviour<T>() where T : StateMachineBehaviour => m_controller?.m_behaviours.Find(b => b is T) as T;
-		public T[] GetBehaviours<T>() where T : StateMachineBehaviour => m_controller == null ? new T[0] : m_controller.m_behaviours.FindAll(b => b is T).ConvertAll(b => (T)b).ToArray();
 
 		// No avatar: the bone is the first child transform named after it (e.g. "LeftFoot"), else null.
 		public Transform GetBoneTransform(HumanBodyBones bone)
@@ -142,7 +114,6 @@ namespace UnityEngine
 			return null;
 		}
 		public Vector3 GetIKPosition(AvatarIKGoal goal) => m_ikPos.TryGetValue(goal, out Vector3 v) ? v : transform.position;
-		public Quaternion GetIKRotation(AvatarIKGoal goal) => m_ikRot.TryGetValue(goal, out Quaternion q) ? q : transform.rotation;
 		public void SetIKPosition(AvatarIKGoal goal, Vector3 goalPosition) { m_ikPos[goal] = goalPosition; }
 		public void SetIKRotation(AvatarIKGoal goal, Quaternion goalRotation) { m_ikRot[goal] = goalRotation; }
 		public void SetIKPositionWeight(AvatarIKGoal goal, float value) { }
@@ -177,7 +148,6 @@ namespace UnityEngine
 		public float value { get; set; }
 		public float inTangent { get; set; }
 		public float outTangent { get; set; }
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
 		public Keyframe(float time, float value, float inTangent, float outTangent) { this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent; }
 	}
 
@@ -186,11 +156,6 @@ namespace UnityEngine
 	{
 		public Keyframe[] keys;
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; Array.Sort(this.keys, (a, b) => a.time.CompareTo(b.time)); }
-		public int length => keys.Length;
-		public WrapMode preWrapMode { get; set; }
-		public WrapMode postWrapMode { get; set; }
-		public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { float s = (v1 - v0) / (t1 - t0); return new AnimationCurve(new Keyframe(t0, v0, 0f, s), new Keyframe(t1, v1, s, 0f)); }
-		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) => new AnimationCurve(new Keyframe(t0, v0, 0f, 0f), new Keyframe(t1, v1, 0f, 0f));
 
 		// Cubic Hermite between neighbouring keys using their out/in tangents; clamps outside the key range.
 		public float Evaluate(float time)

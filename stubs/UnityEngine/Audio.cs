@@ -8,18 +8,11 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		public float length { get; set; }
-		public int samples => (int)(length * frequency);
-		public int frequency { get; set; } = 44100;
-		public int channels { get; set; } = 2;
 		public AudioDataLoadState loadState { get; private set; } = AudioDataLoadState.Loaded;
-		public bool LoadAudioData() { loadState = AudioDataLoadState.Loaded; return true; }
-		public bool UnloadAudioData() { loadState = AudioDataLoadState.Unloaded; return true; }
 	}
 
 	public class AudioListener : Behaviour
 	{
-		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 
 	/// <summary>Plays on the simulated clock: isPlaying until the clip's length has run out (forever when looping).</summary>
@@ -31,10 +24,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
-		public bool playOnAwake { get; set; } = true;
-		public int priority { get; set; } = 128;
-		public float spatialBlend { get; set; }
 		public AudioMixerGroup outputAudioMixerGroup { get; set; }
 		float Elapsed => ((m_paused ? m_pausedAt : Time.time) - m_start) * pitch;
 		public float time

@@ -23,7 +23,7 @@ namespace UnityEngine
 
 		/// <summary>What each scene holds: SceneManager.LoadScene(name) runs SceneBuilders[name] to create the scene's objects.</summary>
 		public static Dictionary<string, Action> SceneBuilders { get; } = new Dictionary<string, Action>();
-		/// <summary>Folder for Application.persistentDataPath, temporaryCachePath and the PlayerPrefs file.</summary>
+		/// <summary>Folder for Application.persistentDataPath and temporaryCachePath.</summary>
 		public static string DataRoot { get; set; } = Path.Combine(Path.GetTempPath(), "unity-standin-data");
 		/// <summary>Exceptions thrown by scripts during messages, coroutines and Invoke (Unity logs them and goes on).</summary>
 		public static List<Exception> Exceptions { get; } = new List<Exception>();
@@ -46,14 +46,13 @@ namespace UnityEngine
 			return done();
 		}
 
-		/// <summary>Destroys every object and clears scenes, coroutines, Invoke, PlayerPrefs in memory and Time.</summary>
+		/// <summary>Destroys every object and clears scenes, coroutines, Invoke and Time.</summary>
 		public static void Reset()
 		{
 			foreach (var g in s_objects.ToArray()) if ((object)g.transform.m_parent == null) g.DestroyNow();
 			s_objects.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_pendingDestroy.Clear();
 			Exceptions.Clear();
 			SceneManagement.SceneManager.ResetState();
-			PlayerPrefs.ResetState();
 			Resources.ResetState();
 			Input.ResetState();
 			Application.ResetState();
@@ -153,14 +152,10 @@ namespace UnityEngine
 		static int s_frame;
 		public static float time => s_time;
 		public static float deltaTime => s_delta;
-		public static float unscaledTime => s_unscaled;
 		public static float unscaledDeltaTime => s_unscaledDelta;
 		public static float realtimeSinceStartup => s_unscaled;
-		public static float timeSinceLevelLoad => s_time - s_levelLoad;
 		public static int frameCount => s_frame;
 		public static float timeScale { get; set; } = 1f;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedTime => s_time;
 		static float s_levelLoad;
 		internal static void Advance(float step)
 		{

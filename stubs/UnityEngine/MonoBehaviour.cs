@@ -35,8 +35,6 @@ namespace UnityEngine
 			if (m_awoken) Messages.Send(this, "OnDestroy");
 		}
 
-		public bool useGUILayout { get; set; } = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (routine == null) throw new NullReferenceException("routine is null");
@@ -67,10 +65,6 @@ namespace UnityEngine
 		}
 		public void CancelInvoke() { EngineLoop.s_invokes.RemoveAll(e => e.owner == (object)this); }
 		public void CancelInvoke(string methodName) { EngineLoop.s_invokes.RemoveAll(e => e.owner == (object)this && e.method == methodName); }
-		public bool IsInvoking() => EngineLoop.s_invokes.Exists(e => e.owner == (object)this);
-		public bool IsInvoking(string methodName) => EngineLoop.s_invokes.Exists(e => e.owner == (object)this && e.method == methodName);
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object
@@ -82,12 +76,6 @@ namespace UnityEngine
 			Messages.Send(so, "Awake");
 			Messages.Send(so, "OnEnable");
 			return so;
-		}
-		public static ScriptableObject CreateInstance(string className)
-		{
-			foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
-				foreach (var t in a.GetTypes()) if (t.Name == className && typeof(ScriptableObject).IsAssignableFrom(t)) return CreateInstance(t);
-			return null;
 		}
 	}
 
@@ -150,24 +138,6 @@ namespace UnityEngine
 		public bool MoveNext() => keepWaiting;
 		public virtual void Reset() { }
 	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> m_pred;
-		public WaitUntil(Func<bool> predicate) { m_pred = predicate; }
-		public override bool keepWaiting => !m_pred();
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> m_pred;
-		public WaitWhile(Func<bool> predicate) { m_pred = predicate; }
-		public override bool keepWaiting => m_pred();
-	}
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float m_until;
-		public WaitForSecondsRealtime(float time) { m_until = Time.realtimeSinceStartup + time; }
-		public override bool keepWaiting => Time.realtimeSinceStartup < m_until;
-	}
 
 	public class AsyncOperation : YieldInstruction
 	{
@@ -175,7 +145,6 @@ namespace UnityEngine
 		internal float m_progress;
 		public bool isDone => m_done;
 		public float progress => m_done ? 1f : m_progress;
-		public int priority { get; set; }
 		public bool allowSceneActivation { get; set; } = true;
 		internal void Finish() { m_progress = 1f; m_done = true; }
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Debug, Application, Screen, Input, SystemInfo, PlayerPrefs, device (AndroidJava*) and settings.
+// Stand-in for the Unity engine (UnityEngine): Debug, Application, Screen, Input, SystemInfo, device (AndroidJava*) and settings.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,25 +10,16 @@ namespace UnityEngine
 	{
 		public UnityException() { }
 		public UnityException(string message) : base(message) { }
-		public UnityException(string message, Exception inner) : base(message, inner) { }
 	}
 
 	public static class Debug
 	{
 		public static bool isDebugBuild => true;
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Console.WriteLine(message); }
-		public static void LogFormat(string format, params object[] args) { Console.WriteLine(format, args); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogWarning(object message, Object context) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) { Console.Error.WriteLine("Error: " + message); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogException(Exception e) { Console.Error.WriteLine("Exception: " + e); }
-		public static void LogException(Exception e, Object context) { LogException(e); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void Break() { }
 	}
 
 	/// <summary>
@@ -73,17 +64,13 @@ namespace UnityEngine
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static bool isEditor => false;
 		public static bool isPlaying => true;
-		public static bool isMobilePlatform => true;
 		public static bool isShowingSplashScreen => false;
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 		public static string bundleIdentifier => PlayerSettings.applicationIdentifier;
-		public static string identifier => PlayerSettings.applicationIdentifier;
 		public static string version => PlayerSettings.bundleVersion;
-		public static string productName => PlayerSettings.applicationIdentifier;
 		public static SystemLanguage systemLanguage => PlayerSettings.systemLanguage;
 		public static NetworkReachability internetReachability => PlayerSettings.internetReachability;
 		public static int targetFrameRate { get => s_targetFrameRate; set => s_targetFrameRate = value; }
-		public static bool runInBackground { get; set; }
 		public static string persistentDataPath => Dir(EngineLoop.DataRoot);
 		public static string temporaryCachePath => Dir(Path.Combine(EngineLoop.DataRoot, "cache"));
 		public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
@@ -104,10 +91,7 @@ namespace UnityEngine
 	{
 		public static int width { get; private set; } = 720;
 		public static int height { get; private set; } = 1280;
-		public static float dpi => 320f;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static bool fullScreen { get; set; } = true;
-		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
 	public static class SleepTimeout
@@ -124,7 +108,6 @@ namespace UnityEngine
 	public static class QualitySettings
 	{
 		public static int vSyncCount { get; set; } = 1;
-		public static int antiAliasing { get; set; }
 	}
 
 	public static class SystemInfo
@@ -141,7 +124,6 @@ namespace UnityEngine
 				return File.ReadAllText(f).Trim();
 			}
 		}
-		public static int systemMemorySize => 4096;
 	}
 
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -149,9 +131,7 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
 		public TouchPhase phase { get; set; }
-		public int tapCount { get; set; }
 	}
 	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Home = 278, Menu = 319, Mouse0 = 323 }
 
@@ -162,14 +142,7 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> s_keys = new HashSet<KeyCode>();
 		public static Touch[] touches => (Touch[])s_touches.Clone();
 		public static int touchCount => s_touches.Length;
-		public static Touch GetTouch(int i) => s_touches[i];
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static Vector3 mousePosition => s_touches.Length > 0 ? (Vector3)s_touches[0].position : Vector3.zero;
-		public static bool GetMouseButton(int button) => button == 0 && s_touches.Length > 0;
 		public static bool GetKey(KeyCode key) => s_keys.Contains(key);
-		public static bool GetKeyDown(KeyCode key) => s_keys.Contains(key);
-		public static void SetTouches(params Touch[] t) { s_touches = t ?? new Touch[0]; }
-		public static void SetKey(KeyCode key, bool down) { if (down) s_keys.Add(key); else s_keys.Remove(key); }
 		internal static void ResetState() { s_touches = new Touch[0]; s_keys.Clear(); }
 	}
 
@@ -179,10 +152,8 @@ namespace UnityEngine
 		bool m_active = true;
 		public string text { get; set; }
 		public bool done { get; private set; }
-		public bool wasCanceled { get; private set; }
 		public bool active { get => m_active; set { m_active = value; if (!value) done = true; } }
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type) => new TouchScreenKeyboard { text = text ?? "" };
-		public static TouchScreenKeyboard Open(string text) => Open(text, TouchScreenKeyboardType.Default);
 	}
 
 	public sealed class CrashReport
@@ -192,39 +163,6 @@ namespace UnityEngine
 		public static CrashReport[] reports => new CrashReport[0];
 		public static CrashReport lastReport => null;
 		public static void RemoveAll() { }
-	}
-
-	/// <summary>PlayerPrefs kept in memory and written to DataRoot/PlayerPrefs.json on every change.</summary>
-	public static class PlayerPrefs
-	{
-		static Dictionary<string, string> s_prefs;
-		static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
-		static Dictionary<string, string> Prefs
-		{
-			get
-			{
-				if (s_prefs == null)
-				{
-					s_prefs = new Dictionary<string, string>();
-					try { if (File.Exists(FilePath)) s_prefs = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) ?? s_prefs; }
-					catch (Exception e) { Debug.LogWarning("PlayerPrefs file unreadable: " + e.Message); }
-				}
-				return s_prefs;
-			}
-		}
-		static void Set(string key, string v) { Prefs[key] = v; Save(); }
-		static string Get(string key, char kind) => Prefs.TryGetValue(key, out string v) && v.Length > 1 && v[0] == kind ? v.Substring(2) : null;
-		public static void SetInt(string key, int value) { Set(key, "i:" + value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
-		public static void SetString(string key, string value) { Set(key, "s:" + value); }
-		public static int GetInt(string key, int defaultValue = 0) { string v = Get(key, 'i'); return v != null ? int.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { string v = Get(key, 'f'); return v != null ? float.Parse(v, System.Globalization.CultureInfo.InvariantCulture) : defaultValue; }
-		public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
-		public static bool HasKey(string key) => Prefs.ContainsKey(key);
-		public static void DeleteKey(string key) { if (Prefs.Remove(key)) Save(); }
-		public static void DeleteAll() { Prefs.Clear(); Save(); }
-		public static void Save() { File.WriteAllText(FilePath, JsonSerializer.Serialize(Prefs)); }
-		internal static void ResetState() { s_prefs = new Dictionary<string, string>(); }
 	}
 
 	/// <summary>
@@ -241,7 +179,6 @@ namespace UnityEngine
 		public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
 		public ReturnType Call<ReturnType>(string methodName, params object[] args) => (ReturnType)Convert(Invoke(methodName, args), typeof(ReturnType));
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => (ReturnType)Convert(Invoke(methodName, args), typeof(ReturnType));
-		public void CallStatic(string methodName, params object[] args) { Invoke(methodName, args); }
 		public FieldType Get<FieldType>(string fieldName) => (FieldType)Convert(Field(fieldName), typeof(FieldType));
 		public FieldType GetStatic<FieldType>(string fieldName) => (FieldType)Convert(Field(fieldName), typeof(FieldType));
 		public void Dispose() { }

@@ -14,15 +14,12 @@ namespace UnityEngine
 			if (!s_shaders.TryGetValue(name, out Shader s)) s_shaders[name] = s = new Shader { name = name };
 			return s;
 		}
-		public static int PropertyToID(string name) => name.GetHashCode();
-		public int renderQueue { get; set; } = 2000;
 	}
 
 	public class Material : Object
 	{
 		internal Dictionary<string, object> m_props = new Dictionary<string, object>();
 		Material() { shader = Shader.Find("Standard"); }
-		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
 		public Material(Material source)
 		{
 			shader = source.shader; name = source.name; renderQueue = source.renderQueue;
@@ -35,23 +32,13 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset { get => Get("_MainTex_ST_Offset", Vector2.zero); set => m_props["_MainTex_ST_Offset"] = value; }
 		public Vector2 mainTextureScale { get => Get("_MainTex_ST_Scale", Vector2.one); set => m_props["_MainTex_ST_Scale"] = value; }
 		T Get<T>(string key, T def) => m_props.TryGetValue(key, out object v) && v is T t ? t : def;
-		public bool HasProperty(string name) => m_props.ContainsKey(name);
 		public void SetFloat(string name, float value) { m_props[name] = value; }
 		public float GetFloat(string name) => Get(name, 0f);
-		public void SetInt(string name, int value) { m_props[name] = (float)value; }
-		public int GetInt(string name) => (int)Get(name, 0f);
 		public void SetColor(string name, Color value) { m_props[name] = value; }
 		public Color GetColor(string name) => Get(name, Color.white);
-		public void SetVector(string name, Vector4 value) { m_props[name] = value; }
-		public Vector4 GetVector(string name) => Get(name, Vector4.zero);
 		public void SetTexture(string name, Texture value) { m_props[name] = value; }
 		public Texture GetTexture(string name) => Get<Texture>(name, null);
-		public void CopyPropertiesFromMaterial(Material m) { m_props = new Dictionary<string, object>(m.m_props); }
 	}
-
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp }
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
 	public class Texture : Object
 	{
@@ -59,25 +46,12 @@ namespace UnityEngine
 		protected Texture() { }
 		public virtual int width { get => m_width; set => m_width = value; }
 		public virtual int height { get => m_height; set => m_height = value; }
-		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-		public TextureWrapMode wrapMode { get; set; }
 	}
 
 	public class Texture2D : Texture
 	{
-		Color32[] m_pixels;
 		Texture2D() { }
 		public Texture2D(int width, int height) { m_width = width; m_height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
-		public TextureFormat format { get; } = TextureFormat.RGBA32;
-		Color32[] Pixels => m_pixels ?? (m_pixels = new Color32[m_width * m_height]);
-		public Color GetPixel(int x, int y) => Pixels[Mathf.Clamp(y, 0, m_height - 1) * m_width + Mathf.Clamp(x, 0, m_width - 1)];
-		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < m_width && y < m_height) Pixels[y * m_width + x] = c; }
-		public Color32[] GetPixels32() => (Color32[])Pixels.Clone();
-		public void SetPixels32(Color32[] colors) { m_pixels = (Color32[])colors.Clone(); }
-		public void Apply() { }
-		public bool Resize(int width, int height) { m_width = width; m_height = height; m_pixels = null; return true; }
-		public static Texture2D whiteTexture => new Texture2D(4, 4);
 	}
 
 	public class RenderTexture : Texture
@@ -85,11 +59,6 @@ namespace UnityEngine
 		public RenderTexture(int width, int height, int depth) { m_width = width; m_height = height; this.depth = depth; }
 		public int depth { get; set; }
 		public bool enableRandomWrite { get; set; }
-		public bool IsCreated() => created;
-		bool created;
-		public bool Create() { created = true; return true; }
-		public void Release() { created = false; }
-		public static RenderTexture active { get; set; }
 	}
 
 	public class Sprite : Object
@@ -97,23 +66,12 @@ namespace UnityEngine
 		Sprite() { texture = new Texture2D(32, 32); rect = new Rect(0f, 0f, 32f, 32f); pivot = new Vector2(16f, 16f); }
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
-		public Rect textureRect => rect;
 		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; } = 100f;
-		public Vector4 border { get; private set; }
-		public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f));
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) =>
-			new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : "" };
 	}
 
 	public class Font : Object
 	{
 		public Font() { }
-		public Font(string name) { this.name = name; }
-		public bool dynamic => true;
-		public int fontSize { get; set; } = 14;
-		public static Font CreateDynamicFontFromOSFont(string fontname, int size) => new Font(fontname) { fontSize = size };
 	}
 
 	public class Mesh : Object
@@ -125,8 +83,6 @@ namespace UnityEngine
 		public Color[] colors { get; set; } = new Color[0];
 		public int[] triangles { get; set; } = new int[0];
 		public Bounds bounds { get; set; }
-		public int vertexCount => vertices.Length;
-		public void Clear() { vertices = new Vector3[0]; normals = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; triangles = new int[0]; }
 		public void RecalculateBounds()
 		{
 			if (vertices.Length == 0) { bounds = new Bounds(); return; }
@@ -151,7 +107,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh sharedMesh { get; set; }
-		public Mesh mesh { get => sharedMesh ?? (sharedMesh = new Mesh()); set => sharedMesh = value; }
 	}
 
 	public class Renderer : Component
@@ -159,11 +114,6 @@ namespace UnityEngine
 		Material[] m_shared = new Material[0];
 		bool m_instanced;
 		public bool enabled { get; set; } = true;
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
-		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
-		public int sortingLayerID { get; set; }
-		public Bounds bounds => new Bounds(transform.position, Vector3.zero);
 		public Material sharedMaterial
 		{
 			get => m_shared.Length > 0 ? m_shared[0] : null;
@@ -193,19 +143,9 @@ namespace UnityEngine
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer
 	{
-		public Mesh sharedMesh { get; set; }
-		public Transform[] bones { get; set; } = new Transform[0];
-		public Transform rootBone { get; set; }
-	}
-	public class SpriteRenderer : Renderer
-	{
-		public Sprite sprite { get; set; }
-		public Color color { get; set; } = Color.white;
 	}
 	public class TrailRenderer : Renderer
 	{
-		public float time { get; set; } = 5f;
-		public void Clear() { }
 	}
 	public class ParticleSystemRenderer : Renderer
 	{
@@ -215,24 +155,8 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		bool m_playing = true, m_paused;
-		public bool isPlaying => m_playing && !m_paused;
-		public bool isStopped => !m_playing;
-		public bool isPaused => m_paused;
-		public bool playOnAwake { get; set; } = true;
-		public bool loop { get; set; } = true;
-		public float duration { get; set; } = 5f;
-		public int particleCount => 0;
-		public void Play() { Play(true); }
-		public void Play(bool withChildren) { m_playing = true; m_paused = false; ForChildren(withChildren, p => p.Play(false)); }
 		public void Stop() { Stop(true); }
 		public void Stop(bool withChildren) { m_playing = false; m_paused = false; ForChildren(withChildren, p => p.Stop(false)); }
-		public void Pause() { Pause(true); }
-		public void Pause(bool withChildren) { m_paused = true; ForChildren(withChildren, p => p.Pause(false)); }
-		public void Clear() { Clear(true); }
-		public void Clear(bool withChildren) { }
-		public bool IsAlive() => m_playing;
-		public bool IsAlive(bool withChildren) => m_playing;
-		public void Simulate(float t) { }
 		void ForChildren(bool withChildren, Action<ParticleSystem> act)
 		{
 			if (!withChildren) return;
@@ -243,12 +167,7 @@ namespace UnityEngine
 	public class TextMesh : Component
 	{
 		public string text { get; set; } = "";
-		public Color color { get; set; } = Color.white;
-		public int fontSize { get; set; }
-		public Font font { get; set; }
 	}
-
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	public class Camera : Behaviour
 	{
@@ -261,25 +180,17 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public static Camera[] allCameras => EngineLoop.s_objects.FindAll(g => g.activeInHierarchy).ConvertAll(g => g.GetComponent<Camera>()).FindAll(c => c != null && c.enabled).ToArray();
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
-		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
-		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public RenderTexture targetTexture { get; set; }
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public int pixelWidth => targetTexture != null ? targetTexture.width : (int)(Screen.width * rect.width);
 		public int pixelHeight => targetTexture != null ? targetTexture.height : (int)(Screen.height * rect.height);
 		public float aspect => pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight;
-		public void Render() { }
 
 		public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z);
-		public Vector3 ViewportToScreenPoint(Vector3 p) => new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z);
 		public Vector3 WorldToViewportPoint(Vector3 p)
 		{
 			Vector3 v = Quaternion.Inverse(transform.rotation) * (p - transform.position);
@@ -295,8 +206,6 @@ namespace UnityEngine
 			else { float h = p.z * Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad); v = new Vector3((p.x - 0.5f) * 2f * h * aspect, (p.y - 0.5f) * 2f * h, p.z); }
 			return transform.position + transform.rotation * v;
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p) => ViewportToScreenPoint(WorldToViewportPoint(p));
-		public Vector3 ScreenToWorldPoint(Vector3 p) => ViewportToWorldPoint(ScreenToViewportPoint(p));
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			Vector3 v = ScreenToViewportPoint(p);
@@ -311,12 +220,10 @@ namespace UnityEngine
 	{
 		public Vector2 offset { get; set; }
 		public Vector2 size { get; set; }
-		public bool isTrigger { get; set; }
 		public bool OverlapPoint(Vector2 point)
 		{
 			Vector3 l = transform.InverseTransformPoint(point);
 			return Math.Abs(l.x - offset.x) <= size.x / 2f && Math.Abs(l.y - offset.y) <= size.y / 2f && size.x > 0f && size.y > 0f;
 		}
 	}
-	public class BoxCollider2D : Collider2D { }
 }

@@ -15,13 +15,6 @@ namespace UnityEngine
 	{
 		public uint u0, u1, u2, u3;
 		public Hash128(uint u32_0, uint u32_1, uint u32_2, uint u32_3) { u0 = u32_0; u1 = u32_1; u2 = u32_2; u3 = u32_3; }
-		public bool isValid => (u0 | u1 | u2 | u3) != 0;
-		public static Hash128 Parse(string hex)
-		{
-			hex = (hex ?? "").PadRight(32, '0');
-			uint P(int i) => Convert.ToUInt32(hex.Substring(i * 8, 8), 16);
-			return new Hash128(P(0), P(1), P(2), P(3));
-		}
 		public override string ToString() => $"{u0:x8}{u1:x8}{u2:x8}{u3:x8}";
 		public static bool operator ==(Hash128 a, Hash128 b) => a.u0 == b.u0 && a.u1 == b.u1 && a.u2 == b.u2 && a.u3 == b.u3;
 		public static bool operator !=(Hash128 a, Hash128 b) => !(a == b);
@@ -32,9 +25,6 @@ namespace UnityEngine
 	public class WWWForm
 	{
 		readonly List<KeyValuePair<string, byte[]>> m_fields = new List<KeyValuePair<string, byte[]>>();
-		public void AddField(string fieldName, string value) { m_fields.Add(new KeyValuePair<string, byte[]>(fieldName, Encoding.UTF8.GetBytes(value ?? ""))); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public void AddBinaryData(string fieldName, byte[] contents) { m_fields.Add(new KeyValuePair<string, byte[]>(fieldName, contents)); }
 		public Dictionary<string, string> headers => new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } };
 		public byte[] data
 		{
@@ -55,19 +45,14 @@ namespace UnityEngine
 	public static class Caching
 	{
 		public static bool ready => true;
-		public static bool enabled { get; set; } = true;
 		public static long spaceFree => new DriveInfo(Path.GetPathRoot(Path.GetFullPath(Application.persistentDataPath))).AvailableFreeSpace;
-		public static long maximumAvailableDiskSpace { get; set; } = long.MaxValue;
-		public static int expirationDelay { get; set; } = 150 * 24 * 3600;
 		internal static string Dir => Application.Dir(Path.Combine(EngineLoop.DataRoot, "cache", "bundles"));
 		internal static string PathFor(string url, string version)
 		{
 			using (var sha = SHA1.Create())
 				return Path.Combine(Dir, Convert.ToHexString(sha.ComputeHash(Encoding.UTF8.GetBytes(url ?? ""))) + "_" + version);
 		}
-		public static bool IsVersionCached(string url, int version) => File.Exists(PathFor(url, version.ToString()));
 		public static bool IsVersionCached(string url, Hash128 hash) => File.Exists(PathFor(url, hash.ToString()));
-		public static bool CleanCache() { foreach (var f in Directory.GetFiles(Dir)) File.Delete(f); return true; }
 	}
 
 	/// <summary>An HTTP request run on a worker with HttpClient; isDone once the response (or the failure) is in.</summary>
@@ -97,18 +82,14 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) => LoadFromCacheOrDownload(url, version);
 		public static WWW LoadFromCacheOrDownload(string url, Hash128 hash) => new WWW(url, Caching.PathFor(url, hash.ToString()));
 		public static WWW LoadFromCacheOrDownload(string url, Hash128 hash, uint crc) => LoadFromCacheOrDownload(url, hash);
-		public static string EscapeURL(string s) => Uri.EscapeDataString(s ?? "");
-		public static string UnEscapeURL(string s) => Uri.UnescapeDataString(s ?? "");
 
 		public string url { get; }
 		public bool isDone => m_done;
 		public override bool keepWaiting => !m_done;
 		public float progress => m_done ? 1f : 0f;
-		public float uploadProgress => m_done ? 1f : 0f;
 		public string error => m_done ? m_error : null;
 		public byte[] bytes => m_done ? m_bytes : new byte[0];
 		public string text => m_done ? Encoding.UTF8.GetString(m_bytes) : "";
-		public int bytesDownloaded => m_done ? m_bytes.Length : 0;
 		public Dictionary<string, string> responseHeaders => m_done ? m_headers : new Dictionary<string, string>();
 		public AssetBundle assetBundle => m_done && m_error == null ? (m_bundle ?? (m_bundle = AssetBundle.FromBytes(m_bytes, url))) : null;
 
@@ -174,7 +155,6 @@ namespace UnityEngine
 	{
 		[Serializable] public class Entry { public string name; public string[] dependencies = new string[0]; }
 		[SerializeField] internal Entry[] bundles = new Entry[0];
-		public string[] GetAllAssetBundles() => Array.ConvertAll(bundles, b => b.name);
 		public string[] GetDirectDependencies(string assetBundleName) => Array.Find(bundles, b => b.name == assetBundleName)?.dependencies ?? new string[0];
 		public string[] GetAllDependencies(string assetBundleName)
 		{
@@ -189,7 +169,6 @@ namespace UnityEngine
 			}
 			return all.ToArray();
 		}
-		public Hash128 GetAssetBundleHash(string assetBundleName) => new Hash128();
 	}
 
 	/// <summary>
@@ -226,10 +205,7 @@ namespace UnityEngine
 		public static AssetBundle LoadFromMemory(byte[] binary) => FromBytes(binary, "");
 		public static AssetBundleCreateRequest LoadFromFileAsync(string path) { var r = new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) }; r.Finish(); return r; }
 		public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { var r = new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary) }; r.Finish(); return r; }
-		public static AssetBundle[] GetAllLoadedAssetBundles() => s_loaded.ToArray();
 
-		public string[] GetAllAssetNames() => new List<string>(m_entries.Keys).ToArray();
-		public bool Contains(string name) => Entry(name) != null;
 		string Entry(string name)
 		{
 			if (name == null) return null;
@@ -255,14 +231,12 @@ namespace UnityEngine
 			o.name = Path.GetFileNameWithoutExtension(name);
 			return m_loaded[key] = o;
 		}
-		public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
 		public AssetBundleRequest LoadAssetAsync(string name, Type type)
 		{
 			var o = LoadAsset(name, type);
 			var r = new AssetBundleRequest { asset = o, allAssets = new[] { o } }; r.Finish(); return r;
 		}
 		public AssetBundleRequest LoadAssetWithSubAssetsAsync(string name, Type type) => LoadAssetAsync(name, type);
-		public Object[] LoadAllAssets() => Array.ConvertAll(GetAllAssetNames(), n => LoadAsset(n, typeof(Object)));
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			if (unloadAllLoadedObjects) foreach (var o in m_loaded.Values) DestroyImmediate(o);

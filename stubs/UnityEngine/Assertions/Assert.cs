@@ -4,10 +4,7 @@ namespace UnityEngine.Assertions
 	public static class Assert
 	{
 		public static bool raiseExceptions { get; set; }
-		public static void IsFalse(bool condition) { IsFalse(condition, null); }
 		public static void IsFalse(bool condition, string message) { if (condition) Fail("Value was True", message); }
-		public static void IsTrue(bool condition) { IsTrue(condition, null); }
-		public static void IsTrue(bool condition, string message) { if (!condition) Fail("Value was False", message); }
 		static void Fail(string what, string message)
 		{
 			string text = "Assertion failed. " + what + "\n" + message;

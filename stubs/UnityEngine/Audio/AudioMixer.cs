@@ -21,8 +21,6 @@ namespace UnityEngine.Audio
 		readonly Dictionary<string, AudioMixerSnapshot> m_snapshots = new Dictionary<string, AudioMixerSnapshot>();
 		readonly Dictionary<string, float> m_params = new Dictionary<string, float>();
 		internal AudioMixerSnapshot m_current;
-		public AudioMixerGroup outputAudioMixerGroup { get; set; }
-		public AudioMixerSnapshot currentSnapshot => m_current;
 
 		public AudioMixerGroup[] FindMatchingGroups(string subPath)
 		{
@@ -42,7 +40,6 @@ namespace UnityEngine.Audio
 			if (best >= 0) m_current = snapshots[best];
 		}
 		public bool SetFloat(string name, float value) { m_params[name] = value; return true; }
-		public bool GetFloat(string name, out float value) => m_params.TryGetValue(name, out value);
 		public bool ClearFloat(string name) => m_params.Remove(name);
 	}
 }

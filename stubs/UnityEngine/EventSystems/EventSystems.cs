@@ -17,7 +17,6 @@ namespace UnityEngine.EventSystems
 		protected virtual void OnDisable() { }
 		protected virtual void OnDestroy() { }
 		public virtual bool IsActive() { return isActiveAndEnabled; }
-		public bool IsDestroyed() { return this == null; }
 	}
 
 	public interface IEventSystemHandler { }
@@ -26,7 +25,6 @@ namespace UnityEngine.EventSystems
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
 	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
 	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-	public interface IInitializePotentialDragHandler : IEventSystemHandler { void OnInitializePotentialDrag(PointerEventData eventData); }
 	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
 	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
 	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
@@ -43,23 +41,11 @@ namespace UnityEngine.EventSystems
 	{
 		readonly EventSystem m_EventSystem;
 		public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-		public bool used { get; private set; }
-		public void Use() { used = true; }
-		public void Reset() { used = false; }
-		public GameObject selectedObject
-		{
-			get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
-			set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
-		}
 	}
-
-	public enum MoveDirection { Left, Up, Right, Down, None }
 
 	public class AxisEventData : BaseEventData
 	{
-		public AxisEventData(EventSystem eventSystem) : base(eventSystem) { moveDir = MoveDirection.None; }
-		public Vector2 moveVector { get; set; }
-		public MoveDirection moveDir { get; set; }
+		public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
 	}
 
 	public class PointerEventData : BaseEventData
@@ -67,18 +53,9 @@ namespace UnityEngine.EventSystems
 		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
 
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-		public int pointerId { get; set; }
 		public InputButton button { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 delta { get; set; }
-		public Vector2 pressPosition { get; set; }
 		public Vector2 scrollDelta { get; set; }
-		public int clickCount { get; set; }
-		public bool dragging { get; set; }
-		public GameObject pointerEnter { get; set; }
-		public GameObject pointerPress { get; set; }
-		public GameObject pointerDrag { get; set; }
-		public RaycastResult pointerCurrentRaycast { get; set; }
 	}
 
 	public struct RaycastResult
@@ -89,9 +66,7 @@ namespace UnityEngine.EventSystems
 		public float distance;
 		public float index;
 		public int depth;
-		public Vector2 screenPosition;
 		public bool isValid { get { return module != null && gameObject != null; } }
-		public void Clear() { this = default(RaycastResult); }
 		public override string ToString() { return isValid ? "Name: " + gameObject + " module: " + module + " distance: " + distance : ""; }
 	}
 
@@ -123,7 +98,6 @@ namespace UnityEngine.EventSystems
 
 		public int pixelDragThreshold { get; set; } = 5;
 		public GameObject currentSelectedGameObject { get { return m_Selected; } }
-		public bool alreadySelecting { get { return m_Selecting; } }
 
 		protected override void OnEnable() { base.OnEnable(); if (!s_Systems.Contains(this)) s_Systems.Add(this); }
 		protected override void OnDisable() { s_Systems.Remove(this); base.OnDisable(); }
@@ -166,7 +140,7 @@ namespace UnityEngine.EventSystems
 
 	// Runs the callbacks of every entry whose eventID matches the event received.
 	public class EventTrigger : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler, IPointerUpHandler,
-		IPointerClickHandler, IInitializePotentialDragHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler,
+		IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler,
 		IScrollHandler, IUpdateSelectedHandler, ISelectHandler, IDeselectHandler, IMoveHandler, ISubmitHandler, ICancelHandler
 	{
 		[Serializable] public class TriggerEvent : UnityEvent<BaseEventData> { }
@@ -197,7 +171,6 @@ namespace UnityEngine.EventSystems
 		public virtual void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
 		public virtual void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
 		public virtual void OnPointerClick(PointerEventData eventData) { Execute(EventTriggerType.PointerClick, eventData); }
-		public virtual void OnInitializePotentialDrag(PointerEventData eventData) { Execute(EventTriggerType.InitializePotentialDrag, eventData); }
 		public virtual void OnBeginDrag(PointerEventData eventData) { Execute(EventTriggerType.BeginDrag, eventData); }
 		public virtual void OnDrag(PointerEventData eventData) { Execute(EventTriggerType.Drag, eventData); }
 		public virtual void OnEndDrag(PointerEventData eventData) { Execute(EventTriggerType.EndDrag, eventData); }
@@ -223,23 +196,11 @@ namespace UnityEngine.EventSystems
 			return d;
 		}
 
-		public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter(ValidateEventData<PointerEventData>(d));
-		public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit(ValidateEventData<PointerEventData>(d));
 		public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown(ValidateEventData<PointerEventData>(d));
 		public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp(ValidateEventData<PointerEventData>(d));
 		public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick(ValidateEventData<PointerEventData>(d));
-		public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag { get; } = (h, d) => h.OnInitializePotentialDrag(ValidateEventData<PointerEventData>(d));
-		public static EventFunction<IBeginDragHandler> beginDragHandler { get; } = (h, d) => h.OnBeginDrag(ValidateEventData<PointerEventData>(d));
-		public static EventFunction<IDragHandler> dragHandler { get; } = (h, d) => h.OnDrag(ValidateEventData<PointerEventData>(d));
-		public static EventFunction<IEndDragHandler> endDragHandler { get; } = (h, d) => h.OnEndDrag(ValidateEventData<PointerEventData>(d));
-		public static EventFunction<IDropHandler> dropHandler { get; } = (h, d) => h.OnDrop(ValidateEventData<PointerEventData>(d));
-		public static EventFunction<IScrollHandler> scrollHandler { get; } = (h, d) => h.OnScroll(ValidateEventData<PointerEventData>(d));
-		public static EventFunction<IUpdateSelectedHandler> updateSelectedHandler { get; } = (h, d) => h.OnUpdateSelected(d);
 		public static EventFunction<ISelectHandler> selectHandler { get; } = (h, d) => h.OnSelect(d);
 		public static EventFunction<IDeselectHandler> deselectHandler { get; } = (h, d) => h.OnDeselect(d);
-		public static EventFunction<IMoveHandler> moveHandler { get; } = (h, d) => h.OnMove(ValidateEventData<AxisEventData>(d));
-		public static EventFunction<ISubmitHandler> submitHandler { get; } = (h, d) => h.OnSubmit(d);
-		public static EventFunction<ICancelHandler> cancelHandler { get; } = (h, d) => h.OnCancel(d);
 
 		// Handlers are the target's components implementing T; a Behaviour must be active and enabled.
 		static List<T> GetHandlers<T>(GameObject target) where T : IEventSystemHandler
@@ -270,20 +231,5 @@ namespace UnityEngine.EventSystems
 		}
 
 		// Sends the event to the first object from root upwards that handles it, and returns that object.
-		public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
-		{
-			for (Transform t = root != null ? root.transform : null; t != null; t = t.parent)
-				if (Execute(t.gameObject, eventData, callbackFunction)) return t.gameObject;
-			return null;
-		}
-
-		public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler { return GetHandlers<T>(go).Count > 0; }
-
-		public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
-		{
-			for (Transform t = root != null ? root.transform : null; t != null; t = t.parent)
-				if (CanHandleEvent<T>(t.gameObject)) return t.gameObject;
-			return null;
-		}
 	}
 }

@@ -3,15 +3,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
-
 	public struct Scene
 	{
 		internal string m_name;
 		internal int m_index;
 		public string name => m_name ?? "";
-		public int buildIndex => m_index;
-		public bool IsValid() => m_name != null;
 	}
 
 	public static class SceneManager
@@ -21,10 +17,8 @@ namespace UnityEngine.SceneManagement
 		static AsyncOperation s_pendingOp;
 
 		public static Scene GetActiveScene() => s_active;
-		public static int sceneCount => 1;
 
 		public static void LoadScene(string sceneName) { s_pending = sceneName; s_pendingOp = null; }
-		public static void LoadScene(int sceneBuildIndex) { LoadScene(NameOf(sceneBuildIndex)); }
 		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			s_pending = sceneName;
@@ -32,7 +26,6 @@ namespace UnityEngine.SceneManagement
 			return s_pendingOp;
 		}
 
-		static string NameOf(int index) { int i = 0; foreach (var k in EngineLoop.SceneBuilders.Keys) if (i++ == index) return k; return index.ToString(); }
 		static int IndexOf(string name) { int i = 0; foreach (var k in EngineLoop.SceneBuilders.Keys) { if (k == name) return i; i++; } return -1; }
 
 		// Called at the start of a frame: unloads the old scene's objects, builds the new one, then OnLevelWasLoaded.

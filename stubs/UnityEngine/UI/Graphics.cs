@@ -13,8 +13,6 @@ namespace UnityEngine.UI
 		readonly List<UIVertex> m_Verts = new List<UIVertex>();
 		readonly List<int> m_Indices = new List<int>();
 
-		public int currentVertCount { get { return m_Verts.Count; } }
-		public int currentIndexCount { get { return m_Indices.Count; } }
 		public void Clear() { m_Verts.Clear(); m_Indices.Clear(); }
 		public void AddVert(UIVertex v) { m_Verts.Add(v); }
 		public void AddTriangle(int idx0, int idx1, int idx2) { m_Indices.Add(idx0); m_Indices.Add(idx1); m_Indices.Add(idx2); }
@@ -59,14 +57,11 @@ namespace UnityEngine.UI
 		public virtual Color color { get { return m_Color; } set { if (m_Color == value) return; m_Color = value; SetVerticesDirty(); } }
 		public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
 		public virtual Material material { get { return m_Material; } set { m_Material = value; } }
-		public virtual Texture mainTexture { get { return null; } }
 
 		public RectTransform rectTransform
 		{
 			get { var rt = transform as RectTransform; return rt != null ? rt : gameObject.AddComponent<RectTransform>(); }
 		}
-
-		public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
 
 		public CanvasRenderer canvasRenderer
 		{
@@ -130,7 +125,6 @@ namespace UnityEngine.UI
 
 	public abstract class MaskableGraphic : Graphic
 	{
-		public bool maskable { get; set; } = true;
 	}
 
 	public class Image : MaskableGraphic
@@ -141,15 +135,11 @@ namespace UnityEngine.UI
 		[SerializeField] Type m_Type = Type.Simple;
 		[SerializeField] float m_FillAmount = 1f;
 		[SerializeField] int m_FillOrigin;
-		[SerializeField] bool m_PreserveAspect;
 
 		public Sprite sprite { get { return m_Sprite; } set { if (m_Sprite == value) return; m_Sprite = value; SetAllDirty(); } }
 		public Type type { get { return m_Type; } set { if (m_Type == value) return; m_Type = value; SetVerticesDirty(); } }
 		public float fillAmount { get { return m_FillAmount; } set { float v = Mathf.Clamp01(value); if (m_FillAmount == v) return; m_FillAmount = v; SetVerticesDirty(); } }
 		public int fillOrigin { get { return m_FillOrigin; } set { if (m_FillOrigin == value) return; m_FillOrigin = value; SetVerticesDirty(); } }
-		public bool preserveAspect { get { return m_PreserveAspect; } set { m_PreserveAspect = value; SetVerticesDirty(); } }
-
-		public override Texture mainTexture { get { return m_Sprite != null ? m_Sprite.texture : null; } }
 
 		// Sizes the rect to the sprite's pixel size.
 		public override void SetNativeSize()
@@ -181,7 +171,6 @@ namespace UnityEngine.UI
 
 		public Texture texture { get { return m_Texture; } set { if (m_Texture == value) return; m_Texture = value; SetAllDirty(); } }
 		public Rect uvRect { get { return m_UVRect; } set { if (m_UVRect == value) return; m_UVRect = value; SetVerticesDirty(); } }
-		public override Texture mainTexture { get { return m_Texture; } }
 
 		public override void SetNativeSize()
 		{
@@ -213,7 +202,6 @@ namespace UnityEngine.UI
 		public Font font { get { return m_Font; } set { if (m_Font == value) return; m_Font = value; SetAllDirty(); } }
 		public int fontSize { get { return m_FontSize; } set { if (m_FontSize == value) return; m_FontSize = value; SetVerticesDirty(); } }
 		public float lineSpacing { get { return m_LineSpacing; } set { m_LineSpacing = value; SetVerticesDirty(); } }
-		public bool supportRichText { get { return m_RichText; } set { m_RichText = value; SetVerticesDirty(); } }
 
 		public virtual float preferredWidth
 		{

@@ -14,10 +14,6 @@ namespace UnityEngine.UI
 		ISelectHandler, IDeselectHandler
 	{
 		[SerializeField] bool m_Interactable = true;
-		[SerializeField] Graphic m_TargetGraphic;
-
-		public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
-		public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
 
 		// Turning a selected control off also drops the selection.
 		public bool interactable
@@ -37,12 +33,6 @@ namespace UnityEngine.UI
 		protected bool hasSelection { get; private set; }
 
 		public virtual bool IsInteractable() { return m_Interactable; }
-
-		public virtual void Select()
-		{
-			var es = EventSystem.current;
-			if (es != null && !es.alreadySelecting) es.SetSelectedGameObject(gameObject);
-		}
 
 		public virtual void OnPointerDown(PointerEventData eventData)
 		{
@@ -96,14 +86,6 @@ namespace UnityEngine.UI
 
 		public bool AnyTogglesOn() { return m_Toggles.Any(t => t.isOn); }
 		public IEnumerable<Toggle> ActiveToggles() { return m_Toggles.Where(t => t.isOn); }
-
-		public void SetAllTogglesOff()
-		{
-			bool old = m_AllowSwitchOff;
-			m_AllowSwitchOff = true;
-			foreach (var t in m_Toggles.ToArray()) t.isOn = false;
-			m_AllowSwitchOff = old;
-		}
 	}
 
 	public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
@@ -113,8 +95,6 @@ namespace UnityEngine.UI
 		[SerializeField] ToggleGroup m_Group;
 		[SerializeField] bool m_IsOn;
 		public ToggleEvent onValueChanged = new ToggleEvent();
-
-		public ToggleGroup group { get { return m_Group; } set { SetGroup(value, true); } }
 
 		public bool isOn { get { return m_IsOn; } set { Set(value); } }
 
@@ -177,12 +157,6 @@ namespace UnityEngine.UI
 			set { Set(value); }
 		}
 
-		public float normalizedValue
-		{
-			get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0f : Mathf.InverseLerp(m_MinValue, m_MaxValue, value); }
-			set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
-		}
-
 		protected virtual void Set(float input)
 		{
 			float v = Mathf.Clamp(input, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
@@ -230,14 +204,7 @@ namespace UnityEngine.UI
 		[SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
 		bool m_Focused;
 
-		public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; UpdateLabel(); } }
-		public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; UpdateLabel(); } }
-		public ContentType contentType { get { return m_ContentType; } set { m_ContentType = value; } }
-		public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = Math.Max(0, value); SetText(m_Text); } }
 		public OnValidateInput onValidateInput { get; set; }
-		public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
-		public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-		public bool isFocused { get { return m_Focused; } }
 
 		public string text { get { return m_Text; } set { SetText(value); } }
 
@@ -302,9 +269,6 @@ namespace UnityEngine.UI
 			[SerializeField] string m_Text;
 			[SerializeField] Sprite m_Image;
 			public OptionData() { }
-			public OptionData(string text) { m_Text = text; }
-			public OptionData(Sprite image) { m_Image = image; }
-			public OptionData(string text, Sprite image) { m_Text = text; m_Image = image; }
 			public string text { get { return m_Text; } set { m_Text = value; } }
 			public Sprite image { get { return m_Image; } set { m_Image = value; } }
 		}
@@ -314,11 +278,6 @@ namespace UnityEngine.UI
 		[SerializeField] int m_Value;
 		[SerializeField] List<OptionData> m_Options = new List<OptionData>();
 		[SerializeField] DropdownEvent m_OnValueChanged = new DropdownEvent();
-
-		public Text captionText { get { return m_CaptionText; } set { m_CaptionText = value; RefreshShownValue(); } }
-		public Image captionImage { get { return m_CaptionImage; } set { m_CaptionImage = value; RefreshShownValue(); } }
-		public List<OptionData> options { get { return m_Options; } set { m_Options = value ?? new List<OptionData>(); RefreshShownValue(); } }
-		public DropdownEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
 		public int value
 		{
@@ -340,7 +299,6 @@ namespace UnityEngine.UI
 		}
 
 		public void AddOptions(List<OptionData> options) { m_Options.AddRange(options); RefreshShownValue(); }
-		public void AddOptions(List<string> options) { foreach (var s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
 		public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
 
 		protected override void Start() { base.Start(); RefreshShownValue(); }

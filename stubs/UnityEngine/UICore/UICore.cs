@@ -79,7 +79,6 @@ namespace UnityEngine
 		public Vector3 normal;
 		public Color32 color;
 		public Vector2 uv0;
-		public Vector2 uv1;
 		public Vector4 tangent;
 
 		public static UIVertex simpleVert
