@@ -2114,8 +2114,9 @@ public class cUniformEdit : cMonoBehaviourEx
     {
         cSystem.SceneCtrl.Scene.InvisibleConnect();
 
-        // The edited instance itself becomes the global data once the server reports success.
-        cGlobalData.userUniform = m_EditStatus;
+        // A copy of the edited uniform becomes the global data once the server reports success,
+        // so later edits stay off it until they are saved.
+        cGlobalData.userUniform = m_EditStatus.Clone();
 
         cPopup popup = cSystem.SceneCtrl.Scene.CreateGeneralPurposePopup();
 

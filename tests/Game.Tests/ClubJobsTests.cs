@@ -150,7 +150,8 @@ namespace Game.Tests
 		}
 
 		// Job 21 (uniform editor): the Lobby's UniformGet reply becomes the user's uniform; the editor changes a copy, and
-		// once UniformEdit is accepted the edited uniform becomes the user's and a "saved" popup opens.
+		// once UniformEdit is accepted the edited uniform becomes the user's and a "saved" popup opens; a later edit whose
+		// save is refused leaves the user's uniform as saved.
 		[Fact]
 		public void UniformFromTheServerIsEditedAndSaved()
 		{
@@ -180,6 +181,13 @@ namespace Game.Tests
 				Assert.Equal(2, cGlobalData.userUniform.uniformLineType);
 				Assert.True(Sent(server, "/v1/uniform_edit", "\"headlogo\":\"T\""));
 				Assert.True(Sent(server, "/v1/uniform_edit", "\"FF0000\",\"00FF00\""));
+
+				server.Replies["/v1/uniform_edit"] = "{\"error\":{\"title\":\"エラー\",\"message\":\"NG\",\"code\":500}}";
+				EngineLoop.SceneBuilders["Transition"] = () => new GameObject("SceneTransition").AddComponent<cSceneTransition>();
+				edit.OnEndEditLogoName("Z");
+				edit.SaveEdit();
+				Assert.True(LocalGameServer.Wait(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Maintenance"));
+				Assert.Equal("T", cGlobalData.userUniform.headLogo);	// the refused edit is not the user's
 				loaded.SetValue(null, false);
 			}
 		}
