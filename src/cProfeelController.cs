@@ -313,7 +313,7 @@ public class cProfeelController : cMonoBehaviourEx
 			isMyData = true;
 			if (m_ItemText != null)
 			{
-				m_ItemText[0].text = "000-000-000";
+				m_ItemText[0].text = cGlobalData.userId.ToString("000-000-000");
 				m_ItemText[1].text = cGlobalData.playerteamname;
 				m_ItemText[2].text = cSystem.PrefMgr.UserData.Uname;
 				m_ItemText[3].text = cGlobalData.userComment;

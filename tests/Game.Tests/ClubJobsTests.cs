@@ -222,7 +222,8 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 23 (profile): a typed comment passes the server's word check, is shown and kept, then saved with UserEdit.
+		// Job 23 (profile): the own profile shows the user's friend code; a typed comment passes the server's word check,
+		// is shown and kept, then saved with UserEdit.
 		[Fact]
 		public void ProfileCommentIsCheckedThenSaved()
 		{
@@ -237,6 +238,10 @@ namespace Game.Tests
 				for (int i = 0; i < texts.Length; i++) texts[i] = new GameObject("Item" + i).AddComponent<Text>();
 				LocalGameServer.Set(profile, "profeelFsm", fsm);
 				LocalGameServer.Set(profile, "m_ItemText", texts);
+				cGlobalData.userId = 123456789;
+				cGlobalData.profeelMode = 0;
+				profile.Init();
+				Assert.Equal("123-456-789", texts[0].text);
 
 				profile.OnGotoComment();
 				var keyboard = (TouchScreenKeyboard)typeof(cProfeelController).GetField("m_Keyboard", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(profile);
