@@ -311,8 +311,13 @@ public class cNewsController : cActor {
 	public void OnClickBannar(cServerConnectManager.cReceiveNewsList.cResultInfo.cBannarInfo bannarinfo) {
 		switch(bannarinfo.url) {
 			case "Lobby"://ホーム
+				GameObject.Find("SceneLobby").GetComponent<cSceneLobby>().OnGotoHome();
+				break;
 			case "Present"://プレゼント
+				cSystem.SceneCtrl.LoadScene("Present", true);
+				break;
 			case "Gacha"://ガチャ
+				GameObject.Find("SceneLobby").GetComponent<cSceneLobby>().OnGotoGacha();
 				break;
 		}
 	}

@@ -13,7 +13,7 @@ namespace Game.Tests
 		}
 
 		// Job 30 (news): the list shows the New mark on an unread item; opening it asks the server to mark it read,
-		// and the next list, now read, shows the item without the mark.
+		// and the next list, now read, shows the item without the mark. A tapped "Gacha" banner sends the Lobby to its Gacha screen.
 		[Fact]
 		public void OpeningNewsMarksItRead()
 		{
@@ -21,7 +21,9 @@ namespace Game.Tests
 			{
 				server.Replies["/v1/information_list"] = "{\"results\":{\"news\":[{\"id\":9,\"type\":2,\"title\":\"お知らせ\",\"url\":\"\",\"new_flag\":1,\"opened_flag\":0}]}}";
 				server.Replies["/v1/information_open"] = "{\"results\":{}}";
-				server.Boot<cSceneMenu>("Lobby");	// the Lobby scene's root, cut down
+				server.Replies["/v1/uniform_get"] = "{}";
+				var lobby = LocalGameServer.Graph(server.Boot<cSceneLobby>("Lobby"), "GOTO");
+				lobby.FsmVariables.Add(new HutongGames.PlayMaker.FsmInt { Name = "AllocationSwitcher" });
 				var news = new GameObject("News").AddComponent<cNewsController>();
 				var contents = new GameObject("Contents");
 				var template = new GameObject("Item").AddComponent<cNewsListItem>();
@@ -49,6 +51,10 @@ namespace Game.Tests
 				Assert.True(LocalGameServer.Wait(() => fsm.ActiveStateName == "TRANSITION"));
 				Assert.Equal(1, contents.transform.childCount);
 				Assert.False(contents.transform.GetChild(0).GetComponent<cNewsListItem>().newObj.activeSelf);
+
+				news.OnClickBannar(LitJson.JsonMapper.ToObject<cServerConnectManager.cReceiveNewsList.cResultInfo.cBannarInfo>("{\"url\":\"Gacha\"}"));
+				Assert.Equal("GOTO", lobby.ActiveStateName);
+				Assert.Equal(2, lobby.FsmVariables.GetFsmInt("AllocationSwitcher").Value);
 			}
 		}
 
