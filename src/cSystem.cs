@@ -484,6 +484,9 @@ public class cSystem : cMonoBehaviourEx
     /// </summary>
     private void DebugStart()
     {
+#if UNITY_EDITOR || DEVELOPMENT_BUILD
+        DebugMgr        = AttachManager(DebugMgr        , cDebugManager.Instance);
+#endif
     }
 
 
