@@ -1,6 +1,8 @@
 // Stand-in for the game's server, which is not rebuilt: an HTTP listener on this machine that answers the
-// domain list (the reply every other request of the game waits for) and the replies its user puts in Replies;
-// any other path gets 404. It keeps each request's path and body.
+// domain list (the reply every other request of the game waits for) and the replies its user puts in Replies
+// (text, sent as UTF-8) or BinaryReplies (bytes sent as they are: the resource list, asset bundles and master
+// files), keyed by the request's path (e.g. /res/...); text wins over bytes, any other path gets 404.
+// It keeps each request's path and body.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,6 +15,7 @@ namespace GameServerStandIn
 	{
 		readonly HttpListener m_listener = new HttpListener();
 		public readonly Dictionary<string, string> Replies = new Dictionary<string, string>();
+		public readonly Dictionary<string, byte[]> BinaryReplies = new Dictionary<string, byte[]>();
 		public readonly List<string> Requests = new List<string>();	// "path body", in arrival order
 		public readonly string Url;
 
@@ -36,9 +39,11 @@ namespace GameServerStandIn
 			string body = new StreamReader(c.Request.InputStream).ReadToEnd();
 			string path = c.Request.Url.AbsolutePath, reply;
 			lock (Requests) { Requests.Add(path + " " + body); }
+			byte[] bytes;
 			lock (Replies) { Replies.TryGetValue(path, out reply); }
-			byte[] bytes = Encoding.UTF8.GetBytes(reply ?? "");
-			c.Response.StatusCode = reply == null ? 404 : 200;
+			lock (BinaryReplies) { BinaryReplies.TryGetValue(path, out bytes); }
+			c.Response.StatusCode = reply == null && bytes == null ? 404 : 200;
+			if (reply != null || bytes == null) bytes = Encoding.UTF8.GetBytes(reply ?? "");
 			c.Response.OutputStream.Write(bytes, 0, bytes.Length);
 			c.Response.Close();
 		}
