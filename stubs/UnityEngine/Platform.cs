@@ -167,14 +167,15 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Stand-in of the Android device's Java side: answers the calls the game makes (UnityPlayer.currentActivity, package
-	/// manager and package info from PlayerSettings, Build.VERSION.SDK_INT, intents, local notifications) and records calls.
+	/// manager and package info from PlayerSettings, Build.VERSION.SDK_INT, intents, local notifications,
+	/// StatFs free space from the real drive of the path) and records calls.
 	/// </summary>
 	public class AndroidJavaObject : IDisposable
 	{
 		public static readonly List<string> CallLog = new List<string>();
 		internal readonly string m_class;
 		internal readonly Dictionary<string, object> m_fields = new Dictionary<string, object>();
-		public AndroidJavaObject(string className, params object[] args) { m_class = className; }
+		public AndroidJavaObject(string className, params object[] args) { m_class = className; m_fields["args"] = args; }
 
 		public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
 		public ReturnType Call<ReturnType>(string methodName, params object[] args) => (ReturnType)Convert(Invoke(methodName, args), typeof(ReturnType));
@@ -220,6 +221,8 @@ namespace UnityEngine
 				case "android.content.pm.PackageManager.getLaunchIntentForPackage": return null;
 				case "android.content.Intent.setAction": m_fields["action"] = args[0]; return this;
 				case "android.content.Intent.setData": m_fields["data"] = args[0]; return this;
+				case "android.os.StatFs.getAvailableBlocks": return (int)Math.Min(int.MaxValue, new DriveInfo((string)((object[])m_fields["args"])[0]).AvailableFreeSpace / 4096);
+				case "android.os.StatFs.getBlockSize": return 4096;
 				case "android.net.Uri.parse": var u = new AndroidJavaObject("android.net.Uri"); u.m_fields["uri"] = args[0]; return u;
 			}
 			return null;
