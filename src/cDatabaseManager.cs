@@ -373,7 +373,9 @@ public sealed class cDatabaseManager : cSingleton<cDatabaseManager>
 	private cMasterRarityInfoDic m_Rarity = new cMasterRarityInfoDic();
 
 	//! 各データの初期化進行状況
-	private Dictionary<eMasterList, float> m_InitProgress = new Dictionary<eMasterList, float>();
+	// Every master has its entry from the start: the loaders run at once on worker threads, so
+	// they only change values and never add keys side by side.
+	private Dictionary<eMasterList, float> m_InitProgress = System.Enum.GetValues(typeof(eMasterList)).Cast<eMasterList>().ToDictionary(elem => elem, elem => 0.0f);
 
 	//! アセットバンドルの情報格納辞書 file_name, AssetBundleInfo
 	private Dictionary<string, cAssetBundleDataInfo> m_AssetBundleInfo = new Dictionary<string, cAssetBundleDataInfo>();
@@ -396,9 +398,9 @@ public sealed class cDatabaseManager : cSingleton<cDatabaseManager>
 			{
 				return 0.0f;
 			}
-			// Returns 0 until every master has registered an entry, so the bar never shows a
-			// partial average over only the masters that have started. The value is the mean of
-			// all masters; with 9 masters, 8 done and one at 0.5 it gives (8 + 0.5) / 9 ≈ 0.94.
+			// Every master has an entry from the start, so this check does not return early. The
+			// value is the mean of all masters, those not started counting 0; with 9 masters, 8
+			// done and one at 0.5 it gives (8 + 0.5) / 9 ≈ 0.94.
 			if (this.m_InitProgress.Count < System.Enum.GetNames(typeof(eMasterList)).Length)
 			{
 				return 0.0f;
@@ -706,9 +708,8 @@ public sealed class cDatabaseManager : cSingleton<cDatabaseManager>
 	/// <returns>コルーチン用IEnumerator</returns>
 	private IEnumerator InitDatabase(cServerConnectManager.cMasterRarityInfo data, eMasterList define)
 	{
-		// A null data exits here before progress is registered, so Rarity never enters
-		// m_InitProgress and InitProgress stays at 0 until it does. The null check further down is
-		// therefore never reached.
+		// A null data exits here before progress is reset, so Rarity keeps its earlier value (0
+		// at first). The null check further down is therefore never reached.
 		if (data == null)
 		{
 			yield break;

@@ -167,6 +167,7 @@ public sealed class cSceneTitle : cScene
         tenmetuAlpha = 0.0f;
         bufftext = "";
         m_AssetBundleManifestDownload = false;
+        m_MasterFilenameSetting = Resources.Load<cExcelData_MasterFileName>("Settings/MasterFileName");
         SetAppVersitonText(cSystem.ApplicationVersion);
         InitTitle();
         nowteamSetFlg = false;

@@ -1,27 +1,64 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
 using HutongGames.PlayMaker;
+using LitJson;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using Manifest = cDatabaseManager.cAssetBundleManifestInfo;
 
 namespace Game.Tests
 {
 	public class ServerJobsTests
 	{
-		// Job 2 (login): the Login reply's session and user id are kept in Pref and cGlobalData, and the id is shown.
+		// Job 2 (resources, masters, login): from Title's root its graph fetches the resource list (MsgPack as cIOManager
+		// writes it), downloads the two bundles and nine master files it names into the cache, keeps the manifest, loads
+		// every master, logs in (the session and user id are kept in Pref and cGlobalData, the id is shown) and goes on to Lobby.
 		[Fact]
 		public void LoginReplyStoresSessionAndUserId()
 		{
 			using (var server = new LocalGameServer())
 			{
-				server.Replies["/v1/login"] = "{\"results\":{\"user_id\":4321,\"session_id\":\"s-77\",\"tutorial_step\":2,\"school_name\":\"試験高校\",\"lv\":5,\"kp\":{\"max_kp\":10,\"last_kp\":7}}}";
+				server.Replies["/v1/login"] = "{\"results\":{\"user_id\":4321,\"session_id\":\"s-77\",\"tutorial_step\":24,\"school_name\":\"試験高校\",\"lv\":5,\"kp\":{\"max_kp\":10,\"last_kp\":7}}}";
 				var title = server.Boot<cSceneTitle>("Title");
 				var id = new GameObject("Id").AddComponent<Text>();
 				LocalGameServer.Set(title, "playerIdText", id);
+				EngineLoop.SceneBuilders["Transition"] = () => new GameObject("SceneTransition").AddComponent<cSceneTransition>();
+				var files = new Dictionary<string, byte[]> { { "ui.unity3d", new byte[] { 1, 2, 3 } }, { "bg.unity3d", new byte[] { 4, 5 } },
+					{ "Machine.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterMachineList>("{\"results\":{\"machines\":[{\"machine_id\":3,\"name\":\"打撃マシン\"}]}}")) },
+					{ "Mission.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMissionList>("{\"results\":{\"missions\":[{\"id\":2,\"name\":\"十勝\"}]}}")) },
+					{ "Help.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveHelpList>("{\"results\":{\"help_groups\":[{\"group_title\":\"基本\"}]}}")) },
+					{ "Item.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterItemList>("{\"results\":{\"items\":[{\"id\":5,\"name\":\"スポドリ\"}]}}")) },
+					{ "Skill.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterSkillList>("{\"results\":{\"skills\":[{\"id\":1}]}}")) },
+					{ "Finisher.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterFinisherList>("{\"results\":{\"finishers\":[{\"id\":1}]}}")) },
+					{ "Const.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterConstList>("{\"results\":{\"ad_no\":2}}")) },
+					{ "Levelmap.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterLevelMapList>("{\"results\":{\"levelmaps\":{\"ballplayer\":[{\"rare\":\"N\",\"lv\":1}],\"manager\":[]}}}")) },
+					{ "Rarity.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterRarityList>("{\"results\":{\"rarities\":{\"ballplayer\":[{\"rare\":\"N\",\"maxlv\":30}],\"manager\":[]}}}")) } };
+				var list = new Manifest(files.Select(f => new cDatabaseManager.cAssetBundleDataInfo(default(Hash128), 0, f.Key, Convert.ToHexStringLower(SHA256.HashData(f.Value)), f.Value.Length, false)).ToArray(),
+					1, files.Keys.ToArray(), new Manifest.cSceneInfo[0], Manifest.eCompressionType.None, Manifest.eCheckSumType.SHA256);
+				server.BinaryReplies["/res/0/Android/manifest.bytes"] = Written(list);
+				foreach (var f in files) server.BinaryReplies["/res/0/Android/" + f.Key] = f.Value;
+				var fsm = title.gameObject.AddComponent<PlayMakerFSM>();
+				string[] chain = { "OnAssetBundleDownload", "OnResourceDownload", "OnMasterLoad", "OnLogin", "GotoNextScene" };
+				foreach (string state in chain) fsm.Fsm.AddState(state, new CallState());
+				for (int i = 0; i + 1 < chain.Length; i++) fsm.Fsm.AddTransition(chain[i], chain[i] == "OnLogin" ? "SWITCH_1" : "TRANSITION", chain[i + 1]);
+				string cache = cSystem.IOMgr.GetDirectory(cIOManager.eDirectory.Cache);
 
-				title.LoginConnectStart();
+				fsm.Fsm.Start(chain[0]);
 
-				Assert.True(LocalGameServer.Wait(() => id.text != ""));
+				Assert.True(LocalGameServer.Wait(() => SceneManager.GetActiveScene().name == "Lobby"));
+				Assert.Equal(new byte[] { 4, 5 }, File.ReadAllBytes(cache + "bg.unity3d"));
+				Manifest kept = cSystem.IOMgr.Read<Manifest>(cache + "manifest.bytes", true);
+				Assert.True(kept.IsDownloaded);
+				Assert.Equal(files.Keys, kept.DownloadList);
+				Assert.Equal("打撃マシン", cSystem.DatabaseMgr.GetMachine(3).name);
+				Assert.Equal("十勝", cSystem.DatabaseMgr.GetMission(2).name);
+				Assert.Equal(30, cSystem.DatabaseMgr.GetRarity("N", 0).maxlv);
+				Assert.Equal(2, cSystem.DatabaseMgr.GetConstValue().ad_no);
 				Assert.Equal("s-77", cSystem.PrefMgr.UserData.SessionID);
 				Assert.Equal(4321, cSystem.PrefMgr.SaveData.UserID);
 				Assert.Equal("s-77", cGlobalData.sessionId);
@@ -29,6 +66,20 @@ namespace Game.Tests
 				Assert.Equal("playerID:4321", id.text);
 				Assert.Contains(server.Requests, r => r.StartsWith("/v1/login {"));
 			}
+		}
+
+		// A state of Title's graph: it calls the scene's method of the state's name (a coroutine one is started).
+		sealed class CallState : FsmStateAction
+		{
+			public override void OnEnter() { Fsm.GameObject.SendMessage(State.Name); Finish(); }
+		}
+
+		// The bytes of a reply or file as the game writes them (cIOManager: MsgPack, compressed, encrypted).
+		static byte[] Written<T>(T data)
+		{
+			string path = Path.Combine(EngineLoop.DataRoot, "written.bytes");
+			cSystem.IOMgr.Write(path, data, true);
+			return File.ReadAllBytes(path);
 		}
 
 		// Job 29 (missions): with no mission master yet, the list comes first, then the user's progress fills the menus.
