@@ -13,6 +13,7 @@ using UnityEngine.SceneManagement;
 internal static class Program
 {
 	private const int MAX_FRAMES = 1200;	// frame limit
+	private const int FRAME_MS = 1000 / 30;	// the player's pace: the game's target frame rate (30)
 
 	private static int Main()
 	{
@@ -30,7 +31,8 @@ internal static class Program
 		using (new GameServer(domain.GetLeftPart(UriPartial.Authority), domain.AbsolutePath + "Android.json", Application.version))
 		{
 			SceneManager.LoadScene("Logo");
-			reached = EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Title", MAX_FRAMES);
+			// each frame takes real time, as on the device, so the save data read on a background thread has its time
+			reached = EngineLoop.RunUntil(() => { System.Threading.Thread.Sleep(FRAME_MS); return SceneManager.GetActiveScene().name == "Title"; }, MAX_FRAMES);
 		}
 
 		Console.WriteLine(reached ? "[start] Title reached" : "[start] Title not reached within " + MAX_FRAMES + " frames");

@@ -186,17 +186,17 @@ namespace Game.Tests
 			{
 				EngineLoop.Reset();
 				new GameObject("System").AddComponent<cSystem>();
-				Assert.True(EngineLoop.RunUntil(() => cSystem.PrefMgr.IsLoadedSaveData, 600));
+				Assert.True(LocalGameServer.Wait(() => cSystem.PrefMgr.IsLoadedSaveData));
 				string device = cSystem.PrefMgr.SaveData.DeviceID;
 				cSystem.PrefMgr.SaveData.UserID = 4321;
 				cSystem.PrefMgr.SaveData.VolumeBGM = 0.25f;
 				bool saved = false;
 				cSystem.PrefMgr.Save(() => saved = true);
-				Assert.True(EngineLoop.RunUntil(() => saved, 600));
+				Assert.True(LocalGameServer.Wait(() => saved));
 
 				EngineLoop.Reset();
 				new GameObject("System").AddComponent<cSystem>();
-				Assert.True(EngineLoop.RunUntil(() => cSystem.PrefMgr.IsLoadedSaveData, 600));
+				Assert.True(LocalGameServer.Wait(() => cSystem.PrefMgr.IsLoadedSaveData));
 				Assert.Equal(4321, cSystem.PrefMgr.SaveData.UserID);
 				Assert.Equal(device, cSystem.PrefMgr.SaveData.DeviceID);
 				Assert.Equal(0.25f, cSystem.AudioMgr.GetVolume(cAudioManager.eSoundType.BGM));

@@ -228,7 +228,7 @@ namespace Game.Tests
 		{
 			EngineLoop.Reset();
 			new GameObject("System").AddComponent<cSystem>();
-			Assert.True(EngineLoop.RunUntil(() => cSystem.PrefMgr.IsLoadedSaveData, 600));
+			Assert.True(LocalGameServer.Wait(() => cSystem.PrefMgr.IsLoadedSaveData));
 			AndroidJavaObject.CallLog.Clear();
 			cPreferenceManager.cUserDataInfo user = cSystem.PrefMgr.UserData;
 			cSystem.PrefMgr.SaveData.IsLocalNotifyByCureKp = true;
