@@ -250,6 +250,7 @@ public class cKouchousituController : cMonoBehaviourEx
 
         tateObj.SetData(this, trophyListData.results.plaque);
         ballObj.SetData(this, trophyListData.results.ball);
+        OnSetKouchouTatie(trophyListData.results.principal_status);
 
         // 表示するイベント
         myFsm.SendEvent("GOTO");

@@ -193,14 +193,15 @@ namespace Game.Tests
 		}
 
 		// Job 23 (principal's office): the TrophyList reply shows the trophies won and hides the others; tapping one
-		// opens its popup with the name and description.
+		// opens its popup with the name and description. The reply's principal_status shows the principal and his line
+		// (3), or hides both (0).
 		[Fact]
 		public void TrophyListShowsTheTrophiesWon()
 		{
 			using (var server = new LocalGameServer())
 			{
 				server.Replies["/v1/trophy_list"] = "{\"results\":{\"red_flag_status\":{\"name\":\"春\",\"status\":0},"
-					+ "\"trophie1_status\":{\"name\":\"優勝\",\"status\":3,\"description\":\"甲子園で優勝\",\"get_date\":\"1700000000\"}}}";
+					+ "\"trophie1_status\":{\"name\":\"優勝\",\"status\":3,\"description\":\"甲子園で優勝\",\"get_date\":\"1700000000\"},\"principal_status\":3}}";
 				server.Boot<cSceneFriend>("Lobby");
 				var office = new GameObject("Kouchousitu").AddComponent<cKouchousituController>();
 				var fsm = LocalGameServer.Graph(office, "GOTO");
@@ -211,6 +212,14 @@ namespace Game.Tests
 				LocalGameServer.Set(office, "trophieObj", new[] { items[2], items[3], items[4], items[5], items[6], items[7] });
 				LocalGameServer.Set(office, "tateObj", items[8]);
 				LocalGameServer.Set(office, "ballObj", items[9]);
+				var tatie = new GameObject("Tatie");
+				var serifWindow = new GameObject("SerifWindow");
+				var serif = new GameObject("Serif").AddComponent<Text>();
+				tatie.SetActive(false);
+				serifWindow.SetActive(false);
+				LocalGameServer.Set(office, "kouchouTatieObj", tatie);
+				LocalGameServer.Set(office, "serifWindowObj", serifWindow);
+				LocalGameServer.Set(office, "serifText", serif);
 				var popup = new GameObject("Popup").AddComponent<cPopupController>();
 				var title = new GameObject("Title").AddComponent<Text>();
 				var body = new GameObject("Body").AddComponent<Text>();
@@ -227,6 +236,14 @@ namespace Game.Tests
 				items[2].OnClick();
 				Assert.Equal("■優勝", title.text);
 				Assert.Equal("甲子園で優勝", body.text);
+				Assert.True(tatie.activeSelf);
+				Assert.True(serifWindow.activeSelf);
+				Assert.Equal("いいですね、いいですねぇ。\nこれぞ私の校長室！大満足な豪華さですな。", serif.text);
+
+				server.Replies["/v1/trophy_list"] = "{\"results\":{\"principal_status\":0}}";
+				office.OnConnectStart();
+				Assert.True(LocalGameServer.Wait(() => !tatie.activeSelf));
+				Assert.False(serifWindow.activeSelf);
 			}
 		}
 
