@@ -174,6 +174,7 @@ namespace UnityEngine
 	/// <summary>
 	/// A bundle is a zip of named assets: &lt;name&gt;.json is a ScriptableObject (or the AssetBundleManifest) of serialized
 	/// fields, .txt/.bytes/... a TextAsset; an asset the bundle lacks is a blank placeholder of the asked type.
+	/// An entry &lt;asset name&gt;/&lt;sub name&gt;[.ext] is a sub-asset of that asset, loaded as above and named &lt;sub name&gt;.
 	/// </summary>
 	public class AssetBundle : Object
 	{
@@ -236,7 +237,12 @@ namespace UnityEngine
 			var o = LoadAsset(name, type);
 			var r = new AssetBundleRequest { asset = o, allAssets = new[] { o } }; r.Finish(); return r;
 		}
-		public AssetBundleRequest LoadAssetWithSubAssetsAsync(string name, Type type) => LoadAssetAsync(name, type);
+		public AssetBundleRequest LoadAssetWithSubAssetsAsync(string name, Type type)
+		{
+			var all = new List<Object> { LoadAsset(name, type) };
+			foreach (var k in m_entries.Keys) if (k.StartsWith(name + "/", StringComparison.OrdinalIgnoreCase)) all.Add(LoadAsset(k, type));
+			var r = new AssetBundleRequest { asset = all[0], allAssets = all.ToArray() }; r.Finish(); return r;
+		}
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			if (unloadAllLoadedObjects) foreach (var o in m_loaded.Values) DestroyImmediate(o);
