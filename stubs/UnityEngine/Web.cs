@@ -173,7 +173,7 @@ namespace UnityEngine
 
 	/// <summary>
 	/// A bundle is a zip of named assets: &lt;name&gt;.json is a ScriptableObject (or the AssetBundleManifest) of serialized
-	/// fields, .txt/.bytes/... a TextAsset; an asset the bundle lacks is a blank placeholder of the asked type.
+	/// fields, .txt/.bytes/... a TextAsset; an asset the bundle lacks is a blank placeholder of the asked type, except a manifest, which is null.
 	/// </summary>
 	public class AssetBundle : Object
 	{
@@ -227,6 +227,7 @@ namespace UnityEngine
 				JsonUtility.FromJsonOverwrite(Encoding.UTF8.GetString(m_entries[e]), o);
 			}
 			else if (e != null && (type == typeof(TextAsset) || type == typeof(Object))) o = new TextAsset { m_bytes = m_entries[e] };
+			else if (type == typeof(AssetBundleManifest)) return null;
 			else o = Resources.Placeholder(name, type);
 			o.name = Path.GetFileNameWithoutExtension(name);
 			return m_loaded[key] = o;
