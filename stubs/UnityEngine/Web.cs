@@ -97,7 +97,8 @@ namespace UnityEngine
 		{
 			if (url != null && url.StartsWith("file://"))
 			{
-				string path = new Uri(url).LocalPath;
+				string path;
+				try { path = new Uri(url).LocalPath; } catch (UriFormatException e) { m_error = e.Message; m_done = true; return; }
 				if (File.Exists(path)) m_bytes = File.ReadAllBytes(path); else m_error = "Couldn't open file " + path;
 				m_done = true;
 				return;

@@ -68,6 +68,26 @@ namespace Game.Tests
 			}
 		}
 
+		// Job 2, a download whose bytes do not match the list's SHA256: the retry asks for "file://" before the server URL,
+		// which fails as a connection error; the asset bundle manager reports it and pauses the network for a retry.
+		[Fact]
+		public void ChecksumMismatchEndsInConnectionError()
+		{
+			using (var server = new LocalGameServer())
+			{
+				var title = server.Boot<cSceneTitle>("Title");
+				var list = new Manifest(new[] { new cDatabaseManager.cAssetBundleDataInfo(default(Hash128), 0, "Machine.bytes", Convert.ToHexStringLower(SHA256.HashData(new byte[] { 9 })), 1, false) },
+					1, new[] { "Machine.bytes" }, new Manifest.cSceneInfo[0], Manifest.eCompressionType.None, Manifest.eCheckSumType.SHA256);
+				server.BinaryReplies["/res/0/Android/manifest.bytes"] = Written(list);
+				server.BinaryReplies["/res/0/Android/Machine.bytes"] = new byte[] { 1 };
+
+				title.SendMessage("OnResourceDownload");
+
+				Assert.True(LocalGameServer.Wait(() => (bool)typeof(cConnectionManager).GetProperty("PauseNetwork").GetValue(cSystem.ConnectMgr)));
+				Assert.False(File.Exists(cSystem.IOMgr.GetDirectory(cIOManager.eDirectory.Cache) + "Machine.bytes"));
+			}
+		}
+
 		// A state of Title's graph: it calls the scene's method of the state's name (a coroutine one is started).
 		sealed class CallState : FsmStateAction
 		{
