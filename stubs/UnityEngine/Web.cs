@@ -1,11 +1,15 @@
-// Stand-in for the Unity engine (UnityEngine): WWW over HttpClient, WWWForm, Caching, Hash128 and AssetBundle (a zip of named assets).
+// Stand-in for the Unity engine (UnityEngine): WWW over HttpClient, WWWForm, Caching, Hash128 and AssetBundle (a zip of named assets:
+// <name>.json is a ScriptableObject's serialized fields, or a prefab as {"<component class>":{<its serialized fields>},...}
+// where a field holding an asset names another entry, {"name":"<entry>"}, with "type":"<class>" where the field's type is Object).
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Net.Http;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -175,6 +179,7 @@ namespace UnityEngine
 	/// A bundle is a zip of named assets: &lt;name&gt;.json is a ScriptableObject (or the AssetBundleManifest) of serialized
 	/// fields, .txt/.bytes/... a TextAsset; an asset the bundle lacks is a blank placeholder of the asked type, except a manifest, which is null.
 	/// An entry &lt;asset name&gt;/&lt;sub name&gt;[.ext] is a sub-asset of that asset, loaded as above and named &lt;sub name&gt;.
+	/// A GameObject's &lt;name&gt;.json is a prefab of components (the form is at the file's top); without one it is a blank prefab.
 	/// </summary>
 	public class AssetBundle : Object
 	{
@@ -227,11 +232,40 @@ namespace UnityEngine
 				o = type == typeof(AssetBundleManifest) ? new AssetBundleManifest() : ScriptableObject.CreateInstance(type);
 				JsonUtility.FromJsonOverwrite(Encoding.UTF8.GetString(m_entries[e]), o);
 			}
+			else if (e != null && e.EndsWith(".json", StringComparison.OrdinalIgnoreCase) && type == typeof(GameObject))
+			{
+				var g = GameObject.NewAsset(name);
+				using (var doc = JsonDocument.Parse(m_entries[e]))
+					foreach (var c in doc.RootElement.EnumerateObject())
+					{
+						var comp = g.AddComponent(Resources.FindType(c.Name));
+						JsonUtility.FromJsonOverwrite(c.Value.GetRawText(), comp);
+						Linked(c.Value, typeof(object), comp);
+					}
+				o = g;
+			}
 			else if (e != null && (type == typeof(TextAsset) || type == typeof(Object))) o = new TextAsset { m_bytes = m_entries[e] };
 			else if (type == typeof(AssetBundleManifest)) return null;
 			else o = Resources.Placeholder(name, type);
 			o.name = Path.GetFileNameWithoutExtension(name);
 			return m_loaded[key] = o;
+		}
+		// Puts into what JsonUtility has read the assets its JSON names ({"name":..., "type":...}), loaded from this bundle.
+		object Linked(JsonElement v, Type t, object current)
+		{
+			if (typeof(Object).IsAssignableFrom(t))
+				return v.ValueKind == JsonValueKind.Object && v.TryGetProperty("name", out JsonElement n)
+					? LoadAsset(n.GetString(), v.TryGetProperty("type", out JsonElement c) ? Resources.FindType(c.GetString()) : t) : current;
+			if (current is IList list && v.ValueKind == JsonValueKind.Array)
+			{
+				Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+				int i = 0;
+				foreach (var item in v.EnumerateArray()) if (i < list.Count) { list[i] = Linked(item, et, list[i]); i++; }
+			}
+			else if (current != null && v.ValueKind == JsonValueKind.Object)
+				foreach (var f in JsonUtility.SerializedFields(current.GetType()))
+					if (v.TryGetProperty(f.Name, out JsonElement fv)) f.SetValue(current, Linked(fv, f.FieldType, f.GetValue(current)));
+			return current;
 		}
 		public AssetBundleRequest LoadAssetAsync(string name, Type type)
 		{

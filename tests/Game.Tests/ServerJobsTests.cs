@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Security.Cryptography;
 using HutongGames.PlayMaker;
@@ -27,30 +28,10 @@ namespace Game.Tests
 				var title = server.Boot<cSceneTitle>("Title");
 				var id = new GameObject("Id").AddComponent<Text>();
 				LocalGameServer.Set(title, "playerIdText", id);
-				EngineLoop.SceneBuilders["Transition"] = () => new GameObject("SceneTransition").AddComponent<cSceneTransition>();
-				var files = new Dictionary<string, byte[]> { { "ui.unity3d", new byte[] { 1, 2, 3 } }, { "bg.unity3d", new byte[] { 4, 5 } },
-					{ "Machine.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterMachineList>("{\"results\":{\"machines\":[{\"machine_id\":3,\"name\":\"打撃マシン\"}]}}")) },
-					{ "Mission.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMissionList>("{\"results\":{\"missions\":[{\"id\":2,\"name\":\"十勝\"}]}}")) },
-					{ "Help.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveHelpList>("{\"results\":{\"help_groups\":[{\"group_title\":\"基本\"}]}}")) },
-					{ "Item.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterItemList>("{\"results\":{\"items\":[{\"id\":5,\"name\":\"スポドリ\"}]}}")) },
-					{ "Skill.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterSkillList>("{\"results\":{\"skills\":[{\"id\":1}]}}")) },
-					{ "Finisher.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterFinisherList>("{\"results\":{\"finishers\":[{\"id\":1}]}}")) },
-					{ "Const.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterConstList>("{\"results\":{\"ad_no\":2}}")) },
-					{ "Levelmap.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterLevelMapList>("{\"results\":{\"levelmaps\":{\"ballplayer\":[{\"rare\":\"N\",\"lv\":1}],\"manager\":[]}}}")) },
-					{ "Rarity.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterRarityList>("{\"results\":{\"rarities\":{\"ballplayer\":[{\"rare\":\"N\",\"maxlv\":30}],\"manager\":[]}}}")) } };
-				var list = new Manifest(files.Select(f => new cDatabaseManager.cAssetBundleDataInfo(default(Hash128), 0, f.Key, Convert.ToHexStringLower(SHA256.HashData(f.Value)), f.Value.Length, false)).ToArray(),
-					1, files.Keys.ToArray(), new Manifest.cSceneInfo[0], Manifest.eCompressionType.None, Manifest.eCheckSumType.SHA256);
-				server.BinaryReplies["/res/0/Android/manifest.bytes"] = Written(list);
-				foreach (var f in files) server.BinaryReplies["/res/0/Android/" + f.Key] = f.Value;
-				var fsm = title.gameObject.AddComponent<PlayMakerFSM>();
-				string[] chain = { "OnAssetBundleDownload", "OnResourceDownload", "OnMasterLoad", "OnLogin", "GotoNextScene" };
-				foreach (string state in chain) fsm.Fsm.AddState(state, new CallState());
-				for (int i = 0; i + 1 < chain.Length; i++) fsm.Fsm.AddTransition(chain[i], chain[i] == "OnLogin" ? "SWITCH_1" : "TRANSITION", chain[i + 1]);
+
+				var files = TitleToLobby(server, title, new Dictionary<string, byte[]> { { "ui.unity3d", new byte[] { 1, 2, 3 } }, { "bg.unity3d", new byte[] { 4, 5 } } });
+
 				string cache = cSystem.IOMgr.GetDirectory(cIOManager.eDirectory.Cache);
-
-				fsm.Fsm.Start(chain[0]);
-
-				Assert.True(LocalGameServer.Wait(() => SceneManager.GetActiveScene().name == "Lobby"));
 				Assert.Equal(new byte[] { 4, 5 }, File.ReadAllBytes(cache + "bg.unity3d"));
 				Manifest kept = cSystem.IOMgr.Read<Manifest>(cache + "manifest.bytes", true);
 				Assert.True(kept.IsDownloaded);
@@ -66,6 +47,44 @@ namespace Game.Tests
 				Assert.Equal("playerID:4321", id.text);
 				Assert.Contains(server.Requests, r => r.StartsWith("/v1/login {"));
 			}
+		}
+
+		// Title's graph from the resource download on: the resource list names these bundles and the nine master files, all
+		// served under <url>/res/0/Android/; it runs until Lobby is loaded. Gives what the list names.
+		static Dictionary<string, byte[]> TitleToLobby(LocalGameServer server, cSceneTitle title, Dictionary<string, byte[]> bundles)
+		{
+			EngineLoop.SceneBuilders["Transition"] = () => new GameObject("SceneTransition").AddComponent<cSceneTransition>();
+			var files = new Dictionary<string, byte[]>(bundles) {
+				{ "Machine.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterMachineList>("{\"results\":{\"machines\":[{\"machine_id\":3,\"name\":\"打撃マシン\"}]}}")) },
+				{ "Mission.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMissionList>("{\"results\":{\"missions\":[{\"id\":2,\"name\":\"十勝\"}]}}")) },
+				{ "Help.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveHelpList>("{\"results\":{\"help_groups\":[{\"group_title\":\"基本\"}]}}")) },
+				{ "Item.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterItemList>("{\"results\":{\"items\":[{\"id\":5,\"name\":\"スポドリ\"}]}}")) },
+				{ "Skill.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterSkillList>("{\"results\":{\"skills\":[{\"id\":1}]}}")) },
+				{ "Finisher.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterFinisherList>("{\"results\":{\"finishers\":[{\"id\":1}]}}")) },
+				{ "Const.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterConstList>("{\"results\":{\"ad_no\":2}}")) },
+				{ "Levelmap.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterLevelMapList>("{\"results\":{\"levelmaps\":{\"ballplayer\":[{\"rare\":\"N\",\"lv\":1}],\"manager\":[]}}}")) },
+				{ "Rarity.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterRarityList>("{\"results\":{\"rarities\":{\"ballplayer\":[{\"rare\":\"N\",\"maxlv\":30}],\"manager\":[]}}}")) } };
+			var list = new Manifest(files.Select(f => new cDatabaseManager.cAssetBundleDataInfo(default(Hash128), 0, f.Key, Convert.ToHexStringLower(SHA256.HashData(f.Value)), f.Value.Length, false)).ToArray(),
+				1, files.Keys.ToArray(), new Manifest.cSceneInfo[0], Manifest.eCompressionType.None, Manifest.eCheckSumType.SHA256);
+			server.BinaryReplies["/res/0/Android/manifest.bytes"] = Written(list);
+			foreach (var f in files) server.BinaryReplies["/res/0/Android/" + f.Key] = f.Value;
+			var fsm = title.gameObject.AddComponent<PlayMakerFSM>();
+			string[] chain = { "OnAssetBundleDownload", "OnResourceDownload", "OnMasterLoad", "OnLogin", "GotoNextScene" };
+			foreach (string state in chain) fsm.Fsm.AddState(state, new CallState());
+			for (int i = 0; i + 1 < chain.Length; i++) fsm.Fsm.AddTransition(chain[i], chain[i] == "OnLogin" ? "SWITCH_1" : "TRANSITION", chain[i + 1]);
+			fsm.Fsm.Start(chain[0]);
+			Assert.True(LocalGameServer.Wait(() => SceneManager.GetActiveScene().name == "Lobby"));
+			return files;
+		}
+
+		// A bundle as the Unity stand-in reads it: a zip of the given entry name, content pairs.
+		static byte[] Bundle(params string[] entries)
+		{
+			var ms = new MemoryStream();
+			using (var zip = new ZipArchive(ms, ZipArchiveMode.Create))
+				for (int i = 0; i + 1 < entries.Length; i += 2)
+					using (var w = new StreamWriter(zip.CreateEntry(entries[i]).Open())) w.Write(entries[i + 1]);
+			return ms.ToArray();
 		}
 
 		// A state of Title's graph: it calls the scene's method of the state's name (a coroutine one is started).
@@ -148,27 +167,62 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 32 (Big League): after the promotion offer is put off, BigLeagueMain comes again; rank, BP and the promotion
-		// deadline are kept and, the promotion match being still open, the graph offers it again (SWITCH_2).
+		// Job 32 (Big League), entered as a new user does: Title downloads the Big League bundles, logs in and goes to Lobby,
+		// Lobby goes to Big League, whose graph sends OnInitialize. UnitList's reply leads to the setting container prefab,
+		// whose manager table gives the user's manager (its SD animation bundle is bound), then ItemList (item counts set)
+		// and BigLeagueMain: rank, BP and the promotion deadline are kept, the rank picture is the atlas's sprite, the
+		// connecting overlay clears and, the promotion match being open, the graph offers it (SWITCH_2).
 		[Fact]
 		public void BigLeagueMainKeepsRankBpAndPromotionDeadline()
 		{
 			using (var server = new LocalGameServer())
 			{
+				server.Replies["/v1/login"] = "{\"results\":{\"user_id\":1,\"session_id\":\"s\",\"tutorial_step\":24,\"manager_id\":31,\"kp\":{}}}";
+				server.Replies["/v1/uniform_get"] = "{\"results\":null}";
+				server.Replies["/v1/unit_list"] = "{\"results\":{\"base_managers\":[{\"id\":31,\"familyname\":\"鈴木\",\"fuku\":2}]}}";
+				server.Replies["/v1/item_list"] = "{\"results\":{\"items\":[{\"id\":9,\"item_id\":5,\"num\":3}]}}";
 				server.Replies["/v1/big_league_main"] = "{\"common\":{\"change_date_flag\":0},\"results\":{\"rank\":\"B2\",\"bp\":{\"last_bp\":3},\"today_win_num\":2,"
 					+ "\"challenge_limit_date\":\"2030-01-02 03:04:05\",\"opponents\":[{\"user_id\":8,\"name\":\"相手\"}]}}";
-				var scene = server.Boot<cSceneBigLeague>("BigLeague");
-				var fsm = LocalGameServer.Graph(scene, "SWITCH_1", "SWITCH_2", "SWITCH_3", "TRANSITION");
-				fsm.FsmVariables.Add(new FsmGameObject("Top") { Value = new GameObject("Top").AddComponent<cBigLeagueTop>().gameObject });
+				server.BinaryReplies["/res/0/Android/Android"] = Bundle("AssetBundleManifest.json", "{}");
+				var title = server.Boot<cSceneTitle>("Title");
+				EngineLoop.SceneBuilders["Lobby"] = () => new GameObject("SceneLobby").AddComponent<cSceneLobby>();
+				cSceneBigLeague scene = null;
+				PlayMakerFSM fsm = null;
+				Image rank = null;
+				RectTransform sd = null;
+				EngineLoop.SceneBuilders["BigLeague"] = () =>
+				{
+					scene = new GameObject("SceneBigLeague").AddComponent<cSceneBigLeague>();
+					LocalGameServer.Set(scene, "m_ConnectArea", LocalGameServer.Graph(new GameObject("Connect").transform, "SWITCH_1", "TRANSITION"));
+					LocalGameServer.Set(scene, "m_RankImage", rank = new GameObject("Rank").AddComponent<Image>());
+					var top = new GameObject("Top").AddComponent<cBigLeagueTop>();
+					LocalGameServer.Set(top, "m_RewardManagerTarget", sd = new GameObject("Sd").AddComponent<RectTransform>());
+					var ranking = new GameObject("Ranking", typeof(RectTransform)).AddComponent<cBigLeagueRanking>();
+					LocalGameServer.Set(ranking, "m_ScrollController", ranking.gameObject.AddComponent<cBigLeagueRankingListController>());
+					fsm = scene.gameObject.AddComponent<PlayMakerFSM>();
+					fsm.FsmVariables.Add(new FsmGameObject("Top") { Value = top.gameObject });
+					fsm.FsmVariables.Add(new FsmGameObject("Ranking") { Value = ranking.gameObject });
+					fsm.Fsm.AddState("OnInitialize", new CallState());
+					foreach (string e in new[] { "SWITCH_1", "SWITCH_2", "SWITCH_3" }) { fsm.Fsm.AddState(e); fsm.Fsm.AddTransition("OnInitialize", e, e); }
+					fsm.Fsm.Start("OnInitialize");
+				};
+				TitleToLobby(server, title, new Dictionary<string, byte[]> {
+					{ "prefab/setting_container", Bundle("SettingContainer.json", "{\"cContainer\":{\"m_Data\":{\"m_List\":[{\"name\":\"ManagerInfo\",\"type\":\"cExcelData_ManagerInfo\"}]}}}",
+						"ManagerInfo.json", "{\"param\":[{\"name_jp\":\"山田\",\"name_sd_ab\":\"yamada\"},{\"name_jp\":\"鈴木\",\"name_sd_ab\":\"suzuki\",\"name_sd_a\":\"SD\"}]}") },
+					{ "prefab/order_object", Bundle() },
+					{ "atlas/bigleague", Bundle("bigleague_rank_0/RANK_220px_BB.png", "") },
+					{ "manager/sd_anime/suzuki", Bundle() } });
 
-				scene.CancelRankUpEntry();
-				scene.CheckBigleagueMainReConnect();
+				cSystem.SceneCtrl.Scene.SendMessage("OnToBigLeague");
 
-				Assert.True(LocalGameServer.Wait(() => fsm.ActiveStateName != "Run"));
+				Assert.True(LocalGameServer.Wait(() => rank != null && rank.sprite != null && rank.sprite.name == "RANK_220px_BB"));
+				Assert.Equal("manager/sd_anime/suzuki", sd.GetComponent<cModelAutoBind>().AssetBundleName);
+				Assert.Equal(3, cGlobalData.itemData.GetItemCount(5));
 				Assert.Equal("SWITCH_2", fsm.ActiveStateName);
 				Assert.Equal("B2", cSystem.PrefMgr.SaveData.BigLeagueRank);
 				Assert.Equal(3, cSystem.PrefMgr.UserData.Bp);
 				Assert.Equal(new System.DateTime(2030, 1, 2, 3, 4, 5), scene.ChallengeLimitDate);
+				Assert.False(scene.IsViewConnect);
 			}
 		}
 
