@@ -191,7 +191,8 @@ namespace Game.Tests
 		// Lobby goes to Big League, whose graph sends OnInitialize. UnitList's reply leads to the setting container prefab,
 		// whose manager table gives the user's manager (its SD animation bundle is bound), then ItemList (item counts set)
 		// and BigLeagueMain: rank, BP and the promotion deadline are kept, the rank picture is the atlas's sprite, the
-		// connecting overlay clears and, the promotion match being open, the graph offers it (SWITCH_2).
+		// connecting overlay clears and, the promotion match being open, the graph offers it (SWITCH_2). When the offer is
+		// put off, BigLeagueMain comes again and the graph offers it again.
 		[Fact]
 		public void BigLeagueMainKeepsRankBpAndPromotionDeadline()
 		{
@@ -243,6 +244,14 @@ namespace Game.Tests
 				Assert.Equal(3, cSystem.PrefMgr.UserData.Bp);
 				Assert.Equal(new System.DateTime(2030, 1, 2, 3, 4, 5), scene.ChallengeLimitDate);
 				Assert.False(scene.IsViewConnect);
+
+				server.Replies["/v1/big_league_main"] = server.Replies["/v1/big_league_main"].Replace("B2", "B3");
+				fsm.Fsm.AddState("Again");
+				fsm.Fsm.AddTransition("SWITCH_2", "SWITCH_2", "Again");
+				scene.CancelRankUpEntry();
+				scene.CheckBigleagueMainReConnect();
+				Assert.True(LocalGameServer.Wait(() => fsm.ActiveStateName == "Again"));
+				Assert.Equal("B3", cSystem.PrefMgr.SaveData.BigLeagueRank);
 			}
 		}
 
