@@ -13,6 +13,9 @@ namespace UnityEngine
 {
 	public static class JsonUtility
 	{
+		// Set while a bundle reads a prefab: an asset field's {"name":..., "type":...} is that entry of the bundle.
+		[ThreadStatic] internal static Func<string, Type, Object> s_loadAsset;
+
 		public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
 		public static object FromJson(string json, Type type)
 		{
@@ -92,7 +95,9 @@ namespace UnityEngine
 				if (t == typeof(float) || t == typeof(double) || t == typeof(decimal)) return Convert.ChangeType(double.Parse(s, CultureInfo.InvariantCulture), t, CultureInfo.InvariantCulture);
 				return Convert.ChangeType(decimal.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture), t, CultureInfo.InvariantCulture);
 			}
-			if (typeof(Object).IsAssignableFrom(t)) return current;
+			if (typeof(Object).IsAssignableFrom(t))
+				return s_loadAsset != null && v.ValueKind == JsonValueKind.Object && v.TryGetProperty("name", out JsonElement n)
+					? s_loadAsset(n.GetString(), v.TryGetProperty("type", out JsonElement c) ? Resources.FindType(c.GetString()) : t) : current;
 			if (t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)))
 			{
 				Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];

@@ -2,7 +2,6 @@
 // <name>.json is a ScriptableObject's serialized fields, or a prefab as {"<component class>":{<its serialized fields>},...}
 // where a field holding an asset names another entry, {"name":"<entry>"}, with "type":"<class>" where the field's type is Object).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -236,13 +235,14 @@ namespace UnityEngine
 			else if (e != null && e.EndsWith(".json", StringComparison.OrdinalIgnoreCase) && type == typeof(GameObject))
 			{
 				var g = GameObject.NewAsset(name);
-				using (var doc = JsonDocument.Parse(m_entries[e]))
-					foreach (var c in doc.RootElement.EnumerateObject())
-					{
-						var comp = g.AddComponent(Resources.FindType(c.Name));
-						JsonUtility.FromJsonOverwrite(c.Value.GetRawText(), comp);
-						Linked(c.Value, typeof(object), comp);
-					}
+				var outer = JsonUtility.s_loadAsset;
+				JsonUtility.s_loadAsset = LoadAsset;
+				try
+				{
+					using (var doc = JsonDocument.Parse(m_entries[e]))
+						foreach (var c in doc.RootElement.EnumerateObject()) JsonUtility.FromJsonOverwrite(c.Value.GetRawText(), g.AddComponent(Resources.FindType(c.Name)));
+				}
+				finally { JsonUtility.s_loadAsset = outer; }
 				o = g;
 			}
 			else if (e != null && (type == typeof(TextAsset) || type == typeof(Object))) o = new TextAsset { m_bytes = m_entries[e] };
@@ -250,23 +250,6 @@ namespace UnityEngine
 			else o = Resources.Placeholder(name, type);
 			o.name = Path.GetFileNameWithoutExtension(name);
 			return m_loaded[key] = o;
-		}
-		// Puts into what JsonUtility has read the assets its JSON names ({"name":..., "type":...}), loaded from this bundle.
-		object Linked(JsonElement v, Type t, object current)
-		{
-			if (typeof(Object).IsAssignableFrom(t))
-				return v.ValueKind == JsonValueKind.Object && v.TryGetProperty("name", out JsonElement n)
-					? LoadAsset(n.GetString(), v.TryGetProperty("type", out JsonElement c) ? Resources.FindType(c.GetString()) : t) : current;
-			if (current is IList list && v.ValueKind == JsonValueKind.Array)
-			{
-				Type et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-				int i = 0;
-				foreach (var item in v.EnumerateArray()) if (i < list.Count) { list[i] = Linked(item, et, list[i]); i++; }
-			}
-			else if (current != null && v.ValueKind == JsonValueKind.Object)
-				foreach (var f in JsonUtility.SerializedFields(current.GetType()))
-					if (v.TryGetProperty(f.Name, out JsonElement fv)) f.SetValue(current, Linked(fv, f.FieldType, f.GetValue(current)));
-			return current;
 		}
 		public AssetBundleRequest LoadAssetAsync(string name, Type type)
 		{
