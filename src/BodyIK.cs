@@ -50,8 +50,8 @@ public class BodyIK : MonoBehaviour{
 		/*足補正ここから*/
 		
 		//足のポジション取得
-		Vector3 leftHeelPos = leftLowerLeg.position;
-		Vector3 rightHeelPos = rightLowerLeg.position;
+		Vector3 leftHeelPos = leftFoot.position;
+		Vector3 rightHeelPos = rightFoot.position;
 
 		Vector3 leftFootPos = leftUpperLeg.position;
 		Vector3 rightFootPos = rightUpperLeg.position;
@@ -61,6 +61,7 @@ public class BodyIK : MonoBehaviour{
 			UpdateFootIk(AvatarIKGoal.LeftFoot, leftHeelPos, m_LeftHeelOffset);
 			UpdateFootIk(AvatarIKGoal.RightFoot, rightHeelPos, m_RightHeelOffset);
 			UpdateFootRotationIk(AvatarIKGoal.LeftFoot, m_LeftRotationOffset);
+			UpdateFootRotationIk(AvatarIKGoal.RightFoot, m_RightRotationOffset);
 			/*足補正ここまで*/
 		}
 	}
