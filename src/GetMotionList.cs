@@ -536,7 +536,7 @@ public class GetMotionList : cScene
 
     public void SetDropDownHeight(int result)
     {
-        m_Body = result;
+        m_Body = result < path_body.Length ? result : 0;
 
         // 削除
         Transform _team0 = GameObject.Find("MyTeam").transform;
