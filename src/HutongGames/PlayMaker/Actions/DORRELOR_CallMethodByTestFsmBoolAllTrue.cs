@@ -66,6 +66,7 @@ namespace HutongGames.PlayMaker.Actions
 			public FsmString fsmName;
 		}
 
+		[System.Serializable]
 		public class Variable
 		{
 			public bool isTrue;
