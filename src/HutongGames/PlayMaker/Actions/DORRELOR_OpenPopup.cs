@@ -122,8 +122,8 @@ namespace HutongGames.PlayMaker.Actions
 			_popup.SetMessage(cPopup.eAccessType.Right, rightButtonText.Value);
 			// The lambdas read leftButtonEvent and rightButtonEvent when the button is clicked, so
 			// the field values at click time are used.
-			_popup.SetEventClickedClose(cPopup.eButtonType.Left, () => { Fsm.Event(leftButtonEvent); });
-			_popup.SetEventClickedClose(cPopup.eButtonType.Right, () => { Fsm.Event(rightButtonEvent); });
+			_popup.SetEventClickedClose(cPopup.eButtonType.Left, () => { Fsm.Event(leftButtonEventTarget, leftButtonEvent); });
+			_popup.SetEventClickedClose(cPopup.eButtonType.Right, () => { Fsm.Event(rightButtonEventTarget, rightButtonEvent); });
 			
 			if (swapButton.Value)
 			{
