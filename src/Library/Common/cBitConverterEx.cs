@@ -71,7 +71,7 @@ namespace Library.Common
 
         public static Int32[] ToIntArray32(byte[] value, int startIndex, Endian endian)
         {
-            var buf = GetSubArray(value, startIndex, 4);
+            var buf = GetSubArray(value, startIndex, Math.Max(0, value.Length - startIndex));
             return ToIntArray32(buf, endian);
         }
         public static Int32[] ToIntArray32(byte[] value,Endian endian)
@@ -247,7 +247,7 @@ namespace Library.Common
                 case TypeCode.Int64:
                     return ToInt64(value, startIndex, endian);
                 case TypeCode.SByte:
-                    return value[startIndex];
+                    return (sbyte)value[startIndex];
                 case TypeCode.Single:
                     return ToSingle(value, startIndex, endian);
                 case TypeCode.UInt16:
