@@ -44,7 +44,9 @@ namespace Library.Common{
 			return DateTime.Now - Date;
 		}
 		public static TimeSpan CompareTimeNowUtc(string time){
-			return cUnixTimeUtility.CompareTimeNowUtc(cUnixTimeUtility.ConvertToDateTime(time));
+			DateTime date = cUnixTimeUtility.ConvertToDateTime(time);
+			if (date.Kind == DateTimeKind.Local) date = date.ToUniversalTime();
+			return cUnixTimeUtility.CompareTimeNowUtc(date);
 		}
 		public static TimeSpan CompareTimeNowUtc(double time){
 			return CompareTimeNowUtc(ConvertToDateTime(time));
