@@ -228,7 +228,16 @@ public partial class cActor : cMonoBehaviourEx
                 if (m_CoObjectList[ii].Function != null)
                 {
                     // 処理実行
-                    bool ret = m_CoObjectList[ii].Function();
+                    cCoObject coObject = m_CoObjectList[ii];
+                    bool ret = coObject.Function();
+                    // The function may have stopped coroutines, so look the entry up again.
+                    int current = m_CoObjectList.IndexOf(coObject);
+                    if (current < 0)
+                    {
+                        ii = Math.Min(ii, m_CoObjectList.Count);
+                        continue;
+                    }
+                    ii = current;
                     if (ret)
                     {
                         // 処理終了していたら削除
