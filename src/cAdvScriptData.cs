@@ -986,9 +986,8 @@ public class cAdvScriptData
         Debug.Log("<color=#00ffff>jump:" + target_value + "</color>");
         cGlobalData.AddDebugStr("jump:" + target_value + string.Empty);
         this.cmdIndex = 0;
-        // The scan is capped at 500 commands. A label at index 500 or later is never reached, and
-        // the cursor is left at 500.
-        int num2 = 500;
+        // The scan covers every command in the list, plus one pass to detect the end.
+        int num2 = this.cmdDataList.Count + 1;
         while (num2 > 0)
         {
             num2--;
