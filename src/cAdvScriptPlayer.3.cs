@@ -30,7 +30,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 			case "black": case "k":		def_color = Color.black;	break;
 			case "red": case "r":		def_color = Color.red;		break;
 			case "green": case "g":		def_color = Color.green;	break;
-			case "blue": case "b":		def_color = Color.cyan;		break;
+			case "blue": case "b":		def_color = Color.blue;		break;
 			case "yellow": case "y":	def_color = Color.yellow;	break;
 			case "cyan": case "c":		def_color = Color.cyan;		break;
 			case "pink": case "p":		def_color = new Color( 1.0f , 0.5f , 0.64f );		break;	// pink
@@ -1030,7 +1030,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 	{
 		// 不正
 		if ( command_data == null ) {
-			// The "b" and "blue" colours map to cyan, the same as "c". Unknown names fall through
+			// The "b" and "blue" colours map to blue. Unknown names fall through
 			// to white.
 			return;
 		}
