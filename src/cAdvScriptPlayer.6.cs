@@ -618,7 +618,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 			statusValues[1] = intval;
 		}
 
-		if (statusid == "お金" || statusid == "部費" || statusid == "GM")
+		if (statusid == "お金" || statusid == "部費" || statusid == "GM" || statusid == "GZ")
 		{
 			targetvalstr = "";
 			if (downflg == 0)
@@ -931,10 +931,10 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
                 if( playerData == null )
                 {
                     playerData = new cServerConnectManager.cSendEventPlayerStatusUpdate.cClubBallPlayersInfo();
+                    playerStatusUpdateList.Add(playerData);
 			    }
 			    playerData.id = charId;
 			    playerData.training_chousi = val;
-			    playerStatusUpdateList.Add(playerData);
 				cGlobalData.AddDebugStr("**********CHOUSIUP 1 *********** charId:" + charId);
 
             }
@@ -955,10 +955,10 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
             if( playerData == null )
             {
                 playerData = new cServerConnectManager.cSendEventPlayerStatusUpdate.cClubBallPlayersInfo();
+                playerStatusUpdateList.Add(playerData);
 			}
 			playerData.id = charId;
 			playerData.training_chousi = val;
-			playerStatusUpdateList.Add(playerData);
 			cGlobalData.AddDebugStr("**********CHOUSIUP 1 *********** charId:" + charId);
         }
         chousiUpCount = eventSelectCharactorDataList.Count;
