@@ -671,7 +671,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
             sentakusiTargetJump2 = "無名";
             sentakusiTargetJump3 = "無名";
             sentakusiTargetJump4 = "無名";
-            for(int i=0; i<info_list.Count; i++)
+            for(int i=0; i<info_list.Count && i<4; i++)
             {
                 string name = info_list[i].name;
                 switch(i)
@@ -724,7 +724,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
             }
 
             //選択肢の数で選択肢を配置する高さを変更
-            switch(info_list.Count)
+            switch(Math.Min(info_list.Count, 4))
             {
                 case 0:
                     break;
