@@ -53,7 +53,7 @@ public sealed class cAlarmManager : cSingleton<cAlarmManager>
         //-------------------------------------------------
         public virtual void Initialize(long unix_time, string text)
         {
-            this.Initialize(unix_time, string.Empty, string.Empty, text);
+            this.Initialize(unix_time, string.Empty, text, string.Empty);
         }
 
         public virtual void Initialize(long unix_time, string ticker, string title, string text)
