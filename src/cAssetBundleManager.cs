@@ -912,10 +912,6 @@ public class cAssetBundleManager : Library.DesignPattern.cSingleton<cAssetBundle
 											else
 											{
 												m_FailedConnect = true;
-												if(!m_URL.StartsWith(telvarenDefine.SCHEME_FILE))
-												{
-													m_URL = telvarenDefine.SCHEME_FILE + m_URL;
-												}
 												RetryConnect();
 											}
 										}), null);
@@ -1012,10 +1008,6 @@ public class cAssetBundleManager : Library.DesignPattern.cSingleton<cAssetBundle
 											{
 												// ダウンロード再接続
 												m_FailedConnect = true;
-												if(!m_URL.StartsWith(telvarenDefine.SCHEME_FILE))
-												{
-													m_URL = telvarenDefine.SCHEME_FILE + m_URL;
-												}
 												RetryConnect();
 											}
 										}), null);
@@ -1726,6 +1718,7 @@ public class cAssetBundleManager : Library.DesignPattern.cSingleton<cAssetBundle
 					yield return null;
 				}
 				var targets = m_ReserveLoadAsset[asset_bundle_name];
+				m_ReserveLoadAsset.Remove(asset_bundle_name);
 				if(targets != null && targets.Count > 0)
 				{
 					foreach(var kv in targets)
