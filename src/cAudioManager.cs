@@ -987,24 +987,25 @@ public class cAudioManager : Library.DesignPattern.cSingleton<cAudioManager>
             return;
         }
 
+        eBgmGroup bgmGroup = m_BgmGroup;
         this.Play(filename, eSoundType.BGM, delay, delegate (int id) {
 
-            // The group is read when the callback runs, so another PlayBGM before a load finishes
-            // changes which slot receives this ID.
-            m_BgmID[(int)m_BgmGroup] = id;
+            // The group is taken when the call is made, so this ID goes to the slot chosen for
+            // this track even if another PlayBGM runs before the load finishes.
+            m_BgmID[(int)bgmGroup] = id;
 
             // 再生中のBGMのAudioMixerを設定
-            if (m_PlaySoundList.ContainsKey(m_BgmID[(int)m_BgmGroup]) && m_PlaySoundList[m_BgmID[(int)m_BgmGroup]] != null)
+            if (m_PlaySoundList.ContainsKey(m_BgmID[(int)bgmGroup]) && m_PlaySoundList[m_BgmID[(int)bgmGroup]] != null)
             {
                 // The first mixer group matching the group label receives the track.
-                var mixers = m_Mixer.FindMatchingGroups(m_BgmGroup.GetLabel());
+                var mixers = m_Mixer.FindMatchingGroups(bgmGroup.GetLabel());
                 if (mixers.Length > 0)
                 {
-                    m_PlaySoundList[m_BgmID[(int)m_BgmGroup]].outputAudioMixerGroup = mixers[0];
+                    m_PlaySoundList[m_BgmID[(int)bgmGroup]].outputAudioMixerGroup = mixers[0];
                 }
                 else
                 {
-                    Assert.IsFalse(mixers.Length == 0, "[ERROR] BGMの再生に失敗しました。(" + m_BgmGroup.GetLabel() + "が存在しません。)");
+                    Assert.IsFalse(mixers.Length == 0, "[ERROR] BGMの再生に失敗しました。(" + bgmGroup.GetLabel() + "が存在しません。)");
                 }
             }
 
@@ -1016,19 +1017,19 @@ public class cAudioManager : Library.DesignPattern.cSingleton<cAudioManager>
             else
             {
                 // 再生が完了していたらすぐに止める
-                this.Stop(m_BgmID[(int)(m_BgmGroup == eBgmGroup.Main ? eBgmGroup.Sub : eBgmGroup.Main)]);
+                this.Stop(m_BgmID[(int)(bgmGroup == eBgmGroup.Main ? eBgmGroup.Sub : eBgmGroup.Main)]);
 
                 // 再生中 and 変更がない場合はユーザーの管理下にあるものから取得される為、
                 // 音量を再設定する必要がある
-                if (m_PlaySoundList.ContainsKey(m_BgmID[(int)m_BgmGroup]) && m_PlaySoundList[m_BgmID[(int)m_BgmGroup]] != null)
+                if (m_PlaySoundList.ContainsKey(m_BgmID[(int)bgmGroup]) && m_PlaySoundList[m_BgmID[(int)bgmGroup]] != null)
                 {
-                    m_PlaySoundList[m_BgmID[(int)m_BgmGroup]].volume = m_fBGMVolume;
+                    m_PlaySoundList[m_BgmID[(int)bgmGroup]].volume = m_fBGMVolume;
                 }
             }
 
             if (finish_event != null)
             {
-                finish_event.Invoke(m_BgmID[(int)m_BgmGroup]);
+                finish_event.Invoke(m_BgmID[(int)bgmGroup]);
             }
         });
     }
