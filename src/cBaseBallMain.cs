@@ -129,6 +129,7 @@ public class cBaseBallMain
         cTeamData _pitcher = null;
         cTeamData _batter = null;
         m_GameStatus.outrunner = 0;
+        m_bHomeIn = false;
         int _batternum = 0;
 
         // Which team is batting depends on whether the half-inning parity matches the player's
@@ -1628,43 +1629,43 @@ public class cBaseBallMain
             case cGameLotData.eBATTINGRESULT.HIT2:
                 if ((homein & 2) != 0)
                 {
-                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, cnt, m_GameStatus.runnerFotPitchID[2]);
+                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, 1, m_GameStatus.runnerFotPitchID[2]);
                 }
                 if ((homein & 1) != 0)
                 {
-                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, cnt, m_GameStatus.runnerFotPitchID[1]);
+                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, 1, m_GameStatus.runnerFotPitchID[1]);
                 }
                 break;
             case cGameLotData.eBATTINGRESULT.HIT3:
                 if ((homein & 4) != 0)
                 {
-                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, cnt, m_GameStatus.runnerFotPitchID[2]);
+                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, 1, m_GameStatus.runnerFotPitchID[2]);
                 }
                 if ((homein & 2) != 0)
                 {
-                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, cnt, m_GameStatus.runnerFotPitchID[1]);
+                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, 1, m_GameStatus.runnerFotPitchID[1]);
                 }
                 if ((homein & 1) != 0)
                 {
-                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, cnt, m_GameStatus.runnerFotPitchID[0]);
+                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, 1, m_GameStatus.runnerFotPitchID[0]);
                 }
                 break;
             case cGameLotData.eBATTINGRESULT.HOMERUN:
                 if ((homein & 8) != 0)
                 {
-                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, cnt, m_GameStatus.runnerFotPitchID[2]);
+                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, 1, m_GameStatus.runnerFotPitchID[2]);
                 }
                 if ((homein & 4) != 0)
                 {
-                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, cnt, m_GameStatus.runnerFotPitchID[1]);
+                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, 1, m_GameStatus.runnerFotPitchID[1]);
                 }
                 if ((homein & 2) != 0)
                 {
-                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, cnt, m_GameStatus.runnerFotPitchID[0]);
+                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, 1, m_GameStatus.runnerFotPitchID[0]);
                 }
                 if ((homein & 1) != 0)
                 {
-                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, cnt, GetCharactorData(def, 0).id);
+                    SetResultData(def, cBaseBallMain.eRecode.REC_EARNEDRUN, 1, GetCharactorData(def, 0).id);
                 }
                 break;
             default:
@@ -1673,7 +1674,7 @@ public class cBaseBallMain
             }
 
             // m_bHomeIn is read by SetHitPitcherStamina after the play, so it must be set here
-            // before GameMain charges stamina. It is reset at the top of every CheckHomeIn call.
+            // before GameMain charges stamina. It is reset at every pitch and every CheckHomeIn call.
             m_bHomeIn = true;
             AddKiaiGaugePoint(cnt);
             // HitLog is written back so that SaveVSResultRecord sees the run count. This only
@@ -1780,7 +1781,7 @@ public class cBaseBallMain
         if (m_GameStatus.ining % 2 == cGlobalData.playerteam)
         {
             // プレイヤーの攻撃
-            cCharactorData.Parameta chara = cGlobalData.gameTeamData[0].GetOrderMemberToBatter(m_GameStatus.topbatter);
+            cCharactorData.Parameta chara = cGlobalData.gameTeamData[0].GetOrderMemberToBatter(m_GameStatus.ining % 2 == 0 ? m_GameStatus.topbatter : m_GameStatus.botbatter);
             // Only a finisher of the matching type counts: type 2 when batting, type 1 when
             // pitching. Any other type falls back to the base cost.
             finisherData = cSystem.DatabaseMgr.GetFinisher(chara.finisher);
