@@ -46,6 +46,12 @@ public class cBaseBallMasterLoader : MonoBehaviour
 		}
 	}
 
+	private void OnDestroy()
+	{
+		// A loader disabled while loading keeps its sub-scene until it is destroyed.
+		this.ReleaseSubScene();
+	}
+
 	bool IsActive;
 	bool IsLoading;
 
@@ -68,7 +74,7 @@ public class cBaseBallMasterLoader : MonoBehaviour
 		this.IsActive = this.m_ParentObj.gameObject.activeSelf;
 		this.IsLoading = true;
 
-		this.SafeSetActivate(true);
+		this.m_ParentObj.SafeSetActivate(true);
 
 		// Any earlier binder is replaced so that only this request's callback runs.
 		var bind = this.m_ParentObj.GetComponent<cModelAutoBind>();
@@ -122,6 +128,13 @@ public class cBaseBallMasterLoader : MonoBehaviour
 			// IsLoading is cleared only on success; when no clone is found it stays true, and
 			// OnDisable then skips the release.
 			this.IsLoading = false;
+
+			// A release skipped by OnDisable because the loader was destroyed while loading is
+			// carried out now.
+			if (this == null)
+			{
+				this.ReleaseSubScene();
+			}
 		};
 	}
 
