@@ -51,9 +51,9 @@ public class cBillboard : cMonoBehaviourEx
 
 		if ( m_AxisOnlyY )
 		{
-			vec.x = vec.z = 0.0f;
+			vec.y = 0.0f;
 
-			m_pInfo.Transform.forward = ( m_Target.position - vec ).normalized;
+			m_pInfo.Transform.forward = vec.normalized;
 		}
 		else
 		{
