@@ -127,6 +127,7 @@ public class cCamera : cActor
     // The move is applied before base.FixedUpdate. LookAt follows, so the camera faces the target
     // from its new position.
     m_pInfo.Transform.position += m_vMove;
+    m_vMove = Vector3.zero;
     base.FixedUpdate();
     m_pInfo.Transform.LookAt(Axis != null ? Axis.position : Vector3.zero);
   }
