@@ -108,11 +108,11 @@ public sealed class cCameraManager : Library.DesignPattern.cFlyweight<GameObject
 		{
 			m_vTempPosition = m_pTarget[(int)eNowNew.Now].position;
 		}	// if
-		// A change time of -1 marks a zero-length move. It forces entry here, is reset to 0, and
-		// then snaps on the first frame past the delay.
+		// A change time of -1 marks a zero-length move. It forces entry here until the delay runs
+		// out, then is reset to 0 and snaps on the first frame past the delay.
 		if((m_pTarget[(int)eNowNew.New] != null || m_lMultiTargetObj.Count > 0) && m_fTargetChangeDurationTime <m_fTargetChangeTime ||m_fTargetChangeTime == -1 )
 		{
-			if(m_fTargetChangeTime == -1) m_fTargetChangeTime = 0;
+			if(m_fTargetChangeTime == -1 && m_fTargetChangeDelayTime - Time.deltaTime <= 0) m_fTargetChangeTime = 0;
 			float delta_time = Time.deltaTime;
 			// The delay is consumed before any movement starts. The frame that would take it to
 			// zero or below goes straight to the arrival or step logic instead.
