@@ -88,6 +88,7 @@ public class cChangeCharPlate : MonoBehaviour
 	bool m_SelectFlg;
 	bool	m_TensionUseFlg;		// 調子変化フラグ
 	bool itemFlg;
+	Color[]	m_DefaultStColors;		// 能力値テキストの元の色
 	GameObject	myObj { get; set; }		// 保持しているプレイヤー実体
 
 	cMemberChange	m_MemberChange
@@ -242,8 +243,16 @@ public class cChangeCharPlate : MonoBehaviour
 		}
 		m_Hand.text	= str_dominant;
 
-		// Only the injured case sets a colour; a plate reused for an uninjured player keeps
-		// whatever colour its texts already had.
+		// The injured case sets a colour; an uninjured player gets the texts' original colours back.
+		Text[] st_texts = { kyuiStText, henkaStText, staminaStText, koudaStText, choudaStText, shusouStText };
+		if(m_DefaultStColors == null)
+		{
+			m_DefaultStColors = new Color[st_texts.Length];
+			for(int i = 0; i < st_texts.Length; i++)
+			{
+				if(null != st_texts[i])	m_DefaultStColors[i] = st_texts[i].color;
+			}
+		}
 		if(charPara.injury){
 			Color32 col = new Color32((byte)0, (byte)73, (byte)209, (byte)255);
 			if(null != kyuiStText)		kyuiStText.color = col;
@@ -252,6 +261,12 @@ public class cChangeCharPlate : MonoBehaviour
 			if(null != koudaStText)			koudaStText.color = col;
 			if(null != choudaStText)		choudaStText.color = col;
 			if(null != shusouStText)		shusouStText.color = col;
+		} else
+		{
+			for(int i = 0; i < st_texts.Length; i++)
+			{
+				if(null != st_texts[i])	st_texts[i].color = m_DefaultStColors[i];
+			}
 		}
 	}
 ///////////////////////////////////////////////////////////////////
