@@ -40,11 +40,11 @@ public class cCharactorDataList
 
 			int add_max = member.Count;
 
-			for(int i = 0; i < add_max; i++)
+			for(int i = 0; i <= add_max; i++)
 			{
-				// Reaching the last index appends instead of comparing it, so para never lands
-				// just before the final entry even if it outranks it.
-				if(i == (member.Count - 1))
+				// Reaching past the last index appends, after every entry has been compared, so
+				// para can still land just before the final entry when it outranks it.
+				if(i == member.Count)
 				{
 					member.Add(para);
 					i = add_max;
