@@ -61,6 +61,7 @@ public class cCharactorDataTourokuListJson
 			{
 				AddParam(set_data.member[i].CreateParam());
 			}
+			max = set_data.tourokuMax;
 			
 			
 		}
