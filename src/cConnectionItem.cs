@@ -340,6 +340,7 @@ public sealed class cConnectionItem : cMonoBehaviourEx
 		if (m_Www != null)
 		{
 			m_Www.Dispose();
+			m_Www = null;
 		}
 		m_ConnectType	= eConnectType.None;
 
