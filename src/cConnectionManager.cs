@@ -205,16 +205,27 @@ public class cConnectionManager : Library.DesignPattern.cSingleton<cConnectionMa
 			m_MoveNext = false;
 			cSystem.NeverSleepTimeout();
 			
-			// Destroyed items are dropped from the head. If the queue is then empty, the index
-			// below throws.
+			// Destroyed items are dropped from the head. If the queue is then empty, the default
+			// state is restored and the scheduler waits again.
 			while(m_ConnectInfo.Count > 0 && m_ConnectInfo[0] == null)
 			{
         		m_ConnectInfo.RemoveAt(0);
 			}	// while
+			if(m_ConnectInfo.Count == 0)
+			{
+				m_MoveNext = true;
+				cSystem.RestoreSleepTimeout();
+				continue;
+			}	// if
 
 			// 通信開始.
-			this.StartCoroutine(m_ConnectInfo[0].Action_Connect(()=>
+			cConnectionItem current = m_ConnectInfo[0];
+			this.StartCoroutine(current.Action_Connect(()=>
 			{
+				// 既にクリアされたリクエストの場合は何もしない.
+				if(m_ConnectInfo == null || m_ConnectInfo.Count <= 0 || !object.ReferenceEquals(m_ConnectInfo[0], current))
+					return;
+
 				// リストが空じゃない場合、ディフォルト状態に戻さない.
 				if(m_ConnectInfo == null || m_ConnectInfo.Count <= 1)
     				cSystem.RestoreSleepTimeout();
