@@ -608,9 +608,8 @@ public sealed class cDatabaseManager : cSingleton<cDatabaseManager>
 			// long as data.
 			target[master_id[i]] = data[i];
 
-			// Each row adds 1/N, so after all N rows the value is about 1.0; callers wait with
-			// Mathf.Approximately rather than == because float sums such as ten steps of 0.1 do
-			// not land exactly on 1.
+			// Each row adds 1/N, so after all N rows the value is only about 1.0; with many rows the
+			// float sum drifts past Mathf.Approximately, so it is set to exactly 1 after the loop.
 			this.m_InitProgress[define] += 1.0f / data.Length;
 
 			if ((this.m_InitProgress[define] - before) > one_percent)
@@ -622,8 +621,8 @@ public sealed class cDatabaseManager : cSingleton<cDatabaseManager>
 			i++;
 		}
 
-		// When data is empty no row is added, so progress stays at 0 and a caller that waits for 1
-		// keeps waiting.
+		// Progress is set to exactly 1 once every row is stored, so an empty list also completes.
+		this.m_InitProgress[define] = 1.0f;
 		yield return null;
 	}
 	/// <summary>
@@ -650,6 +649,7 @@ public sealed class cDatabaseManager : cSingleton<cDatabaseManager>
 		if (data == null)
 		{
 			Debug.LogWarning("[WARNING] " + Library.Common.LabeledEnumAttribute.GetLabel(define) + "定義の設定に失敗しました。");
+			this.m_InitProgress[define] = 1.0f;
 			yield break;
 		}
 
@@ -698,6 +698,7 @@ public sealed class cDatabaseManager : cSingleton<cDatabaseManager>
 			}
 		}
 
+		this.m_InitProgress[define] = 1.0f;
 		yield return null;
 	}
 	/// <summary>
@@ -708,10 +709,11 @@ public sealed class cDatabaseManager : cSingleton<cDatabaseManager>
 	/// <returns>コルーチン用IEnumerator</returns>
 	private IEnumerator InitDatabase(cServerConnectManager.cMasterRarityInfo data, eMasterList define)
 	{
-		// A null data exits here before progress is reset, so Rarity keeps its earlier value (0
-		// at first). The null check further down is therefore never reached.
+		// A null data exits here and sets progress to 1, so the caller's wait ends. The null check
+		// further down is therefore never reached.
 		if (data == null)
 		{
+			this.m_InitProgress[define] = 1.0f;
 			yield break;
 		}
 
@@ -767,6 +769,7 @@ public sealed class cDatabaseManager : cSingleton<cDatabaseManager>
 			}
 		}
 
+		this.m_InitProgress[define] = 1.0f;
 		yield return null;
 	}
 
@@ -791,8 +794,7 @@ public sealed class cDatabaseManager : cSingleton<cDatabaseManager>
 		var ids = data.results.machines.Select(elem => elem.machine_id);
 		yield return this.InitDatabase(data.results.machines, this.m_Machine, ids.ToArray(), eMasterList.Machine);
 
-		// Holds the caller until this master's progress reaches about 1. With empty or null data
-		// it never does, so the coroutine keeps yielding every frame.
+		// Holds the caller until this master's progress reaches 1.
 		while (!this.m_InitProgress.ContainsKey(eMasterList.Machine) || !Mathf.Approximately(this.m_InitProgress[eMasterList.Machine], 1))
 		{
 			yield return null;
@@ -1394,9 +1396,9 @@ public sealed class cDatabaseManager : cSingleton<cDatabaseManager>
 		{
 			foreach (var info in data)
 			{
-				// Entries with no file name are skipped, but a null entry, from a scene bundle
-				// missing in the table, throws here.
-				if (string.IsNullOrEmpty(info.FileName))
+				// Entries with no file name, and null entries from a scene bundle missing in the
+				// table, are skipped.
+				if (info == null || string.IsNullOrEmpty(info.FileName))
 				{
 					continue;
 				}
