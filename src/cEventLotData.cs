@@ -411,7 +411,7 @@ public class cEventLotData : MonoBehaviour
 		};
 		scene_model_data = f(b, bodyType);
 		// Body type 0 is the fallback when the chosen body type has no data.
-		if(scene_model_data == null) scene_model_data = f(b, 0);	//左右視点用データが設定されていない場合は右視点用、つまり標準を再生
+		if(scene_model_data == null) { scene_model_data = f(b, 0); bodyType = 0; }	//左右視点用データが設定されていない場合は右視点用、つまり標準を再生
 		if(b) //左
 		{
 			// Missing left-handed slots are filled from the standard set of the same body type.
@@ -428,6 +428,7 @@ public class cEventLotData : MonoBehaviour
 		// Needs at least two elements; the second model prefers its own left-handed slot 1 and
 		// falls back to its standard slot 1.
 		if(!string.IsNullOrEmpty(_position2) && scene_model_data.Length >= 2) {
+			scene_model_data = (GameObject[])scene_model_data.Clone();
 			if(b2 && sceneData[bodyType2].SceneDataL != null && sceneData[bodyType2].SceneDataL.Length >= 2 && sceneData[bodyType2].SceneDataL[1] != null) {
 				scene_model_data[1] = sceneData[bodyType2].SceneDataL[1];
 			} else {
@@ -560,7 +561,7 @@ public class cEventLotData : MonoBehaviour
 					sceneData[body_type].SceneDataL : sceneData[body_type].SceneData;
 		};
 		scene_model_data = f(b, bodyType);
-		if(scene_model_data == null) scene_model_data = f(b, 0);	//左右視点用データが設定されていない場合は右視点用、つまり標準を再生
+		if(scene_model_data == null) { scene_model_data = f(b, 0); bodyType = 0; }	//左右視点用データが設定されていない場合は右視点用、つまり標準を再生
 		if(b) //左
 		{
 			for(int i=0;i<scene_model_data.Length; ++i)
