@@ -176,6 +176,7 @@ public class cFade : cMonoBehaviourEx
 		// touches pass through.
 		if( this.m_fNow == 0.0f )
 		{
+			iTween.Stop( this.m_pInfo.GameObject );
 			this.m_AwakeAlpha = this.m_fNow;
 			Color col = this.FadeColor;
 			col.a = this.m_fNow;
@@ -223,6 +224,7 @@ public class cFade : cMonoBehaviourEx
 		// Already opaque: complete at once so the listeners still fire.
 		if( this.m_fNow == 1.0f )
 		{
+			iTween.Stop( this.m_pInfo.GameObject );
 			this.m_AwakeAlpha = this.m_fNow;
 			Color col = this.FadeColor;
 			col.a = this.m_fNow;
