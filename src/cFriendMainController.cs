@@ -335,15 +335,15 @@ public class cFriendMainController : cMonoBehaviourEx
     public void CreateFriendList( eFriendListMode friendmode )
     {
         m_SelectFriendPlate = null;
-        // This reads m_ReceiveFriendList.results, so m_ReceiveFriendList must already be assigned;
-        // in this class only TestConnectData assigns it. The displayed data comes from
+        // This reads m_ReceiveFriendList.results when it has been assigned, either by the FriendList
+        // response or by TestConnectData. The displayed data comes from
         // m_FriendList and m_RequestList, not from the received arrays.
-        if( friendmode == eFriendListMode.SUBMODE_ITIRAN && m_ReceiveFriendList.results.friends != null )
+        if( friendmode == eFriendListMode.SUBMODE_ITIRAN && m_ReceiveFriendList != null && m_ReceiveFriendList.results != null && m_ReceiveFriendList.results.friends != null )
         {
             //友達一覧にはフレンドリリースボタンがあるはず
             friendListParent.SetUserData( m_FriendList.ToArray(), cFriendPlate.eButtonType.FRIEND_BUTTON_RELEASE );
         }
-        if( friendmode == eFriendListMode.SUBMODE_IRAI && m_ReceiveFriendList.results.request_friends != null  )
+        if( friendmode == eFriendListMode.SUBMODE_IRAI && m_ReceiveFriendList != null && m_ReceiveFriendList.results != null && m_ReceiveFriendList.results.request_friends != null  )
         {
             //フレンド申請の人は承認するボタンでなければ
             friendListParent.SetUserData( m_RequestList.ToArray(), cFriendPlate.eButtonType.FRIEND_BUTTON_APPROVAL );
@@ -391,8 +391,8 @@ public class cFriendMainController : cMonoBehaviourEx
                     strBody     = "フレンド解除しました。";
                     break;
                 case ePopmode.FRIEND_RELEASE_FAILED:
-                    strCaption  = "フレンド解除";
-                    strBody     = "フレンド解除しました。";
+                    strCaption  = "フレンド解除失敗";
+                    strBody     = "フレンド解除に失敗しました。";
                     break;
                 case ePopmode.FRIEND_APPROVAL:
                     strCaption  = "フレンド承認";
@@ -519,7 +519,7 @@ public class cFriendMainController : cMonoBehaviourEx
         bool trgFailed  = true;
         // Only the first entry in users is used. A null data object, results, users array or first
         // entry leads to the "not found" popup.
-        if( data != null && data.results != null && data.results.users != null && data.results.users[0] != null )
+        if( data != null && data.results != null && data.results.users != null && data.results.users.Length > 0 && data.results.users[0] != null )
         {
             // Follow, Follower and Both each end in an information popup. Any other state stores
             // the user and opens the request confirmation.
@@ -750,12 +750,15 @@ public class cFriendMainController : cMonoBehaviourEx
                                         var results = m_ReceiveFriendList = subject.SubjectData[i].Argument[1] as cServerConnectManager.cReceiveFriendList;
                                         if( results != null && results.results != null )
                                         {
-                                            // AddRange appends to the lists already held. Nothing
-                                            // in this class clears them, so every FriendList
-                                            // response adds to the earlier contents.
-                                            m_FriendList.AddRange(results.results.friends);
-                                            m_RequestList.AddRange(results.results.request_friends);
-                                            m_RequestedList.AddRange(results.results.requested_friends);
+                                            // Each FriendList response replaces the lists held so
+                                            // far; an array missing from the response leaves its
+                                            // list empty.
+                                            m_FriendList.Clear();
+                                            m_RequestList.Clear();
+                                            m_RequestedList.Clear();
+                                            if( results.results.friends != null ) m_FriendList.AddRange(results.results.friends);
+                                            if( results.results.request_friends != null ) m_RequestList.AddRange(results.results.request_friends);
+                                            if( results.results.requested_friends != null ) m_RequestedList.AddRange(results.results.requested_friends);
                                         }
                                         FriendListConnectSuccess();
                                     }
@@ -789,12 +792,12 @@ public class cFriendMainController : cMonoBehaviourEx
                                     // The request response is read as the type ConvertByJson gives
                                     // it, cReceiveFriendRequest.
                                     var request = subject.SubjectData[i].Argument[1] as cServerConnectManager.cReceiveFriendRequest;
-                                    if( request.result )
+                                    if( request != null && request.result )
                                     {
                                         MessagePopOpen( ePopmode.FRIEND_REQUEST );
                                     }else
                                     {
-                                        MessagePopOpen( ePopmode.FRIEND_REQUEST );
+                                        MessagePopOpen( ePopmode.FRIEND_REQUEST_FAILED_1 );
                                     }
                                     break;
                             }
