@@ -146,6 +146,18 @@ public class cGachaManagerBind : cActor {
 			
 			// リクエストフラグを通過済みに.
 			m_RequestObject = true;
+
+			// When no request was sent no notification will come, so loading finishes here with empty slots.
+			if( !IsLoadFinished && this.LoadCount <= 0 ) {
+				IsLoadFinished = true;
+				m_LoadData = new Texture[ m_LoadList.Count ];
+				if( null != m_OnLoadFinished ) {
+					m_OnLoadFinished( m_LoadData );
+				}
+				if( null != m_OnLoadFinishedEditor ) {
+					m_OnLoadFinishedEditor.Invoke();
+				}
+			}
 		}
 
 		// ロードが完了していたら終了.
@@ -213,9 +225,9 @@ public class cGachaManagerBind : cActor {
 			// "ks_gacha_a_007".
 			string file = "ks_gacha_" +  jidou_manager_info[ i ].kind + "_" + jidou_manager_info[ i ].fuku.ToString( "000" );
 			cAssetInfo info = new cAssetInfo();
-			// The source index is used, so a skipped null entry leaves its slot in the result
-			// array null.
-			info.No = i;
+			// The count of kept entries is used, so a skipped null entry leaves no gap in the
+			// result array.
+			info.No = load_list.Count;
 			info.AssetBundle = "manager/gacha/" + file;			// file;
 			info.Asset = file;
 			load_list.Add( info );
@@ -251,7 +263,7 @@ public class cGachaManagerBind : cActor {
 				continue;
 			}
 			cAssetInfo info = new cAssetInfo();
-			info.No = i;
+			info.No = load_list.Count;
 			info.AssetBundle = item_info[ i ].icon_resource.asset_bundle_name;
 			info.Asset = item_info[ i ].icon_resource.asset_name;
 			load_list.Add( info );
@@ -293,9 +305,9 @@ public class cGachaManagerBind : cActor {
 			}
 			string file = "ks_gacha_" +  jidou_manager_info[ i ].kind + "_" + jidou_manager_info[ i ].fuku.ToString( "000" );
 			cAssetInfo info = new cAssetInfo();
-			// This uses the source index i, not the running counter, so the item slots numbered
-			// from no below only follow on directly when no manager entry was skipped.
-			info.No = i;
+			// This uses the running counter, so the item slots numbered from no below follow on
+			// directly even when a manager entry was skipped.
+			info.No = no;
 			no++;
 			info.AssetBundle = "manager/gacha/" + file;			// file;
 			info.Asset = file;
