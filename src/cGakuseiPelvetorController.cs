@@ -4360,13 +4360,12 @@ public class cGakuseiPelvetorController : cMonoBehaviourEx
 				if ( dstMotionHand )
 				{
 					// The copy is mirrored when it is a left-handed pitcher or a right-handed
-					// non-pitcher. A right-handed pitcher also counts as not left-handed, so it is
-					// mirrored too.
+					// non-pitcher. A right-handed pitcher is not mirrored.
 					if ( (
 							cMotionHandControl.eMotionType.Pitcher == srcMotionHand.MotionType &&
 							dstMotionHand.GetLefty()
 						) ||
-						!dstMotionHand.GetLefty() )
+						( cMotionHandControl.eMotionType.Pitcher != srcMotionHand.MotionType && !dstMotionHand.GetLefty() ) )
 					{
 						dstMotionHand.SetLocalScaleX( -1f );
 						dstMotionHand.ReversalTexture( false );
