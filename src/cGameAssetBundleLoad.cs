@@ -136,14 +136,13 @@ public class cGameAssetBundleLoad : cMonoBehaviourEx
         if (assetrequest != null)
         {
             cSystem.AssetBundleMgr.RequestLoad<Type>(this, _assetName, _assetPath, assetrequest);
-        }
 
-        // The entry is added even when no request config is found, so that asset never gets a
-        // reply and the count may never reach the total.
-        GameAssetList _list = new GameAssetList();
-        _list.m_Name = _assetPath;
-        _list.m_Type = _type;
-        m_AssetList.Add(_list);
+            // The entry is added only when a request is made, so every entry gets a reply.
+            GameAssetList _list = new GameAssetList();
+            _list.m_Name = _assetPath;
+            _list.m_Type = _type;
+            m_AssetList.Add(_list);
+        }
     }
     private void LoadFinisherObject(int[] _usefinisher)
     {
@@ -179,7 +178,7 @@ public class cGameAssetBundleLoad : cMonoBehaviourEx
             {
                 cSystem.AssetBundleMgr.RequestLoad<GameObject>(this, use_finisherlist[i], use_assetnamelist[i], assetrequest);
 
-                // Unlike LoadObject, an entry is recorded only when a request is actually made.
+                // As in LoadObject, an entry is recorded only when a request is actually made.
                 GameAssetList _list = new GameAssetList();
 
                 _list.m_Name = use_assetnamelist[i];
@@ -245,10 +244,15 @@ public class cGameAssetBundleLoad : cMonoBehaviourEx
                                     for (int j = 0; j < m_AssetList.Count; ++j)
                                     {
                                         string _instancename = m_AssetList[j].m_Name.ToLower();
-                                        // Uses a substring match, so one loaded object can fill
-                                        // several entries whose names contain it, for example
-                                        // "special_1" inside "special_12".
-                                        if (_instancename.IndexOf(_objname) >= 0)
+                                        // Uses a substring match, but skips a match followed by a
+                                        // letter, digit or '_', so "special_1" does not fill
+                                        // "special_12".
+                                        int _pos = _instancename.IndexOf(_objname);
+                                        while (_pos >= 0 && IsNamePart(_instancename, _pos + _objname.Length))
+                                        {
+                                            _pos = _instancename.IndexOf(_objname, _pos + 1);
+                                        }
+                                        if (_pos >= 0)
                                         {
                                             m_AssetList[j].m_Object = _obj;
                                         }
@@ -301,6 +305,11 @@ public class cGameAssetBundleLoad : cMonoBehaviourEx
         return base.Notify(subject);
     }
 
+    private static bool IsNamePart(string _s, int _i)
+    {
+        return _i >= 0 && _i < _s.Length && (char.IsLetterOrDigit(_s[_i]) || _s[_i] == '_');
+    }
+
     /// <summary>
     /// マニフェストファイルのチェック
     /// </summary>
@@ -311,11 +320,10 @@ public class cGameAssetBundleLoad : cMonoBehaviourEx
             LoadObject<ScriptableObject>(m_ListData.param[i].AssetName, m_ListData.param[i].Path, m_ListData.param[i].Type);
         }
 
+        LoadFinisherObject(m_UseFinisherList.ToArray());
+
         //必要なアセットの読み込みを終了しているのかどうか
         yield return null;
-
-
-        LoadFinisherObject(m_UseFinisherList.ToArray());
 
 
     }
