@@ -525,6 +525,14 @@ public class cGameEnd : cActor {
 			if (!m_ResultOKButtonTouch)
 			{
 				m_ResultOKButtonTouch = true;
+
+				// MENBER集計情報の更新(集計情報から回数系を0にする）
+				for (int i = 0; i < cGlobalData.gameTeamData[0].teammember.Count; ++i)
+				{
+					cGlobalData.gameTeamData[0].teammember[i].UpdateRecord();
+					cGlobalData.gameTeamData[0].teammember[i].InitBonusRecord();
+				}
+
 				// 選手育成：応援をリセットする
 				cGlobalData.ResetMyTeamOrderData();
 				cGlobalData.SaveMyTeamData();
