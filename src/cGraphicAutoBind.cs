@@ -479,6 +479,7 @@ public class cGraphicAutoBind : cAutoBind
 
                                                 if (select_sprite.name != m_SpriteName)
                                                 {
+                                                    select_sprite = null;
                                                     continue;
                                                 }
                                                 break;
