@@ -592,7 +592,7 @@ public class cHeaderUi : MonoBehaviour
 		}
 		
         int   dispTime = 0;
-        if (cSystem.PrefMgr == null) {
+        if ((cSystem.PrefMgr == null) || (cSystem.PrefMgr.UserData == null)) {
             ;
         } else {
             if (userKp < maxKp) {
