@@ -283,6 +283,10 @@ public class cHelp : cMonoBehaviourEx {
                                         helpListData = info;
                                         // Received help data rebuilds the topic list from master
                                         // data.
+                                        foreach (Transform child in m_TitleParent)
+                                        {
+                                            Destroy(child.gameObject);
+                                        }
                                         SetHelpTitleList();
                                     }
                                     break;
