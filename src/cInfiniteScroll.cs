@@ -296,6 +296,8 @@ public class cInfiniteScroll : UIBehaviour
 		}
 
 		m_FirstEnable = true;
+		m_CurrentItemNo = 0;
+		m_DiffPreFramePosition = 0;
 		// 子ゲームオブジェクトの削除
 		for(int i = this.transform.childCount - 1; i >= 0; i--)
 		{
@@ -389,18 +391,18 @@ public class cInfiniteScroll : UIBehaviour
 			{
 				Vector2 pos = Vector2.zero;
 				pos = item.position;
-				// The y coordinate is negated before comparing with m_DefaultCenterPosition, which
-				// is stored unnegated.
+				// The y coordinate is negated, and m_DefaultCenterPosition is negated the same way
+				// when compared.
 				pos.y *= -1;
 
 				if(!closestItem)
 				{
 					closestItem = item;
-					closestDistance = Vector2.Distance(pos, m_DefaultCenterPosition);
+					closestDistance = Vector2.Distance(pos, new Vector2(m_DefaultCenterPosition.x, -m_DefaultCenterPosition.y));
 				}
 				else
 				{
-					float dist = Vector2.Distance(pos, m_DefaultCenterPosition);
+					float dist = Vector2.Distance(pos, new Vector2(m_DefaultCenterPosition.x, -m_DefaultCenterPosition.y));
 					// On a tie the later item in the list wins, because only a strictly greater
 					// distance is skipped.
 					if(dist > closestDistance)
