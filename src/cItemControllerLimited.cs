@@ -116,11 +116,19 @@ public class cItemControllerLimited : UIBehaviour, IInfiniteScrollSetup
     // アイテム表示数からアイテムコントローラのサイズを調整.
     var rectTransform = GetComponent <RectTransform>();
     var sizeDelta = rectTransform.sizeDelta;
-    // Height is the item size times the limit. ItemScale 100 with m_Max 30 gives 3000. A result
-    // shorter than the parent's height is set to 0.
-    sizeDelta.y = InfiniteScroll.ItemScale * this.m_Max;
-    if(sizeDelta.y < absHeight) {
-      sizeDelta.y = 0.0f;
+    // The scroll-axis size is the item size times the limit. ItemScale 100 with m_Max 30 gives 3000. A result
+    // shorter than the parent's size on that axis is set to 0.
+    if(InfiniteScroll.Direction == cInfiniteScroll.eDirection.Horizontal) {
+      float absWidth = Mathf.Abs((this.transform.parent as RectTransform).sizeDelta.x);
+      sizeDelta.x = InfiniteScroll.ItemScale * this.m_Max;
+      if(sizeDelta.x < absWidth) {
+        sizeDelta.x = 0.0f;
+      }
+    } else {
+      sizeDelta.y = InfiniteScroll.ItemScale * this.m_Max;
+      if(sizeDelta.y < absHeight) {
+        sizeDelta.y = 0.0f;
+      }
     }
     rectTransform.sizeDelta = sizeDelta;
 
