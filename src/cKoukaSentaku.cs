@@ -94,7 +94,7 @@ public class cKoukaSentaku : cMonoBehaviourEx
     public void SetNoselectButtonActive(int index, bool set_active)
     {
         // Out-of-range indexes, including -1 from an id of 0, are ignored rather than thrown.
-        if (NoSelectButtonObjList != null && NoSelectButtonObjList.Length > index)
+        if (NoSelectButtonObjList != null && index >= 0 && NoSelectButtonObjList.Length > index)
         {
             NoSelectButtonObjList[index].SetActive(set_active);
         }
@@ -102,7 +102,7 @@ public class cKoukaSentaku : cMonoBehaviourEx
 
     public void SetSelectButtonActive(int index, bool set_active)
     {
-        if (SelectButtonObjList != null && SelectButtonObjList.Length > index)
+        if (SelectButtonObjList != null && index >= 0 && SelectButtonObjList.Length > index)
         {
             SelectButtonObjList[index].SetActive(set_active);
         }
@@ -110,7 +110,7 @@ public class cKoukaSentaku : cMonoBehaviourEx
 
     public void SetKasiPlateActive(int index, bool set_active)
     {
-        if (KasiPlateList != null && KasiPlateList.Length > index)
+        if (KasiPlateList != null && index >= 0 && KasiPlateList.Length > index)
         {
             KasiPlateList[index].SetActive(set_active);
         }
@@ -427,7 +427,7 @@ public class cKoukaSentaku : cMonoBehaviourEx
 
                             switch (type)
                             {
-                                case cServerConnectManager.eConnectType.ClubTrainingStart:
+                                case cServerConnectManager.eConnectType.UserEdit:
                                     ConnectError();
                                     break;
                             }
