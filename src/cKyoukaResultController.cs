@@ -122,7 +122,7 @@ public class cKyoukaResultController : MonoBehaviour {
 					float fAft = (float)data[i, 7];
 					float aftMax = (float)data[i,8];
 
-					if ( flg )
+					if ( data[i,5] > data[i,1] )
 					{
 						m_KyoukaState[i].SetExpData( (fBef / firsMax) * 100 , (fAft / aftMax) * 100, true );
 					}else{
