@@ -77,8 +77,8 @@ public class cLobiManager : cSingleton<cLobiManager>
 			else
 			{
 				cSystem.LobiMgr.AddEvent(cLobiManager.eEventType.SignedIn, act);
-				// Uses the name saved in preferences; the queued action runs only if
-				// OnSignUpWithBaseName is called back later.
+				// Uses the name saved in preferences; the queued action runs once OnSignUpWithBaseName,
+				// or OnBoundWithLobiAccount for an account already bound, is called back.
 				cSystem.LobiMgr.SignUp(cSystem.PrefMgr.SaveData.LobiUserName);
 			}
 		}
@@ -437,7 +437,12 @@ public class cLobiManager : cSingleton<cLobiManager>
 	void OnBoundWithLobiAccount(bool value)
 	{
 		if (value)
+		{
 			LobiCoreBridge.BindToLobiAccount ();
+			this.IsSignUp	= true;
+			this.InvokeEvent (cLobiManager.eEventType.SignedIn);
+			this.ClearEvent (cLobiManager.eEventType.SignedIn);
+		}
 		else
 			this.InvokeEvent (cLobiManager.eEventType.Bind);
 
