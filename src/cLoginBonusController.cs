@@ -63,7 +63,7 @@ public class cLoginBonusController :  cMonoBehaviourEx
 
 			// Before frame 31 the stamp stays as Init left it (invisible, 200x200); the animation
 			// begins only after this delay.
-			if( animeCnt > this.ANIME_CNT_STAMP_START && iconParam != null )
+			if( animeCnt > this.ANIME_CNT_STAMP_START && iconParam != null && itemNum < iconParam.Length )
 			{
 				//アルファ
 				float alpha = (animeCnt - this.ANIME_CNT_STAMP_START) * ANIME_ALPHA_SPEED;
