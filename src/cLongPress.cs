@@ -45,9 +45,9 @@ public class cLongPress : cMonoBehaviourEx, IEventSystemHandler, IPointerDownHan
 	{
 		get
 		{
-			float value = this.m_DurationTime - ( !this.m_RealTime ? Time.time : cRealTime.Time );
+			float value = this.m_DurationTime - ( this.m_TargetTime - this.m_Time );
 			if( value > this.m_Time ){ return this.m_Time; }
-			return this.m_DurationTime;
+			return value;
 		}
 	}
 
