@@ -81,7 +81,11 @@ public class cLongSceneCharactorLoad : MonoBehaviour {
     {
         get
         {
-            if(m_GameMain == null) m_GameMain = GameObject.Find("BaseBallGameMain").GetComponent<cGameMain>();
+            if(m_GameMain == null)
+            {
+                GameObject _GameMainObj = GameObject.Find("BaseBallGameMain");
+                if (_GameMainObj != null) m_GameMain = _GameMainObj.GetComponent<cGameMain>();
+            }
             return m_GameMain;
         }
     }
@@ -159,7 +163,7 @@ public class cLongSceneCharactorLoad : MonoBehaviour {
         // When the inning parity differs from cGlobalData.playerteam the player's team is
         // fielding, so its models come from "ModelLoad/MyTeam" and the runners from
         // "ModelLoad/EnemyTeam"; otherwise the two are swapped.
-        if (pGameMain.pGameData.m_Count.ining % 2 != cGlobalData.playerteam)
+        if (pGameMain == null || pGameMain.pGameData.m_Count.ining % 2 != cGlobalData.playerteam)
         {
             Myteam = GameObject.Find("ModelLoad/MyTeam").transform;
             Emyteam = GameObject.Find("ModelLoad/EnemyTeam").transform;
@@ -544,8 +548,8 @@ public class cLongSceneCharactorLoad : MonoBehaviour {
     /// </summary>
     void SetBackBench()
     {
-        // Only on odd innings is the whole group mirrored to face the other bench; this needs a
-        // loaded child, as GetChild(0) is read without a check.
+        // Only on odd innings is the whole group mirrored to face the other bench; the texture
+        // is reversed only when a model child is loaded.
         if (pGameMain.GetGameData().m_Count.ining % 2 == 1)
         {   // CPUが攻撃してて戻ってきたときベンチ前で応援。
             Vector3 _parentScale = this.transform.parent.localScale;
@@ -560,6 +564,7 @@ public class cLongSceneCharactorLoad : MonoBehaviour {
                 _camera_ui.localScale = _parentScale;
             }
             // マテリアルのテクスチャを反転
+            if (this.transform.childCount == 0) return;
             cMotionHandControl _MotionHandControl = this.transform.GetChild(0).GetComponent<cMotionHandControl>();
             _MotionHandControl.ReversalTexture(true);
         }
