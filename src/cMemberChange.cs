@@ -122,6 +122,9 @@ public class cMemberChange : cActor
 	//どの選手・ポジションを動かしているかを記録
 	private int[] m_TouchNo = new int[2];
 
+	//交代される選手の打順
+	private int m_ReplaceNo = -1;
+
 	//選手ステータス
 	[SerializeField]
 	private GameObject[] m_StateObject;
@@ -414,6 +417,8 @@ public class cMemberChange : cActor
 				}
 
 			
+				m_ReplaceNo = player;
+
 				//試合データをリセットしておく
 				for (int i = 0; i < TEAMMEMBER_MAX; i++)
 				{
@@ -794,7 +799,7 @@ public class cMemberChange : cActor
 			// The outgoing id is recorded before the overwrite on the next line. After that line
 			// the old id can no longer be read.
 			if (cGlobalData.gameTeamData[0].order[i].charactorid != m_MyTeamData[i].charactorid
-				&& mode == eChangeMode.PITCHER)
+				&& mode == eChangeMode.PITCHER && i < ORDERMEMBER_MAX)
 			{
 				m_GameMain.SetBeforePitcherID( cGlobalData.gameTeamData[0].order[i].charactorid );
 			}
@@ -866,7 +871,8 @@ public class cMemberChange : cActor
 			m_SubName[num].color = new Color(0.0f, 0.0f, 0.0f, 1.0f);
 		}
 
-		m_TouchNo[0] = -1;
+		m_TouchNo[0] = m_ReplaceNo;
+		OnDataSelect(null, 0);
 		m_ChangeObject.SetActive(false);
 	}
 
