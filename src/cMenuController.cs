@@ -559,6 +559,14 @@ public class cMenuController : MonoBehaviour
             }
             else
             {
+                if (menuMode == 7)
+                {
+                    if (kiyakuPopupCtrl != null)
+                    {
+                        kiyakuPopupCtrl.OnClose();
+                    }
+                    OnPushKiyakuClose();
+                }
                 BackToMenuMain();
             }
 
