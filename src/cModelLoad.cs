@@ -150,7 +150,8 @@ public class cModelLoad : MonoBehaviour {
 				cModelData newData = m_NewObj.GetComponent<cModelData>();
 				newData.SetModelData( m_MyTeamParent.transform, m_Index );
 				
-				m_Obj[_team].transform.SetSiblingIndex( newData.Batter );
+				m_NewObj.transform.SetParent( m_Obj[_team].transform );
+				m_NewObj.transform.SetSiblingIndex( newData.Batter );
 				m_NewObj.transform.localPosition = Vector3.zero;
 				
 				SetUniformData( m_NewObj, 0 );
