@@ -153,10 +153,13 @@ public class cMotionEdit : cMonoBehaviourEx
                 m_EditMotionDataFirst[i] = m_NowCharaParam.pitchingmotion[i];
             }
             //モデルに反映
-            m_Model.SetPitcherMotion(0, m_PMotionList[MotionIDNo(MODE_PITCHER,m_NowCharaParam.pitchingmotion[0])].step1);
-            m_Model.SetPitcherMotion(1, m_PMotionList[MotionIDNo(MODE_PITCHER,m_NowCharaParam.pitchingmotion[1])].step2);
-            m_Model.SetPitcherMotion(2, m_PMotionList[MotionIDNo(MODE_PITCHER,m_NowCharaParam.pitchingmotion[2])].step3);
-            m_Model.SetPitcherMotion(3, m_PMotionList[MotionIDNo(MODE_PITCHER,m_NowCharaParam.pitchingmotion[3])].step4);
+            if (m_PMotionList.Count > 0)
+            {
+                m_Model.SetPitcherMotion(0, m_PMotionList[MotionIDNo(MODE_PITCHER,m_NowCharaParam.pitchingmotion[0])].step1);
+                m_Model.SetPitcherMotion(1, m_PMotionList[MotionIDNo(MODE_PITCHER,m_NowCharaParam.pitchingmotion[1])].step2);
+                m_Model.SetPitcherMotion(2, m_PMotionList[MotionIDNo(MODE_PITCHER,m_NowCharaParam.pitchingmotion[2])].step3);
+                m_Model.SetPitcherMotion(3, m_PMotionList[MotionIDNo(MODE_PITCHER,m_NowCharaParam.pitchingmotion[3])].step4);
+            }
 
             //エディットモードを投手に設定
             m_EditMode = eEditModo.PITCHER;
@@ -203,10 +206,13 @@ public class cMotionEdit : cMonoBehaviourEx
                 m_EditMotionDataFirst[i] = m_NowCharaParam.battingmotion[i];
             }
             //モデルに反映
-            m_Model.SetBattingMotion(0, m_BMotionList[MotionIDNo(MODE_BATTER, m_NowCharaParam.battingmotion[0])].step1);
-            m_Model.SetBattingMotion(1, m_BMotionList[MotionIDNo(MODE_BATTER, m_NowCharaParam.battingmotion[1])].step2);
-            m_Model.SetBattingMotion(2, m_BMotionList[MotionIDNo(MODE_BATTER, m_NowCharaParam.battingmotion[2])].step3);
-            m_Model.SetBattingMotion(3, m_BMotionList[MotionIDNo(MODE_BATTER, m_NowCharaParam.battingmotion[3])].step4);
+            if (m_BMotionList.Count > 0)
+            {
+                m_Model.SetBattingMotion(0, m_BMotionList[MotionIDNo(MODE_BATTER, m_NowCharaParam.battingmotion[0])].step1);
+                m_Model.SetBattingMotion(1, m_BMotionList[MotionIDNo(MODE_BATTER, m_NowCharaParam.battingmotion[1])].step2);
+                m_Model.SetBattingMotion(2, m_BMotionList[MotionIDNo(MODE_BATTER, m_NowCharaParam.battingmotion[2])].step3);
+                m_Model.SetBattingMotion(3, m_BMotionList[MotionIDNo(MODE_BATTER, m_NowCharaParam.battingmotion[3])].step4);
+            }
             //エディットモードを打者に設定
             m_EditMode = eEditModo.BATTER;
 
@@ -652,17 +658,14 @@ public class cMotionEdit : cMonoBehaviourEx
                     {
                         if (!m_UseMotionP.ContainsKey(rMList.pitching_motion[i]))
                         {
-                            // The stored value is the position i in the server array, not the
-                            // position in m_PMotionList. If an ID is missing from
-                            // m_PitcherMotionList or repeats, later entries shift, so the two
-                            // indices can differ and MotionIDNo can point at the wrong option or
-                            // past the end.
-                            m_UseMotionP.Add(rMList.pitching_motion[i], i);
+                            // The stored value is the position in m_PMotionList, recorded only
+                            // when the ID is found in m_PitcherMotionList.
                             tmpId = 0;
                             while(tmpId < uDataP.Count)
                             {
                                 if (uDataP[tmpId].id == rMList.pitching_motion[i])
                                 {
+                                    m_UseMotionP.Add(rMList.pitching_motion[i], m_PMotionList.Count);
                                     m_PMotionList.Add(uDataP[tmpId]);
                                     break;
                                 }
@@ -680,15 +683,14 @@ public class cMotionEdit : cMonoBehaviourEx
                     {
                         if (!m_UseMotionB.ContainsKey(rMList.batting_motion[i]))
                         {
-                            // As with pitching, this stores the server array position i. It
-                            // matches the m_BMotionList index only while every earlier ID was
-                            // found in m_BatterMotionList and none repeated.
-                            m_UseMotionB.Add(rMList.batting_motion[i], i);
+                            // As with pitching, this stores the m_BMotionList position, recorded
+                            // only when the ID is found in m_BatterMotionList.
                             tmpId = 0;
                             while (tmpId < uDataB.Count)
                             {
                                 if (uDataB[tmpId].id == rMList.batting_motion[i])
                                 {
+                                    m_UseMotionB.Add(rMList.batting_motion[i], m_BMotionList.Count);
                                     m_BMotionList.Add(uDataB[tmpId]);
                                     break;
                                 }
@@ -701,8 +703,7 @@ public class cMotionEdit : cMonoBehaviourEx
         }
 
        // Init runs even when nothing was received, including after MotionListConnenctError. With
-       // empty lists, the m_PMotionList or m_BMotionList indexing in Init has no element 0 to
-       // read.
+       // empty lists, Init leaves the model's motions as they are.
        Init();
        TransitionFSM("TRANSITION");
     }
