@@ -394,9 +394,9 @@ public class cMotionHandControl : MonoBehaviour {
                 else
                 {
                     this.m_RightHandObject[4].SetActive(true);
-                    // The shown object is slot 4, but slot 3 is recorded as current, so the next
-                    // change hides slot 3 and leaves slot 4 visible.
-                    this.m_DefaultRight = this.m_RightHandObject[3];
+                    // The shown object is slot 4, and slot 4 is recorded as current, so the next
+                    // change hides slot 4.
+                    this.m_DefaultRight = this.m_RightHandObject[4];
                 }
                 break;
             default:
