@@ -274,10 +274,6 @@ public class cObjectPoolData : cMonoBehaviourEx
 	public void Remove(eEvntType type, UnityEngine.Events.UnityAction<cObjectPoolData> call)
 	{
 		if (m_Event[(int)type] != null)		{ m_Event[(int)type].RemoveListener(call); }
-		if (m_Event[(int)type] != null && m_Event[(int)type].GetPersistentEventCount() == 0)
-		{
-			m_Event[(int)type] = null;
-		}
 	}
 
 	public override bool Notify(cMonoBehaviourEx subject)
@@ -293,12 +289,12 @@ public class cObjectPoolData : cMonoBehaviourEx
 				switch (subject.SubjectData[i].Command)
 				{
 				case telvarenDefine.eSendType.GetAssetBundle:
-					// An empty result only sets the error flag, and no LoadError event is raised
-					// for it.
+					// An empty result sets the error flag and raises the LoadError event.
 					if (subject.SubjectData[i].Argument == null || subject.SubjectData[i].Argument.Length <= 0)
 					{
 						Debug.LogWarning("AssetBundleの読み込みに失敗しました。 AssetBundleName:" + this.AssetBundleName + " AssetName:" + this.AssetName);
 						m_LoadError = true;
+						Invoke(eEvntType.LoadError);
 						continue;
 					}
 					m_LoadError = false;
