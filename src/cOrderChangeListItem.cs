@@ -155,7 +155,7 @@ public sealed class cOrderChangeListItem : cMonoBehaviourEx
                 ear = data.ear,
                 eye = data.eye,
                 eyebro = data.eyebro,
-                mouth = data.eyebro,
+                mouth = data.mouth,
                 nose = data.nose,
                 lvunit = data.lvunit
             };
