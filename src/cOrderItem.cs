@@ -364,7 +364,7 @@ public sealed class cOrderItem : cMonoBehaviourEx
 
     private void CallEvent(eEventType type)
     {
-        if ((this.m_PointerEvent != null) && (this.m_PointerEvent.Length > (int)type))
+        if ((this.m_PointerEvent != null) && (this.m_PointerEvent.Length > (int)type) && (this.m_PointerEvent[(int)type] != null))
         {
             this.m_PointerEvent[(int)type].Invoke(this);
         }
