@@ -807,7 +807,7 @@ public class cOrderSelectController : cActor
 	//オーダーから出る時のポップアップのＯＫ押した時の処理
 	public void PopupOK_Press()
 	{
-		ReflectChangeData();
+		OrderReset();
 
 		//通常オーダー外画面から使用している時
 		if( m_OrderMode == ORDERMODE_NOMAL && pSceneLobby != null )
