@@ -58,6 +58,7 @@ using UnityEngine.UI;
 
 						ModifyVertices( tmp );
 
+						vh.Clear();
 						vh.AddUIVertexTriangleStream( tmp );
 				}
 
