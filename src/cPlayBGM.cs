@@ -43,11 +43,11 @@ public sealed class cPlayBGM : cUiSound
 
 		if(m_UseData)
 		{
-			cSystem.AudioMgr.PlayBGM(cSystem.PrefabFty.Create<AudioSource>(m_SoundData), m_Delay, 0, onLoadCallback);
+			cSystem.AudioMgr.PlayBGM(cSystem.PrefabFty.Create<AudioSource>(m_SoundData), m_FadeTime, m_Delay, onLoadCallback);
 		}
 		else
 		{
-			cSystem.AudioMgr.PlayBGM(m_SoundName, m_Delay, 0, onLoadCallback);
+			cSystem.AudioMgr.PlayBGM(m_SoundName, m_FadeTime, m_Delay, onLoadCallback);
 		}
 	}
 }
