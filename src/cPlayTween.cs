@@ -76,9 +76,9 @@ public class cPlayTween : cMonoBehaviourEx, IPointerEnterHandler, IPointerExitHa
 					break;
 				}
 
-				// A finished tween whose direction differs from this component's setting blocks
-				// the hide, so only playback in the configured direction deactivates the target.
-				if(pTween.Direction != m_eDirection) { b_any_value = false; }
+				// A finished tween whose direction differs from the disable condition blocks
+				// the hide, so only playback in that direction deactivates the target.
+				if((int)pTween.Direction != (int)m_eDisableWhenFinished) { b_any_value = false; }
 			}
 
 			if(b_allFinished) {
