@@ -1047,9 +1047,8 @@ public class cPopup : cActor
     // 팝업창 버튼 이벤트 교체 함수 [버튼]
     public void SetEventClickedClose(eButtonType type, params UnityAction[] calls)
     {
-        // This clears the click handlers, not the clicked-close events, and then adds to the
-        // clicked-close events. Listeners added before for clicked-close stay.
-        this.ClearEventClick(type);
+        // This clears the clicked-close events and then adds the given calls to them.
+        this.ClearEventClickedClose(type);
         this.AddEventClickedClose(type, calls);
     }
 
