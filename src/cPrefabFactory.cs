@@ -34,10 +34,10 @@ public class cPrefabFactory : IFactory<GameObject, GameObject>
 	{
 		GameObject obj = Create(rtti);
 		if (obj == null) { return null; }
-		// Destroy takes the variable by ref and sets it to null, but obj is a copy of the
-		// reference. The caller still receives the instance, and Unity destroys it after
+		// UnityEngine.Object.Destroy is called directly, so obj is not cleared.
+		// The caller still receives the instance, and Unity destroys it after
 		// remainTime seconds.
-		Destroy(ref obj, remainTime);
+		UnityEngine.Object.Destroy(obj, remainTime);
 		return obj;
 	}
 
@@ -48,7 +48,7 @@ public class cPrefabFactory : IFactory<GameObject, GameObject>
 	{
 		GameObject obj = Create(rtti, pos, rotate);
 		if (obj == null) { return null; }
-		Destroy(ref obj, remainTime);
+		UnityEngine.Object.Destroy(obj, remainTime);
 		return obj;
 	}
 
