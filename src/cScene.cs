@@ -291,11 +291,10 @@ public abstract class cScene : cActor
 						// away by ToArray, so each FSM compares against its own active state.
 						Func< string, bool >	func	= ( state ) => { return state == fsm.ActiveStateName; };
 
-						// Select yields one flag per listed name, so this array is empty only when
-						// check_state_name is empty, and that case is already excluded above. Any
-						// FSM therefore reaches SendEvent whatever its active state.
+						// Select yields one flag per listed name, so an FSM reaches SendEvent only
+						// when at least one flag is true, that is, when its active state is listed.
 						bool[]			flags	= check_state_name.Select( func ).ToArray();
-						if( flags == null || flags.Length <= 0 )
+						if( flags == null || !flags.Contains( true ) )
 						{
 							continue;
 						}
