@@ -168,10 +168,11 @@ public class cSceneController : cSingleton<cSceneController>
 		//登録されていなかったら終了
 		if (string.IsNullOrEmpty(PrevSceneName)) { return; }
 
-		// PrevSceneName itself is not moved back, so a second call loads the same scene again.
+		// PrevSceneName is moved back to the next entry of the history after loading.
 		LoadLevel(PrevSceneName, false);
-		// This throws when the history list is empty, for example after LoadScene has cleared it.
-		m_PrevSceneNameList.RemoveAt(0);
+		// The history list may be empty, for example after LoadScene has cleared it.
+		if (m_PrevSceneNameList.Count > 0) { m_PrevSceneNameList.RemoveAt(0); }
+		PrevSceneName = (m_PrevSceneNameList.Count > 0) ? m_PrevSceneNameList[0] : null;
 	}
 	public void SetFrameRate(int rate)
 	{
