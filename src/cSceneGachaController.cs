@@ -2171,6 +2171,7 @@ public class cSceneGachaController : cActor
 
                     if ( pSenshuWakuButton != null )
                     {
+                        pSenshuWakuButton.onClick.RemoveAllListeners();
                         pSenshuWakuButton.onClick.AddListener(() =>
                         {
                             if ( pSceneLobby != null )
@@ -2184,6 +2185,7 @@ public class cSceneGachaController : cActor
 
                     if ( pSenshuSidouButton != null )
                     {
+                        pSenshuSidouButton.onClick.RemoveAllListeners();
                         pSenshuSidouButton.onClick.AddListener(() =>
                         {
                             if ( pSceneLobby != null )
@@ -2196,6 +2198,7 @@ public class cSceneGachaController : cActor
 
                     if ( pSenshuTenbuButton != null )
                     {
+                        pSenshuTenbuButton.onClick.RemoveAllListeners();
                         pSenshuTenbuButton.onClick.AddListener(() =>
                         {
                             if ( pSceneLobby != null )
@@ -2217,6 +2220,7 @@ public class cSceneGachaController : cActor
 
                     if ( pManagerWakuButton != null )
                     {
+                        pManagerWakuButton.onClick.RemoveAllListeners();
                         pManagerWakuButton.onClick.AddListener(() =>
                         {
                             if ( pSceneLobby != null )
@@ -2230,6 +2234,7 @@ public class cSceneGachaController : cActor
 
                     if ( pManagerTenbuButton != null )
                     {
+                        pManagerTenbuButton.onClick.RemoveAllListeners();
                         pManagerTenbuButton.onClick.AddListener(() =>
                         {
                             if ( pSceneLobby != null )
@@ -2343,6 +2348,7 @@ public class cSceneGachaController : cActor
                 pDaiyaErrorPopup.OnPopupOpenOK( lbl, OnGachaCancel );
                 if ( pDaiyaErrorButton != null )
                 {
+                    pDaiyaErrorButton.onClick.RemoveAllListeners();
                     pDaiyaErrorButton.onClick.AddListener(() =>
                     {
                         TransitionFSM( "TRANSITION" );
@@ -5065,7 +5071,7 @@ public class cSceneGachaController : cActor
                         {
                             int     sonventCnt= 0;
                             // Item textures start in taxlist right after the last manager texture.
-                            for( int i = gachaExecData.results.gacha_managers.Length ; i < ( gachaExecData.results.gacha_managers.Length + gachaExecData.results.gacha_items.Length - 1 ) ; i ++ )
+                            for( int i = gachaExecData.results.gacha_managers.Length ; i < ( gachaExecData.results.gacha_managers.Length + gachaExecData.results.gacha_items.Length ) ; i ++ )
                             {
                                 itemTexDataList[ sonventCnt ].managerTex= taxlist[ i ];
                                 sonventCnt++;
