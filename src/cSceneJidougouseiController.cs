@@ -688,7 +688,7 @@ public class cSceneJidougouseiController : cScene {
 								nGirlObject.AddComponent<cGachaAnimeEvent>();
 							}
 							RuntimeAnimatorController animCtrl = null;
-							cMotionHandControl motion = nGirlObject.GetComponent<cMotionHandControl> ();
+							cMotionHandControl motion = nGirlObject != null ? nGirlObject.GetComponent<cMotionHandControl> () : null;
 							UnityEngine.Events.UnityEvent action = new UnityEngine.Events.UnityEvent ();
 							// Pitchers get the pitcher controller and hand setup, and every other
 							// position uses the batter controller.
@@ -706,7 +706,7 @@ public class cSceneJidougouseiController : cScene {
 									action.AddListener (motion.SetBatterObject);
 								break;
 							}
-							Animator anim = nGirlObject.GetComponent<Animator>();
+							Animator anim = nGirlObject != null ? nGirlObject.GetComponent<Animator>() : null;
 							if(anim && animCtrl != null){
 								anim.runtimeAnimatorController = animCtrl;
 							}
