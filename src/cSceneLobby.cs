@@ -1361,7 +1361,7 @@ public sealed class cSceneLobby : cScene
                                             // change_date_flag is recorded here before the club
                                             // data is applied. The flag is only acted on later, in
                                             // OnCheckChangeDate.
-                                            if (clubMain.common.change_date_flag == 1)
+                                            if (clubMain != null && clubMain.common != null && clubMain.common.change_date_flag == 1)
                                             {
                                                 changeDateFlag = true;
                                             }
