@@ -1790,6 +1790,7 @@ public class cSceneSougouMenu : cMonoBehaviourEx {
                 {
                     // Each listener opens a lobby screen by setting AllocationSwitcher and firing
                     // GOTO. The buy button also calls SetItemBuy(1) first.
+                    pSenshuWakuButton.onClick.RemoveAllListeners();
                     pSenshuWakuButton.onClick.AddListener(() =>
                     {
                         if (this.pSceneLobby != null)
@@ -1802,6 +1803,7 @@ public class cSceneSougouMenu : cMonoBehaviourEx {
                 }
                 if (this.pSenshuSidouButton != null)
                 {
+                    pSenshuSidouButton.onClick.RemoveAllListeners();
                     pSenshuSidouButton.onClick.AddListener(() =>
                     {
                         if (this.pSceneLobby != null)
@@ -1813,6 +1815,7 @@ public class cSceneSougouMenu : cMonoBehaviourEx {
                 }
                 if (this.pSenshuTenbuButton != null)
                 {
+                    pSenshuTenbuButton.onClick.RemoveAllListeners();
                     pSenshuTenbuButton.onClick.AddListener(() =>
                     {
                         if (this.pSceneLobby != null)
@@ -1837,6 +1840,7 @@ public class cSceneSougouMenu : cMonoBehaviourEx {
                 }
                 if (this.pManagerWakuButton != null)
                 {
+                    pManagerWakuButton.onClick.RemoveAllListeners();
                     pManagerWakuButton.onClick.AddListener(() =>
                     {
                         if (this.pSceneLobby != null)
@@ -1849,6 +1853,7 @@ public class cSceneSougouMenu : cMonoBehaviourEx {
                 }
                 if (this.pManagerTenbuButton != null)
                 {
+                    pManagerTenbuButton.onClick.RemoveAllListeners();
                     pManagerTenbuButton.onClick.AddListener(() =>
                     {
                         if (this.pSceneLobby != null)
