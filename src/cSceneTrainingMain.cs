@@ -1974,7 +1974,7 @@ public class cSceneTrainingMain : cMonoBehaviourEx
                 {
                     index = trainingEndData.results.injury_players[i].id;
                     cCharactorData.Parameta para = cGlobalData.teamdata[0].GetCheckID(index);
-                    if (trainingEndData.results.injury_players[i].injury == true)
+                    if ((para != null) && (trainingEndData.results.injury_players[i].injury == true))
                     {
                         para.SetInjury(true);
                         para.SetInjuryWeek(trainingEndData.results.injury_players[i].injury_week);
