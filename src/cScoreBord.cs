@@ -68,6 +68,8 @@ public class cScoreBord : MonoBehaviour {
 		m_BotScoreData = new int[15];
 		m_TopScoreAll = 0;
 		m_BotScoreAll = 0;
+		m_TopHitData = 0;
+		m_BotHitData = 0;
 
 		NowIning( 0 );
 
