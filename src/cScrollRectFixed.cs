@@ -40,9 +40,9 @@ public class cScrollRectFixed : ScrollRect, IEventSystemHandler, IPointerDownHan
     #region properties
     /// <summary>
     /// Wraps the raw index into the item range: with 5 items, -2 becomes 3 and 7 becomes 2; the
-    /// upper loop stops at equality, so an index equal to the count is returned unchanged.
+    /// upper loop also wraps at equality, so an index equal to the count becomes 0.
     /// </summary>
-    public int   Index      { get{ int index = InfinityScroll.Index; for(; index < 0; index += InfinityScroll.InstantateItemCount){} for(; index > InfinityScroll.InstantateItemCount; index -= InfinityScroll.InstantateItemCount){} return index;} }
+    public int   Index      { get{ int index = InfinityScroll.Index; for(; index < 0; index += InfinityScroll.InstantateItemCount){} for(; index >= InfinityScroll.InstantateItemCount; index -= InfinityScroll.InstantateItemCount){} return index;} }
     #endregion //*****properties
 
     #region method
@@ -73,10 +73,10 @@ public class cScrollRectFixed : ScrollRect, IEventSystemHandler, IPointerDownHan
                 float pos       = this.AnchoredPosition;
 
                 pos            += (m_PagingDirection == telvarenDefine.eDirection.Reverse) ? -(InfinityScroll.ItemScale-remainder) : (InfinityScroll.ItemScale - remainder);
-                // If already on a boundary the step is less than one item only when remainder is 0
-                // plus rounding; one more item is added so a page always advances.
-                if(Mathf.Abs(pos - this.AnchoredPosition) < InfinityScroll.ItemScale){
-                    pos        += InfinityScroll.ItemScale;
+                // If rounding leaves the step at nearly zero, one more item is added in the paging
+                // direction so a page always advances.
+                if(Mathf.Approximately(pos, this.AnchoredPosition)){
+                    pos        += (m_PagingDirection == telvarenDefine.eDirection.Reverse) ? -InfinityScroll.ItemScale : InfinityScroll.ItemScale;
                 }
 
                 Hashtable table = new Hashtable();
@@ -177,8 +177,9 @@ public class cScrollRectFixed : ScrollRect, IEventSystemHandler, IPointerDownHan
     /// </summary>
     /// <param name="pointer"></param>
     public void OnPointerDown(PointerEventData pointer) {
-        // A press halts any snap tween and starts timing a possible swipe.
+        // A press halts any snap tween, releases the paging lock and starts timing a possible swipe.
         iTween.Stop(gameObject);
+        m_PagingUpdating = false;
         m_SwipeDuration = cRealTime.Time;
     }
 
