@@ -24,7 +24,7 @@ public class cScrollRectSnap : ScrollRect {
     
     #region inspecter parameter
     /// <summary>
-    /// Index runs from 0 to m_Pages inclusive in UpdateIndex and auto paging.
+    /// Index runs from 0 to m_Pages-1 in UpdateIndex and auto paging.
     /// </summary>
     [SerializeField][Compact]   Point   m_Index                 = new Point();          //!< 現在の段階
     [SerializeField][Compact]   Point   m_Pages                 = new Point(3, 3);      //!< スナップ段階
@@ -55,9 +55,9 @@ public class cScrollRectSnap : ScrollRect {
     protected override void Awake() {
         base.Awake();
         // Page step in normalized units: 3 pages give 0.5, so indices 0..2 map to 0, 0.5, 1. One
-        // page divides by zero.
-        m_PageValue.x   = 1.0f / (m_Pages.x-1);
-        m_PageValue.y   = 1.0f / (m_Pages.y-1);
+        // page gives a step of 0.
+        m_PageValue.x   = m_Pages.x > 1 ? 1.0f / (m_Pages.x-1) : 0f;
+        m_PageValue.y   = m_Pages.y > 1 ? 1.0f / (m_Pages.y-1) : 0f;
     }
 
     protected override void Start() {
@@ -73,9 +73,9 @@ public class cScrollRectSnap : ScrollRect {
 
             if( m_AutoPagingTime.x != 0 && ((m_PagingTime.x -= dt) < 0)) {
                 m_PagingTime.x  = m_AutoPagingTime.x;
-                // Auto paging wraps to 0 only after passing m_Pages, so index m_Pages itself is
-                // visited, lying beyond normalized 1 by one step.
-                if(++m_Index.x > m_Pages.x){
+                // Auto paging wraps to 0 on reaching m_Pages, so the last visited index is
+                // m_Pages-1 at normalized 1.
+                if(++m_Index.x >= m_Pages.x){
                     m_Index.x   = 0;
                 }
                 m_TargetPosition = SnapPosition;
@@ -83,7 +83,7 @@ public class cScrollRectSnap : ScrollRect {
             }
             if( m_AutoPagingTime.y != 0 && ((m_PagingTime.y -= dt) < 0)) {
                 m_PagingTime.y  = m_AutoPagingTime.y;
-                if(++m_Index.y > m_Pages.y){
+                if(++m_Index.y >= m_Pages.y){
                     m_Index.y = 0;
                 }
                 m_TargetPosition = SnapPosition;
@@ -122,7 +122,7 @@ public class cScrollRectSnap : ScrollRect {
         if(horizontal && m_Pages.x > 0){
             // Nearest page from the released position: at 0.7 with step 0.5 the index is 1.
             index.x = Mathf.RoundToInt( this.normalizedPosition.x / m_PageValue.x );
-            index.x = Mathf.Clamp(index.x,0,m_Pages.x);
+            index.x = Mathf.Clamp(index.x,0,m_Pages.x-1);
             if(index.x != m_Index.x){
                 indexChange = true;
             }
@@ -130,7 +130,7 @@ public class cScrollRectSnap : ScrollRect {
         }
         if(vertical && m_Pages.y > 0){
             index.y = Mathf.RoundToInt( this.normalizedPosition.y / m_PageValue.y );
-            index.y = Mathf.Clamp(index.y,0,m_Pages.y);
+            index.y = Mathf.Clamp(index.y,0,m_Pages.y-1);
             if(index.y != m_Index.y){
                 indexChange = true;
             }
