@@ -492,7 +492,7 @@ public class cSenshuSentaku : MonoBehaviour
 
             // Position name sprites are indexed from zero, so ids 1 to 9 map to 0 to 8; other ids
             // get no name image.
-            if (posi_id >= 1 && posi_id <= 9)
+            if (pFChanger != null && posi_id >= 1 && posi_id <= 9)
             {
                 _plate.SetPositionNameImg(pFChanger.GetPosiName(posi_id - 1));
             }
@@ -529,7 +529,7 @@ public class cSenshuSentaku : MonoBehaviour
                 _plate.SetPositionImg( pFChanger.GetPlateColor( posi_id ) );
             }
 
-            if (posi_id >= 1 && posi_id <= 9)
+            if (pFChanger != null && posi_id >= 1 && posi_id <= 9)
             {
                 _plate.SetPositionNameImg(pFChanger.GetPosiName(posi_id - 1));
             }
@@ -561,7 +561,7 @@ public class cSenshuSentaku : MonoBehaviour
                 _plate.SetPositionImg( pFChanger.GetPlateColor( posi_id ) );
             }
 
-            if (posi_id >= 1 && posi_id <= 9)
+            if (pFChanger != null && posi_id >= 1 && posi_id <= 9)
             {
                 _plate.SetPositionNameImg(pFChanger.GetPosiName(posi_id - 1));
             }
