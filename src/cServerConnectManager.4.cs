@@ -628,6 +628,7 @@ public partial class cServerConnectManager : cSingleton<cServerConnectManager>
             rijndael.GenerateIV();
 
             ICryptoTransform encryptor = rijndael.CreateEncryptor(rijndael.Key, rijndael.IV);
+            rijndael.GenerateIV();
 
 
             using (MemoryStream msEncrypt = new MemoryStream())
@@ -635,7 +636,7 @@ public partial class cServerConnectManager : cSingleton<cServerConnectManager>
                 using (CryptoStream csEncrypt = new CryptoStream(msEncrypt, encryptor, CryptoStreamMode.Write))
                 {
                     byte[] dataBytes = Encoding.UTF8.GetBytes(data);
-                    // The IV goes through the CryptoStream, so it is written encrypted as the
+                    // A second random block goes through the CryptoStream, so it is written encrypted as the
                     // first block, not in the clear. Both Decrypt overloads depend on this layout.
                     csEncrypt.Write(rijndael.IV, 0, AES_BIT / 8);
                     csEncrypt.Write(dataBytes, 0, dataBytes.Length);
