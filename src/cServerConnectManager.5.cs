@@ -226,9 +226,9 @@ public partial class cServerConnectManager : cSingleton<cServerConnectManager>
                         case telvarenDefine.eSendType.ServerError:
                             m_FailedConnect = true;
                             // A transport-level server error carries no message, title or code, so
-                            // empty strings and zeros fill the same slots used by the detailed
+                            // empty strings, false and zero fill the same slots used by the detailed
                             // ServerError above.
-                            m_pSubjectData.Add(telvarenDefine.eSendType.ServerError, new object[] { m_Type, string.Empty, string.Empty, 0, 0 });
+                            m_pSubjectData.Add(telvarenDefine.eSendType.ServerError, new object[] { m_Type, string.Empty, string.Empty, false, 0, string.Empty });
                             SendSubject();
                             break;
 
