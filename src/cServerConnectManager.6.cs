@@ -140,10 +140,9 @@ public partial class cServerConnectManager : Library.DesignPattern.cSingleton<cS
 					get
 					{
 						// A missing or empty end means the bonus never ends within play (year
-						// 2200). The zero timestamp, however, maps to the same past date as the
-						// start, which makes such a group already over.
+						// 2200). The zero timestamp is treated the same way, as no end set.
 						if (end_at == null || string.IsNullOrEmpty(end_at)) return cUnixTimeUtility.ConvertToDateTime("2200/1/1 00:00:00");
-						if (end_at.Equals("0000-00-00 00:00:00")) return cUnixTimeUtility.ConvertToDateTime("1992/2/16 00:00:00");
+						if (end_at.Equals("0000-00-00 00:00:00")) return cUnixTimeUtility.ConvertToDateTime("2200/1/1 00:00:00");
 						return cUnixTimeUtility.ConvertToDateTime(end_at);
 					}
 				}
