@@ -570,6 +570,9 @@ public class cStatigOrder : MonoBehaviour
 
 		m_TouchNo[0]				= -1;
 		m_ChangeObject.SetActive( false );
+
+		TouchActionOKFlg 		= true;
+		cnt						= 0;
 	}
 
 	// ドラッグの場合のタッチリリース
