@@ -89,9 +89,19 @@ public sealed class cThreadManager : Library.DesignPattern.cSingleton<cThreadMan
                 continue;
             }
 
-            // Assumes the Scheduler has already started the job. Before the first pass Task is
-            // still null.
+            // Before the Scheduler's first pass Task is still null, so the job is dropped before
+            // it starts.
             var task = m_ObjectList[i].Task;
+            if (task == null)
+            {
+                var obj = m_ObjectList[i];
+                m_ObjectList.RemoveAt(i);
+                if (obj.OnFinishEvent != null)
+                {
+                    obj.OnFinishEvent.Invoke();
+                }
+                break;
+            }
             task.Cancel();
             m_ObjectList[i].Task = task;
             break;
@@ -194,10 +204,12 @@ public sealed class cThreadManager : Library.DesignPattern.cSingleton<cThreadMan
                 }
                 else if(task.State == TaskState.Error)
                 {
-                    if (m_ObjectList[count].IsOutputLog)
+                    Debug.LogError("cThreadManager ⇒ "+task.Exception.Message+"(" + m_ObjectList[count].Data + ")");
+                    if (m_ObjectList[count].OnFinishEvent != null)
                     {
-                        Debug.LogError("cThreadManager ⇒ "+task.Exception.Message+"(" + m_ObjectList[count].Data + ")");
+                        m_ObjectList[count].OnFinishEvent.Invoke();
                     }
+                    m_ObjectList.RemoveAt(count);
                 }else
                 {
                     if (m_ObjectList[count].IsWait)
