@@ -32,6 +32,7 @@ public class cTitleSchoolNameListController : cItemControllerLimited
     {
         m_SchoolList = data;
         m_PageCapacity = page_capacity;
+        m_PageIndex = 0;
         // A null data array counts as empty, so no items are shown.
         m_Max = Mathf.Clamp(data == null ? 0 : data.Length, 0, (int)page_capacity);
         Reflesh(reset_school_value);
@@ -58,7 +59,7 @@ public class cTitleSchoolNameListController : cItemControllerLimited
             {
                 for (int val = 0; val < sp.Length; val++)
                 {
-                    if (val < sp.Length)
+                    if (val < m_SpriteData.GetLength(1))
                     {
                         m_SpriteData[sect, val] = sp[val];
                     }
