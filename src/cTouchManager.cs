@@ -384,6 +384,9 @@ public class cTouchManager : Library.DesignPattern.cSingleton<cTouchManager>
             float dist2 = 0f;
             float x = 0;
             float y = 0;
+            float rx = 0;
+            float ry = 0;
+            dist = -1f;
 
             // Returns the input point unchanged when the stored count is outside 0..10.
             if (m_iTouchCount < 0 || m_iTouchCount >= TOUCH_INFO_MAX)
@@ -399,9 +402,11 @@ public class cTouchManager : Library.DesignPattern.cSingleton<cTouchManager>
                 }
                 x = info.pos.x;
                 y = info.pos.y;
-                if (i == 0)
+                if (dist < 0f)
                 {
                     dist = Mathf.Sqrt((x - point.x) * (x - point.x) + (y - point.y) * (y - point.y));
+                    rx = x;
+                    ry = y;
                 }
                 else
                 {
@@ -409,10 +414,12 @@ public class cTouchManager : Library.DesignPattern.cSingleton<cTouchManager>
                     if (dist > dist2)
                     {
                         dist = dist2;
+                        rx = x;
+                        ry = y;
                     }
                 }
             }
-            return new Vector2(x, y);
+            return new Vector2(rx, ry);
         }
 
         public TOUCH_STATE keyRectStateEx(Rect rect, bool disp)
@@ -630,7 +637,7 @@ public class cTouchManager : Library.DesignPattern.cSingleton<cTouchManager>
                 float ty = info.pos.y;
                 if (x <= tx && y <= ty && x + w > tx && y + h > ty)
                 {
-                    info.state = TOUCH_STATE.TOUCH_NONE;
+                    m_TouchInfo[i].state = TOUCH_STATE.TOUCH_NONE;
                     return i;
                 }
             }
@@ -776,8 +783,8 @@ public class cTouchManager : Library.DesignPattern.cSingleton<cTouchManager>
         touchOldY = touchNowY;
 
         // 値を取得
-        touchNowX = touchEvent.getPosX(0) * scalX - alignX;
-        touchNowY = touchEvent.getPosY(0) * scalY - alignY;
+        touchNowX = touchEvent.getPosX(0) * scalX;
+        touchNowY = touchEvent.getPosY(0) * scalY;
 
         touchTrigger = false;
         touchRelease = false;
@@ -1217,17 +1224,17 @@ public class cTouchManager : Library.DesignPattern.cSingleton<cTouchManager>
     //─────────────────────────────────────────
     public Rect ConvertRectTransform(RectTransform aRect)
     {
-        // Position is scaled by the target aspect, and size times (1 - pivot) is subtracted from
+        // Position is scaled by the target aspect, and size times pivot is subtracted from
         // it. For a 200-wide element with pivot 0.5, 100 is subtracted.
         Vector2 v = cSystem.GetTargetAspect();
 
         float x, y, width, height;
-        x = aRect.position.x * v.x - (aRect.sizeDelta.x * (1f - aRect.pivot.x));
-        y = aRect.position.y * v.y - (aRect.sizeDelta.y * (1f - aRect.pivot.y));
+        x = aRect.position.x * v.x - (aRect.sizeDelta.x * aRect.pivot.x);
+        y = aRect.position.y * v.y - (aRect.sizeDelta.y * aRect.pivot.y);
         width  = aRect.sizeDelta.x;
         height = aRect.sizeDelta.y;
 
-        return new Rect(x, y, width + x, height + y);
+        return new Rect(x, y, width, height);
     }
 
     //─────────────────────────────────────────
