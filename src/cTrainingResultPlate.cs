@@ -321,7 +321,7 @@ public class cTrainingResultPlate : cMonoBehaviourEx {
         }
         for (int i = 0; i < 6; i++) {
             // Types outside 0 to 5 are ignored.
-            if (trainingType >= 0 && trainingType <= 5) {
+            if (trainingType == i) {
                 levelupTypeExp[trainingType] += getExp;
             }
         }
@@ -521,7 +521,7 @@ public class cTrainingResultPlate : cMonoBehaviourEx {
 			if (flg) {
 				tensionAnimeObj.SetActive(false);
 			} else {
-				tensionAnimeObj.SetActive(false);
+				tensionAnimeObj.SetActive(true);
 			}
 		}
 	}
