@@ -68,12 +68,13 @@ public class cTweenAnimeUV : cUiTweener
 				}
 
 				Vector2 pos = new Vector2();
-				pos.x = m_pImage.material.mainTextureOffset.x * m_Partition.x;
-				pos.y = m_pImage.material.mainTextureOffset.y * m_Partition.y;
+				Rect uv = m_pImage.uvRect;
+				pos.x = (m_ReverseReferenceX ? 1 - uv.x : uv.x) * m_Partition.x;
+				pos.y = (m_ReverseReferenceY ? uv.y : 1 - uv.y - uv.height) * m_Partition.y;
 
-				// Frame number from the texture offset, counted row by row. With a 4×2 grid and
-				// offset (0.5, 0.5): column 2, row 1, frame 4 × 1 + 2 = 6.
-				return m_Partition.x * Mathf.FloorToInt(pos.y) + Mathf.FloorToInt(pos.x);
+				// Frame number from the UV rect, counted row by row. With a 4×2 grid and
+				// UV rect (0.5, 0, 0.25, 0.5): column 2, row 1, frame 4 × 1 + 2 = 6.
+				return m_Partition.x * Mathf.RoundToInt(pos.y) + Mathf.RoundToInt(pos.x);
 			}
 
 			if (ReferenceEquals(m_pMesh.materials, null) == false) {
@@ -102,9 +103,9 @@ public class cTweenAnimeUV : cUiTweener
 				{
 					// The zero checks avoid division by zero; a partition of 0 shows the whole
 					// texture on that axis. With a 4×4 grid, frame 6 gives x 0.5, y 0.25 mirrored
-					// to 0.75, and size 0.25 × 0.25.
+					// to 0.5, and size 0.25 × 0.25.
 					float x = m_Partition.x != 0 ? (float)((int)value % m_Partition.x) / (float)m_Partition.x : 0;
-					float y = m_Partition.y != 0 ? (float)(value / m_Partition.y) / (float)m_Partition.y : 0;
+					float y = m_Partition.x != 0 && m_Partition.y != 0 ? (float)(value / m_Partition.x) / (float)m_Partition.y : 0;
 					float u = m_Partition.x != 0 ? (1f / (float)m_Partition.x) : 1;
 					float v = m_Partition.y != 0 ? (1f / (float)m_Partition.y) : 1;
 					if (m_ReverseReferenceX)
@@ -115,7 +116,7 @@ public class cTweenAnimeUV : cUiTweener
 					// when m_ReverseReferenceX is set.
 					if (m_ReverseReferenceY == false)
 					{
-						y = 1 - y;
+						y = 1 - y - v;
 					}
 					m_pImage.uvRect = new Rect(x, y, u, v);
 				}
@@ -128,7 +129,7 @@ public class cTweenAnimeUV : cUiTweener
 				for (int i = 0; i < m_pMesh.materials.Length; i++)
 				{
 					float x = ((int)value % m_Partition.x) / (float)m_Partition.x;
-					float y = (value / m_Partition.y) / (float)m_Partition.y;
+					float y = (value / m_Partition.x) / (float)m_Partition.y;
 					m_pMesh.materials[i].mainTextureOffset = new Vector2(x, y);
 					m_pMesh.materials[i].mainTextureScale = new Vector2(1f / m_Partition.x, 1f / m_Partition.y);
 				}
