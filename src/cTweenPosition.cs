@@ -187,6 +187,8 @@ public class cTweenPosition : cUiTweener
       }
       else
       {
+        arguments.Add( "position", m_vTo );
+        arguments.Add( "islocal", true );
         iTween.MoveTo( gameObject, arguments );
       }
 
