@@ -156,7 +156,7 @@ public abstract class cUiTweener : cMonoBehaviourEx
             // 永遠にループ
             case iTween.LoopType.loop:
                 {
-                    if (m_fFactor > 1)
+                    if (m_fFactor > 1 || m_fFactor < 0)
                     {
                         // Keeps the fractional part. Example: 1.25 wraps to 0.25.
                         m_fFactor = m_fFactor - Mathf.Floor(m_fFactor);
