@@ -167,7 +167,7 @@ public class cVersionCheck
     {
         AndroidJavaObject pInfo = GetPackageInfo();
 
-        string app_ver = pInfo.Get<string>("versionCode");
+        string app_ver = pInfo.Get<int>("versionCode").ToString();
 
         return app_ver;
     }
