@@ -49,10 +49,10 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 2, a download whose bytes do not match the list's SHA256: the retry asks for "file://" before the server URL,
-		// which fails as a connection error; the asset bundle manager reports it and pauses the network for a retry.
+		// Job 2, a download whose bytes do not match the list's SHA256: it is downloaded again from the server, and the
+		// retry's right bytes are kept in the cache.
 		[Fact]
-		public void ChecksumMismatchEndsInConnectionError()
+		public void ChecksumMismatchDownloadsAgain()
 		{
 			using (var server = new LocalGameServer())
 			{
@@ -62,10 +62,15 @@ namespace Game.Tests
 				server.BinaryReplies["/res/0/Android/manifest.bytes"] = Written(list);
 				server.BinaryReplies["/res/0/Android/Machine.bytes"] = new byte[] { 1 };
 
+				var fsm = LocalGameServer.Graph(title, "TRANSITION");
 				title.SendMessage("OnResourceDownload");
 
-				Assert.True(LocalGameServer.Wait(() => (bool)typeof(cConnectionManager).GetProperty("PauseNetwork").GetValue(cSystem.ConnectMgr)));
-				Assert.False(File.Exists(cSystem.IOMgr.GetDirectory(cIOManager.eDirectory.Cache) + "Machine.bytes"));
+				Assert.True(LocalGameServer.Wait(() => server.Received("/res/0/Android/Machine.bytes")));
+				System.Threading.Thread.Sleep(100);	// the first reply is sent; no frame runs, so no retry yet
+				lock (server.BinaryReplies) server.BinaryReplies["/res/0/Android/Machine.bytes"] = new byte[] { 9 };
+				Assert.True(LocalGameServer.Wait(() => fsm.ActiveStateName == "TRANSITION"));
+				Assert.Equal(new byte[] { 9 }, File.ReadAllBytes(cSystem.IOMgr.GetDirectory(cIOManager.eDirectory.Cache) + "Machine.bytes"));
+				Assert.Equal(2, server.Requests.Count(r => r.StartsWith("/res/0/Android/Machine.bytes ")));
 			}
 		}
 
