@@ -281,5 +281,36 @@ namespace Game.Tests
 			Assert.True(EngineLoop.RunUntil(() => window.text.Contains("また今度。"), 300));
 			Assert.DoesNotContain("よし！", window.text);
 		}
+
+		// Job 11, a practice match chosen by the script: the server lists five opponents; the four of highest rank are
+		// offered, highest first.
+		[Fact]
+		public void AdvPracticeMatchOffersTheFourHighestOpponents()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/club_practicegame_elect"] = "{\"results\":{\"opponentdatas\":[{\"school_id\":1,\"name\":\"一高\",\"rank\":1},"
+					+ "{\"school_id\":5,\"name\":\"五高\",\"rank\":5},{\"school_id\":2,\"name\":\"二高\",\"rank\":2},{\"school_id\":4,\"name\":\"四高\",\"rank\":4},{\"school_id\":3,\"name\":\"三高\",\"rank\":3}]}}";
+				server.Boot<cSceneMaintenance>("Maintenance");
+				var go = new GameObject("Adv");
+				go.SetActive(false);
+				var player = go.AddComponent<cAdvScriptPlayer>();
+				LocalGameServer.Set(player, "windowText", new GameObject("Window").AddComponent<Text>());
+				LocalGameServer.Set(player, "m_SentakusiShadowObj", new GameObject("Shadow"));
+				var texts = new Text[4];
+				for (int i = 1; i <= 4; i++)
+				{
+					LocalGameServer.Set(player, "m_SentakusiObj" + i, new GameObject("Choice" + i).AddComponent<Button>().gameObject);
+					LocalGameServer.Set(player, "m_SentakusiText" + i, texts[i - 1] = new GameObject("ChoiceText" + i).AddComponent<Text>());
+				}
+				go.SetActive(true);
+				var script = (cAdvScriptData)typeof(cAdvScriptPlayer).GetField("scriptData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player);
+				script.SetScriptData("aitekouselect\r\nend\r\n");
+
+				player.NextMessageOrEnd();
+				Assert.True(LocalGameServer.Wait(() => texts[3].text != ""));
+				Assert.Equal(new[] { "五高", "四高", "三高", "二高" }, System.Array.ConvertAll(texts, t => t.text));
+			}
+		}
 	}
 }
