@@ -250,7 +250,7 @@ namespace Game.Tests
 		}
 
 		// Job 11 (ADV script): a script's message is typed into the window, then its choice is shown; taking the
-		// second choice jumps to that choice's label, whose message follows, and the other branch is never shown.
+		// second choice jumps to that choice's label, 500 commands on, whose message follows, and the other branch is never shown.
 		[Fact]
 		public void AdvScriptShowsTextAndFollowsTheChoiceTaken()
 		{
@@ -272,7 +272,7 @@ namespace Game.Tests
 			}
 			go.SetActive(true);
 			var script = (cAdvScriptData)typeof(cAdvScriptPlayer).GetField("scriptData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player);
-			script.SetScriptData("[練習するか？;]\r\nsel\r\nする yes\r\nしない no\r\nselend\r\n*yes\r\n[よし！;]\r\nend\r\n*no\r\n[また今度。;]\r\nend\r\n");
+			script.SetScriptData("[練習するか？;]\r\nsel\r\nする yes\r\nしない no\r\nselend\r\n*yes\r\n[よし！;]\r\nend\r\n" + string.Concat(System.Linq.Enumerable.Repeat("end\r\n", 500)) + "*no\r\n[また今度。;]\r\nend\r\n");
 
 			player.NextMessageOrEnd();
 			Assert.True(EngineLoop.RunUntil(() => buttons[1].gameObject.activeSelf, 300));
