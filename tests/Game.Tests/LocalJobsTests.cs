@@ -26,7 +26,8 @@ namespace Game.Tests
 		}
 
 		// Job 13: the Main scene's match engine plays nine innings between two generated clubs; every run it scores
-		// lands in the line score of its half-inning, and each half-inning ends after exactly three outs for the pitcher.
+		// lands in the line score of its half-inning, each half-inning ends after exactly three outs for the pitcher, and
+		// no club is charged more earned runs than it gave up.
 		[Fact]
 		public void BaseBallMainPlaysNineInningsIntoALineScore()
 		{
@@ -58,6 +59,7 @@ namespace Game.Tests
 			{
 				Assert.Equal(c.scoreall[side], c.score.Skip(side * 15).Take(9).Sum());
 				Assert.Equal(27, cGlobalData.gameTeamData[1 - side].SearchPicher().nowpitchcount);
+				Assert.InRange(cGlobalData.gameTeamData[1 - side].teammember.Sum(m => m.nowearnedrun), 0, c.scoreall[side]);
 			}
 			Assert.True(c.scoreall.Sum() > 0 && c.hitcount.Sum() > 0);
 		}
