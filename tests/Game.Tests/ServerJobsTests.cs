@@ -18,7 +18,7 @@ namespace Game.Tests
 	{
 		// Job 2 (resources, masters, login): from Title's root its graph fetches the resource list (MsgPack as cIOManager
 		// writes it), downloads the two bundles and nine master files it names into the cache, keeps the manifest, loads
-		// every master, logs in (the session and user id are kept in Pref and cGlobalData, the id is shown) and goes on to Lobby.
+		// every master (an empty one too), logs in (the session and user id are kept in Pref and cGlobalData, the id is shown) and goes on to Lobby.
 		[Fact]
 		public void LoginReplyStoresSessionAndUserId()
 		{
@@ -82,7 +82,7 @@ namespace Game.Tests
 			var files = new Dictionary<string, byte[]>(bundles) {
 				{ "Machine.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterMachineList>("{\"results\":{\"machines\":[{\"machine_id\":3,\"name\":\"打撃マシン\"}]}}")) },
 				{ "Mission.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMissionList>("{\"results\":{\"missions\":[{\"id\":2,\"name\":\"十勝\"}]}}")) },
-				{ "Help.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveHelpList>("{\"results\":{\"help_groups\":[{\"group_title\":\"基本\"}]}}")) },
+				{ "Help.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveHelpList>("{\"results\":{\"help_groups\":[]}}")) },
 				{ "Item.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterItemList>("{\"results\":{\"items\":[{\"id\":5,\"name\":\"スポドリ\"}]}}")) },
 				{ "Skill.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterSkillList>("{\"results\":{\"skills\":[{\"id\":1}]}}")) },
 				{ "Finisher.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterFinisherList>("{\"results\":{\"finishers\":[{\"id\":1}]}}")) },
