@@ -131,6 +131,8 @@ public class cManagerBind : cActor {
 				cSystem.AssetBundleMgr.RequestLoad< GameObject >( this, m_AssetBundleName, m_AssetName, request );
 			} else {
 				Debug.LogWarning( "[WARNING] cManagerBind => " + m_AssetBundleName + "の" + m_AssetName + "が読み込めません。(" + telvarenUtility.GetHierarchyName( this ) + ")" ); 
+				// No request was sent, so no notification will come: loading ends here.
+				IsLoadFinished = true;
 			}
 			
 			// リクエストフラグを通過済みに.
