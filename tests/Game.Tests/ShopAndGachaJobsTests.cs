@@ -176,6 +176,17 @@ namespace Game.Tests
 			}
 		}
 
+		// Job 25 (gacha): a draw whose reply carries an empty manager list still goes on to the reveal.
+		[Fact]
+		public void GachaDrawWithAnEmptyManagerListReachesTheReveal()
+		{
+			using (var server = new LocalGameServer())
+			{
+				PlayMakerFSM fsm;
+				Draw(server, "{\"gacha_ballplayers\":[" + Player(701, 0) + "],\"gacha_managers\":[]}", out fsm);
+			}
+		}
+
 		static Text[] Texts(int n)
 		{
 			var texts = new Text[n];
