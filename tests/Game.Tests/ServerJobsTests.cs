@@ -308,6 +308,22 @@ namespace Game.Tests
 			}
 		}
 
+		// Job 24 (friends), a search: a code that finds no user opens the "not found" message popup.
+		[Fact]
+		public void FriendSearchWithNoUserOpensTheNotFoundMessage()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/friend_search"] = "{\"results\":{\"users\":[]}}";
+				var scene = server.Boot<cSceneFriend>("Lobby", "m_GeneralPurposePopup", LocalGameServer.Popup());
+				var friends = new GameObject("Friend").AddComponent<cFriendMainController>();
+
+				friends.FriendSearchConnectStart("000000001");
+
+				Assert.True(LocalGameServer.Wait(() => scene.CurrentPopupCount == 1));
+			}
+		}
+
 		// Job 6, how it is reached: a server error in a reply (here to a present claim) sends the player to Maintenance.
 		[Fact]
 		public void ServerErrorReplyLeadsToMaintenance()
