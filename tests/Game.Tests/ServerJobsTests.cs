@@ -261,7 +261,7 @@ namespace Game.Tests
 		}
 
 		// Job 24 (friends): the friend list opens on the list tab with the friend code and the count of requests
-		// received, then tells the scene's graph to go on.
+		// received, then tells the scene's graph to go on; opened again, it shows the same count.
 		[Fact]
 		public void FriendListShowsCodeAndRequestCount()
 		{
@@ -288,6 +288,10 @@ namespace Game.Tests
 				Assert.Equal("000-012-345", code.text);
 				Assert.Equal("2", badge.text);
 				Assert.True(badge.gameObject.activeSelf);
+				fsm.Fsm.Start("Run");
+				friends.OnFriendMainInit();	// opened again: the list is fetched anew, not added to
+				Assert.True(LocalGameServer.Wait(() => fsm.ActiveStateName == "TRANSITION"));
+				Assert.Equal("2", badge.text);
 			}
 		}
 
