@@ -177,6 +177,35 @@ namespace Game.Tests
 			Assert.Equal(0.3f, cSystem.PrefMgr.SaveData.VolumeSE, 3);
 		}
 
+		// Job 31: the terms page (menu mode 7) shows its web view once the popup has opened; the back button closes the
+		// popup and the web view, which stays hidden on the next frames.
+		[Fact]
+		public void BackButtonClosesTheTermsPage()
+		{
+			EngineLoop.Reset();
+			new GameObject("System").AddComponent<cSystem>();
+			var rect = new GameObject("WebViewRect", typeof(RectTransform)).GetComponent<RectTransform>();
+			rect.SetParent(new GameObject("Canvas", typeof(RectTransform), typeof(Canvas)).transform);
+			var go = new GameObject("Menu");
+			go.SetActive(false);
+			var menu = go.AddComponent<cMenuController>();
+			Wire(menu, "playmakerFSM", go.AddComponent<PlayMakerFSM>());
+			Wire(menu, "m_WebViewRect", rect);
+			Wire(menu, "kiyakuWebViewCtrl", rect.gameObject.AddComponent<cWebViewController>());
+			var popup = Wire(menu, "kiyakuPopupObj", new GameObject("KiyakuPopup"));
+			Wire(menu, "kiyakuPopupCtrl", popup.AddComponent<cPopupController>());
+			go.SetActive(true);
+
+			menu.GoTo_Riyoukiyaku();
+			EngineLoop.RunFrames(10);
+			var view = rect.GetComponent<WebViewObject>();
+			Assert.True(view.Visibility);
+			menu.OnBackButtonPush();
+			EngineLoop.RunFrames(2);
+			Assert.False(view.Visibility);
+			Assert.False(popup.activeSelf);
+		}
+
 		// Job 34: what the save file holds (user and device IDs, volumes) comes back on the next start of the app,
 		// and the volumes are applied to the audio manager.
 		[Fact]
