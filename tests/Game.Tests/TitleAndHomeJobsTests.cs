@@ -118,6 +118,30 @@ namespace Game.Tests
 			}
 		}
 
+		// Job 4, school song: a new user has none saved (id 0); the tapped song is highlighted, and OK sends it with
+		// UserEdit and keeps it once the server answers.
+		[Fact]
+		public void FirstSchoolSongIsPickedAndSaved()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/user_edit"] = "{\"results\":{}}";
+				server.Boot<cSceneTitle>("Title");
+				var kouka = new GameObject("Kouka").AddComponent<cKoukaSentaku>();
+				var lyrics = new GameObject[3];
+				for (int i = 0; i < 3; i++) lyrics[i] = new GameObject("Lyrics" + i);
+				LocalGameServer.Set(kouka, "KasiPlateList", lyrics);
+				cGlobalData.koukaId = 0;
+				kouka.OnInit();
+
+				kouka.OnKoukaSelect(2);
+				Assert.True(lyrics[1].activeSelf);
+				kouka.KoukaOk();
+				Assert.True(LocalGameServer.Wait(() => cGlobalData.koukaId == 2));
+				Assert.True(Sent(server, "/v1/user_edit", "\"kouka\":2"));
+			}
+		}
+
 		static cSceneHikitugi Hikitugi(out Text code, out InputField password, out Text failed)
 		{
 			var hikitugi = new GameObject("Hikitugi").AddComponent<cSceneHikitugi>();
