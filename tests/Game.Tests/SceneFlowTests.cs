@@ -8,7 +8,8 @@ namespace Game.Tests
 {
 	public class SceneFlowTests
 	{
-		// LoadScene first loads "Transition"; its cSceneTransition loads the named scene again from there.
+		// LoadScene first loads "Transition"; its cSceneTransition loads the named scene again from there. Back from
+		// there, whose history LoadScene cleared, goes to Title.
 		[Fact]
 		public void LoadSceneGoesThroughTheTransitionSceneToTheNamedScene()
 		{
@@ -16,6 +17,7 @@ namespace Game.Tests
 			var built = new List<string>();
 			EngineLoop.SceneBuilders["Transition"] = () => { built.Add("Transition"); new GameObject("SceneTransition").AddComponent<cSceneTransition>(); };
 			EngineLoop.SceneBuilders["Lobby"] = () => built.Add("Lobby");
+			EngineLoop.SceneBuilders["Title"] = () => built.Add("Title");
 			new GameObject("System").AddComponent<cSystem>();
 			EngineLoop.RunFrames(1);
 
@@ -23,6 +25,9 @@ namespace Game.Tests
 
 			Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Lobby", 300));
 			Assert.Equal(new[] { "Transition", "Lobby" }, built);
+
+			cSystem.SceneCtrl.LoadPrevLevel();
+			Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Title", 10));
 		}
 
 		[Fact]
