@@ -187,6 +187,44 @@ namespace Game.Tests
 			}
 		}
 
+		// Job 25 (gacha): short of diamonds, a draw opens the diamond-shortage popup; after it was opened twice, one tap
+		// on its button sends the Lobby to the diamond shop once.
+		[Fact]
+		public void DiamondShortagePopupSendsTheLobbyToTheShopOncePerTap()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/unit_list"] = "{\"results\":{}}";
+				server.Replies["/v1/gacha_info"] = "{\"results\":{\"diamond\":10,\"gacha_data\":[{\"id\":1,\"type\":2,\"use_daiya\":{\"one\":{\"gacha_menu_id\":11,\"count\":30}}}]}}";
+				server.Replies["/v1/uniform_get"] = "{\"results\":{\"colordata\":[" + string.Join(",", System.Linq.Enumerable.Repeat("\"FFFFFF\"", 12)) + "]}}";
+				server.Boot<cSceneFriend>("Friend");
+				var lobby = new GameObject("SceneLobby").AddComponent<cSceneLobby>();
+				var lobbyFsm = LocalGameServer.Graph(lobby, "SWITCH_4");
+				lobbyFsm.Fsm.AddState("Again");
+				lobbyFsm.Fsm.AddTransition("SWITCH_4", "SWITCH_4", "Again");
+				Transform parent = lobby.transform;
+				foreach (string name in new[] { "Constant", "Other", "GachaDaiyaErrorPopup", "Frame", "Inner", "DaiyaButton" })
+				{
+					var child = new GameObject(name).transform;
+					child.SetParent(parent, false);
+					parent = child;
+				}
+				lobby.transform.FindChild("Constant/Other/GachaDaiyaErrorPopup").gameObject.AddComponent<cPopupController>();
+				new GameObject("GachaPopup").AddComponent<cPopupController>().transform.SetParent(lobby.transform.FindChild("Constant/Other"), false);
+				var button = parent.gameObject.AddComponent<Button>();
+				var gacha = new GameObject("Gacha").AddComponent<cSceneGachaController>();
+				var graph = LocalGameServer.Graph(gacha, "TRANSITION", "SWITCH_5");
+				gacha.OnInit();
+				gacha.OnGachaInitConnectStart();
+				Assert.True(LocalGameServer.Wait(() => graph.ActiveStateName == "TRANSITION"));
+
+				for (int i = 0; i < 2; i++) { graph.Fsm.Start("Run"); gacha.CheckGachaOne(); Assert.Equal("SWITCH_5", graph.ActiveStateName); gacha.OnGachaCancel(); }
+				button.onClick.Invoke();
+
+				Assert.Equal("SWITCH_4", lobbyFsm.ActiveStateName);
+			}
+		}
+
 		static Text[] Texts(int n)
 		{
 			var texts = new Text[n];
