@@ -226,8 +226,8 @@ namespace HutongGames.PlayMaker.Actions
 					}
 
 					// The object is only deactivated when every finished tween in the group ran in
-					// the configured direction.
-					if (_tween.Direction != direction) isDeactivate = false;
+					// the direction of the disable condition.
+					if ((int)_tween.Direction != (int)disableWhenFinished) isDeactivate = false;
 				}
 
 				if (isAllFinish)
