@@ -1208,7 +1208,7 @@ public class cGamenaiMainController : cMonoBehaviourEx
                         {
                             case cServerConnectManager.eConnectType.ClubMainGet:
                                 clubMainData = subject.SubjectData[i].Argument[1] as cServerConnectManager.cReceiveClubMainGet;
-                                if (clubMainData.common.change_date_flag == 1)
+                                if (clubMainData != null && clubMainData.common != null && clubMainData.common.change_date_flag == 1)
                                 { 
                                     pSceneLobby.changeDateFlag = true;
                                 }
