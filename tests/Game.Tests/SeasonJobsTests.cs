@@ -84,7 +84,8 @@ namespace Game.Tests
 		}
 
 		// Job 10 (training): the club is saved before the start and after the end; the end sends each training type with
-		// its players, and the reply's higher level raises the player's stat (one result plate: GOTO) and hurts another.
+		// its players, and the reply's higher level raises the player's stat (one result plate: GOTO) and hurts another (an injured id
+		// not in the team is passed over).
 		[Fact]
 		public void TrainingEndRaisesTheStatAndReportsTheInjury()
 		{
@@ -99,7 +100,7 @@ namespace Game.Tests
 				server.Replies["/v1/club_data_save"] = "{}";
 				server.Replies["/v1/club_training_start"] = "{\"common\":{},\"results\":{\"ckind\":\"kurumi\"}}";
 				server.Replies["/v1/club_training_end"] = "{\"common\":{},\"results\":{\"club_ballplayers\":[{\"id\":" + p.id + ",\"lvpow\":" + (pow + 1)
-					+ "}],\"injury_players\":[{\"id\":" + q.id + ",\"injury\":true,\"injury_week\":2}]}}";
+					+ "}],\"injury_players\":[{\"id\":999,\"injury\":true,\"injury_week\":1},{\"id\":" + q.id + ",\"injury\":true,\"injury_week\":2}]}}";
 				var go = new GameObject("TrainingMain");
 				go.SetActive(false);
 				var training = go.AddComponent<cSceneTrainingMain>();
