@@ -175,6 +175,8 @@ public class cTweenRotation : cUiTweener
       }
       else
       {
+        arguments.Add( "rotation", m_vTo );
+        arguments.Add( "islocal", true );
         iTween.RotateTo( gameObject, arguments );
       }
 
