@@ -25,6 +25,26 @@ namespace Game.Tests
 			Assert.Equal(0, manager.Count);
 		}
 
+		// A job that fails (here a read of a missing file) still ends: its finish callback runs and it leaves the list.
+		[Fact]
+		public void ThreadManagerJobThatFailsStillFinishes()
+		{
+			EngineLoop.Reset();
+			var manager = new GameObject("Thread").AddComponent<cThreadManager>();
+			bool finished = false;
+
+			manager.Play(Read(System.IO.Path.Combine(EngineLoop.DataRoot, "missing.bytes")), () => finished = true);
+
+			Assert.True(EngineLoop.RunUntil(() => { Thread.Sleep(1); return finished; }, 3000));
+			Assert.Equal(0, manager.Count);
+		}
+
+		static IEnumerator Read(string path)
+		{
+			System.IO.File.ReadAllBytes(path);
+			yield return Ninja.JumpToUnity;
+		}
+
 		static IEnumerator Job(System.Action<int> first, System.Action<int> second)
 		{
 			first(Thread.CurrentThread.ManagedThreadId);
