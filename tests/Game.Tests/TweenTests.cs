@@ -25,5 +25,20 @@ namespace Game.Tests
 			Assert.True(EngineLoop.RunUntil(() => done, 200));
 			Assert.Equal(100, number.Data);
 		}
+
+		// cTweenAnimeUV steps a RawImage through a 4 by 2 sheet row by row from the top, so it ends on the bottom right cell.
+		[Fact]
+		public void AnimeUVEndsOnTheSheetsLastCell()
+		{
+			EngineLoop.Reset();
+			var go = new GameObject("Sheet");
+			var image = go.AddComponent<RawImage>();
+			LocalGameServer.Set(go.AddComponent<cTweenAnimeUV>(), "m_Partition", new Point(4, 2));
+
+			var tween = cTweenAnimeUV.Begin(go, 0.5f, 0);
+
+			Assert.True(EngineLoop.RunUntil(() => !tween.enabled, 200));
+			Assert.Equal(new Rect(0.75f, 0f, 0.25f, 0.5f), image.uvRect);
+		}
 	}
 }
