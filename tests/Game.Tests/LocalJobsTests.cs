@@ -26,7 +26,8 @@ namespace Game.Tests
 		}
 
 		// Job 13: the Main scene's match engine plays nine innings between two generated clubs; every run it scores
-		// lands in the line score of its half-inning, and each half-inning ends after exactly three outs for the pitcher.
+		// lands in the line score of its half-inning, each half-inning ends after exactly three outs for the pitcher, and
+		// no club is charged more earned runs than it gave up.
 		[Fact]
 		public void BaseBallMainPlaysNineInningsIntoALineScore()
 		{
@@ -58,6 +59,7 @@ namespace Game.Tests
 			{
 				Assert.Equal(c.scoreall[side], c.score.Skip(side * 15).Take(9).Sum());
 				Assert.Equal(27, cGlobalData.gameTeamData[1 - side].SearchPicher().nowpitchcount);
+				Assert.InRange(cGlobalData.gameTeamData[1 - side].teammember.Sum(m => m.nowearnedrun), 0, c.scoreall[side]);
 			}
 			Assert.True(c.scoreall.Sum() > 0 && c.hitcount.Sum() > 0);
 		}
@@ -173,6 +175,35 @@ namespace Game.Tests
 			fsm.Fsm.AddState("Apply", change);
 			fsm.Fsm.Start("Apply");
 			Assert.Equal(0.3f, cSystem.PrefMgr.SaveData.VolumeSE, 3);
+		}
+
+		// Job 31: the terms page (menu mode 7) shows its web view once the popup has opened; the back button closes the
+		// popup and the web view, which stays hidden on the next frames.
+		[Fact]
+		public void BackButtonClosesTheTermsPage()
+		{
+			EngineLoop.Reset();
+			new GameObject("System").AddComponent<cSystem>();
+			var rect = new GameObject("WebViewRect", typeof(RectTransform)).GetComponent<RectTransform>();
+			rect.SetParent(new GameObject("Canvas", typeof(RectTransform), typeof(Canvas)).transform);
+			var go = new GameObject("Menu");
+			go.SetActive(false);
+			var menu = go.AddComponent<cMenuController>();
+			Wire(menu, "playmakerFSM", go.AddComponent<PlayMakerFSM>());
+			Wire(menu, "m_WebViewRect", rect);
+			Wire(menu, "kiyakuWebViewCtrl", rect.gameObject.AddComponent<cWebViewController>());
+			var popup = Wire(menu, "kiyakuPopupObj", new GameObject("KiyakuPopup"));
+			Wire(menu, "kiyakuPopupCtrl", popup.AddComponent<cPopupController>());
+			go.SetActive(true);
+
+			menu.GoTo_Riyoukiyaku();
+			EngineLoop.RunFrames(10);
+			var view = rect.GetComponent<WebViewObject>();
+			Assert.True(view.Visibility);
+			menu.OnBackButtonPush();
+			EngineLoop.RunFrames(2);
+			Assert.False(view.Visibility);
+			Assert.False(popup.activeSelf);
 		}
 
 		// Job 34: what the save file holds (user and device IDs, volumes) comes back on the next start of the app,

@@ -18,7 +18,7 @@ namespace Game.Tests
 	{
 		// Job 2 (resources, masters, login): from Title's root its graph fetches the resource list (MsgPack as cIOManager
 		// writes it), downloads the two bundles and nine master files it names into the cache, keeps the manifest, loads
-		// every master, logs in (the session and user id are kept in Pref and cGlobalData, the id is shown) and goes on to Lobby.
+		// every master (an empty one too), logs in (the session and user id are kept in Pref and cGlobalData, the id is shown) and goes on to Lobby.
 		[Fact]
 		public void LoginReplyStoresSessionAndUserId()
 		{
@@ -49,10 +49,10 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 2, a download whose bytes do not match the list's SHA256: the retry asks for "file://" before the server URL,
-		// which fails as a connection error; the asset bundle manager reports it and pauses the network for a retry.
+		// Job 2, a download whose bytes do not match the list's SHA256: it is downloaded again from the server, and the
+		// retry's right bytes are kept in the cache.
 		[Fact]
-		public void ChecksumMismatchEndsInConnectionError()
+		public void ChecksumMismatchDownloadsAgain()
 		{
 			using (var server = new LocalGameServer())
 			{
@@ -62,10 +62,15 @@ namespace Game.Tests
 				server.BinaryReplies["/res/0/Android/manifest.bytes"] = Written(list);
 				server.BinaryReplies["/res/0/Android/Machine.bytes"] = new byte[] { 1 };
 
+				var fsm = LocalGameServer.Graph(title, "TRANSITION");
 				title.SendMessage("OnResourceDownload");
 
-				Assert.True(LocalGameServer.Wait(() => (bool)typeof(cConnectionManager).GetProperty("PauseNetwork").GetValue(cSystem.ConnectMgr)));
-				Assert.False(File.Exists(cSystem.IOMgr.GetDirectory(cIOManager.eDirectory.Cache) + "Machine.bytes"));
+				Assert.True(LocalGameServer.Wait(() => server.Received("/res/0/Android/Machine.bytes")));
+				System.Threading.Thread.Sleep(100);	// the first reply is sent; no frame runs, so no retry yet
+				lock (server.BinaryReplies) server.BinaryReplies["/res/0/Android/Machine.bytes"] = new byte[] { 9 };
+				Assert.True(LocalGameServer.Wait(() => fsm.ActiveStateName == "TRANSITION"));
+				Assert.Equal(new byte[] { 9 }, File.ReadAllBytes(cSystem.IOMgr.GetDirectory(cIOManager.eDirectory.Cache) + "Machine.bytes"));
+				Assert.Equal(2, server.Requests.Count(r => r.StartsWith("/res/0/Android/Machine.bytes ")));
 			}
 		}
 
@@ -77,7 +82,7 @@ namespace Game.Tests
 			var files = new Dictionary<string, byte[]>(bundles) {
 				{ "Machine.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterMachineList>("{\"results\":{\"machines\":[{\"machine_id\":3,\"name\":\"打撃マシン\"}]}}")) },
 				{ "Mission.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMissionList>("{\"results\":{\"missions\":[{\"id\":2,\"name\":\"十勝\"}]}}")) },
-				{ "Help.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveHelpList>("{\"results\":{\"help_groups\":[{\"group_title\":\"基本\"}]}}")) },
+				{ "Help.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveHelpList>("{\"results\":{\"help_groups\":[]}}")) },
 				{ "Item.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterItemList>("{\"results\":{\"items\":[{\"id\":5,\"name\":\"スポドリ\"}]}}")) },
 				{ "Skill.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterSkillList>("{\"results\":{\"skills\":[{\"id\":1}]}}")) },
 				{ "Finisher.bytes", Written(JsonMapper.ToObject<cServerConnectManager.cReceiveMasterFinisherList>("{\"results\":{\"finishers\":[{\"id\":1}]}}")) },
@@ -256,7 +261,7 @@ namespace Game.Tests
 		}
 
 		// Job 24 (friends): the friend list opens on the list tab with the friend code and the count of requests
-		// received, then tells the scene's graph to go on.
+		// received, then tells the scene's graph to go on; opened again, it shows the same count.
 		[Fact]
 		public void FriendListShowsCodeAndRequestCount()
 		{
@@ -283,6 +288,10 @@ namespace Game.Tests
 				Assert.Equal("000-012-345", code.text);
 				Assert.Equal("2", badge.text);
 				Assert.True(badge.gameObject.activeSelf);
+				fsm.Fsm.Start("Run");
+				friends.OnFriendMainInit();	// opened again: the list is fetched anew, not added to
+				Assert.True(LocalGameServer.Wait(() => fsm.ActiveStateName == "TRANSITION"));
+				Assert.Equal("2", badge.text);
 			}
 		}
 
@@ -300,6 +309,22 @@ namespace Game.Tests
 
 				Assert.True(LocalGameServer.Wait(() => scene.CurrentPopupCount == 1));
 				Assert.Contains(server.Requests, r => r.StartsWith("/v1/friend_request ") && r.Contains("\"user_id\":9"));
+			}
+		}
+
+		// Job 24 (friends), a search: a code that finds no user opens the "not found" message popup.
+		[Fact]
+		public void FriendSearchWithNoUserOpensTheNotFoundMessage()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/friend_search"] = "{\"results\":{\"users\":[]}}";
+				var scene = server.Boot<cSceneFriend>("Lobby", "m_GeneralPurposePopup", LocalGameServer.Popup());
+				var friends = new GameObject("Friend").AddComponent<cFriendMainController>();
+
+				friends.FriendSearchConnectStart("000000001");
+
+				Assert.True(LocalGameServer.Wait(() => scene.CurrentPopupCount == 1));
 			}
 		}
 

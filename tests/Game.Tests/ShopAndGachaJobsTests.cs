@@ -176,6 +176,55 @@ namespace Game.Tests
 			}
 		}
 
+		// Job 25 (gacha): a draw whose reply carries an empty manager list still goes on to the reveal.
+		[Fact]
+		public void GachaDrawWithAnEmptyManagerListReachesTheReveal()
+		{
+			using (var server = new LocalGameServer())
+			{
+				PlayMakerFSM fsm;
+				Draw(server, "{\"gacha_ballplayers\":[" + Player(701, 0) + "],\"gacha_managers\":[]}", out fsm);
+			}
+		}
+
+		// Job 25 (gacha): short of diamonds, a draw opens the diamond-shortage popup; after it was opened twice, one tap
+		// on its button sends the Lobby to the diamond shop once.
+		[Fact]
+		public void DiamondShortagePopupSendsTheLobbyToTheShopOncePerTap()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/unit_list"] = "{\"results\":{}}";
+				server.Replies["/v1/gacha_info"] = "{\"results\":{\"diamond\":10,\"gacha_data\":[{\"id\":1,\"type\":2,\"use_daiya\":{\"one\":{\"gacha_menu_id\":11,\"count\":30}}}]}}";
+				server.Replies["/v1/uniform_get"] = "{\"results\":{\"colordata\":[" + string.Join(",", System.Linq.Enumerable.Repeat("\"FFFFFF\"", 12)) + "]}}";
+				server.Boot<cSceneFriend>("Friend");
+				var lobby = new GameObject("SceneLobby").AddComponent<cSceneLobby>();
+				var lobbyFsm = LocalGameServer.Graph(lobby, "SWITCH_4");
+				lobbyFsm.Fsm.AddState("Again");
+				lobbyFsm.Fsm.AddTransition("SWITCH_4", "SWITCH_4", "Again");
+				Transform parent = lobby.transform;
+				foreach (string name in new[] { "Constant", "Other", "GachaDaiyaErrorPopup", "Frame", "Inner", "DaiyaButton" })
+				{
+					var child = new GameObject(name).transform;
+					child.SetParent(parent, false);
+					parent = child;
+				}
+				lobby.transform.FindChild("Constant/Other/GachaDaiyaErrorPopup").gameObject.AddComponent<cPopupController>();
+				new GameObject("GachaPopup").AddComponent<cPopupController>().transform.SetParent(lobby.transform.FindChild("Constant/Other"), false);
+				var button = parent.gameObject.AddComponent<Button>();
+				var gacha = new GameObject("Gacha").AddComponent<cSceneGachaController>();
+				var graph = LocalGameServer.Graph(gacha, "TRANSITION", "SWITCH_5");
+				gacha.OnInit();
+				gacha.OnGachaInitConnectStart();
+				Assert.True(LocalGameServer.Wait(() => graph.ActiveStateName == "TRANSITION"));
+
+				for (int i = 0; i < 2; i++) { graph.Fsm.Start("Run"); gacha.CheckGachaOne(); Assert.Equal("SWITCH_5", graph.ActiveStateName); gacha.OnGachaCancel(); }
+				button.onClick.Invoke();
+
+				Assert.Equal("SWITCH_4", lobbyFsm.ActiveStateName);
+			}
+		}
+
 		static Text[] Texts(int n)
 		{
 			var texts = new Text[n];
@@ -250,7 +299,7 @@ namespace Game.Tests
 		}
 
 		// Job 11 (ADV script): a script's message is typed into the window, then its choice is shown; taking the
-		// second choice jumps to that choice's label, whose message follows, and the other branch is never shown.
+		// second choice jumps to that choice's label, 500 commands on, whose message follows, and the other branch is never shown.
 		[Fact]
 		public void AdvScriptShowsTextAndFollowsTheChoiceTaken()
 		{
@@ -272,7 +321,7 @@ namespace Game.Tests
 			}
 			go.SetActive(true);
 			var script = (cAdvScriptData)typeof(cAdvScriptPlayer).GetField("scriptData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player);
-			script.SetScriptData("[練習するか？;]\r\nsel\r\nする yes\r\nしない no\r\nselend\r\n*yes\r\n[よし！;]\r\nend\r\n*no\r\n[また今度。;]\r\nend\r\n");
+			script.SetScriptData("[練習するか？;]\r\nsel\r\nする yes\r\nしない no\r\nselend\r\n*yes\r\n[よし！;]\r\nend\r\n" + string.Concat(System.Linq.Enumerable.Repeat("end\r\n", 500)) + "*no\r\n[また今度。;]\r\nend\r\n");
 
 			player.NextMessageOrEnd();
 			Assert.True(EngineLoop.RunUntil(() => buttons[1].gameObject.activeSelf, 300));
@@ -280,6 +329,37 @@ namespace Game.Tests
 			buttons[1].onClick.Invoke();
 			Assert.True(EngineLoop.RunUntil(() => window.text.Contains("また今度。"), 300));
 			Assert.DoesNotContain("よし！", window.text);
+		}
+
+		// Job 11, a practice match chosen by the script: the server lists five opponents; the four of highest rank are
+		// offered, highest first.
+		[Fact]
+		public void AdvPracticeMatchOffersTheFourHighestOpponents()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/club_practicegame_elect"] = "{\"results\":{\"opponentdatas\":[{\"school_id\":1,\"name\":\"一高\",\"rank\":1},"
+					+ "{\"school_id\":5,\"name\":\"五高\",\"rank\":5},{\"school_id\":2,\"name\":\"二高\",\"rank\":2},{\"school_id\":4,\"name\":\"四高\",\"rank\":4},{\"school_id\":3,\"name\":\"三高\",\"rank\":3}]}}";
+				server.Boot<cSceneMaintenance>("Maintenance");
+				var go = new GameObject("Adv");
+				go.SetActive(false);
+				var player = go.AddComponent<cAdvScriptPlayer>();
+				LocalGameServer.Set(player, "windowText", new GameObject("Window").AddComponent<Text>());
+				LocalGameServer.Set(player, "m_SentakusiShadowObj", new GameObject("Shadow"));
+				var texts = new Text[4];
+				for (int i = 1; i <= 4; i++)
+				{
+					LocalGameServer.Set(player, "m_SentakusiObj" + i, new GameObject("Choice" + i).AddComponent<Button>().gameObject);
+					LocalGameServer.Set(player, "m_SentakusiText" + i, texts[i - 1] = new GameObject("ChoiceText" + i).AddComponent<Text>());
+				}
+				go.SetActive(true);
+				var script = (cAdvScriptData)typeof(cAdvScriptPlayer).GetField("scriptData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(player);
+				script.SetScriptData("aitekouselect\r\nend\r\n");
+
+				player.NextMessageOrEnd();
+				Assert.True(LocalGameServer.Wait(() => texts[3].text != ""));
+				Assert.Equal(new[] { "五高", "四高", "三高", "二高" }, System.Array.ConvertAll(texts, t => t.text));
+			}
 		}
 	}
 }
