@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 
 //---------------------------------------
-// 		cAdvScriptPlayer.cs
+// 		cAdvScriptPlayer.StartAndChoices.cs
 //		楽屋スクリプト処理関係
 //---------------------------------------
 public partial class cAdvScriptPlayer : cMonoBehaviourEx
