@@ -214,11 +214,11 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
         int eventId = cGlobalData.nowEventId;
         cGlobalData.AddDebugStr("TEXT EVENT ConnectStart connectTypeNow:"+connectData.DataList[0].GetConnectType()+" eventId:"+eventId);
 
-        // These numeric codes must match the connect types that the event scripts enqueue. Code 64
-        // is also enqueued by ConnectSuccess as the closing save.
-        switch (connectData.DataList[0].GetConnectType())
+        // These connect types must match the ones that the event scripts enqueue. ClubDataSave is
+        // also enqueued by ConnectSuccess as the closing save.
+        switch ((cServerConnectManager.eConnectType)connectData.DataList[0].GetConnectType())
         {
-            case 31:        //EventUserStatusUpdate
+            case cServerConnectManager.eConnectType.EventUserStatusUpdate:
                 {
                     int status_type = connectData.DataList[0].GetData(0);
                     int value = connectData.DataList[0].GetData(1);
@@ -228,7 +228,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
                 break;
             // This sends the player changes accumulated by the event and then empties the list, so
             // the next update starts fresh. An empty list is still sent as an empty array.
-            case 32:        //EventPlayerStatusUpdate
+            case cServerConnectManager.eConnectType.EventPlayerStatusUpdate:
                 {
                     cGlobalData.AddDebugStr("EventPlayerStatusUpdate statusType");
                     if(playerStatusUpdateList == null)
@@ -246,21 +246,21 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
                     playerStatusUpdateList.Clear();
                 }
                 break;
-            case 33:        //EventItemGet
+            case cServerConnectManager.eConnectType.EventItemGet:
                 {
                     int itemType = connectData.DataList[0].GetData(0);
                     cGlobalData.AddDebugStr("EventItemGet itemType:" + itemType);
                     cSystem.ServerMgr.Connect_EventItemGet(this, eventId, itemType);
                 }
                 break;
-            case 34:        //EventFlagHoist
+            case cServerConnectManager.eConnectType.EventFlagHoist:
                 {
                     int flgType = connectData.DataList[0].GetData(0);
                     cGlobalData.AddDebugStr("EventFlagHoist flgType:" + flgType);
                     cSystem.ServerMgr.Connect_EventFlagHoist(this, eventId, flgType);
                 }
                 break;
-            case 35:        //EventManagerFlagHoist
+            case cServerConnectManager.eConnectType.EventManagerFlagHoist:
                 {
                     int eventFlg = connectData.DataList[0].GetData(0);
                     cGlobalData.AddDebugStr("EventManagerFlagHoist eventFlg:" + eventFlg);
@@ -269,7 +269,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
                 break;
             // The three data slots are passed through unchanged: player id, calculation result and
             // random upper bound.
-            case 36:        //EventHissatsuGet
+            case cServerConnectManager.eConnectType.EventHissatsuGet:
                 {
                     int playerId = connectData.DataList[0].GetData(0);
                     int keisanResult = connectData.DataList[0].GetData(1);
@@ -278,13 +278,13 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
                     cSystem.ServerMgr.Connect_EventHissatsuGet(this, eventId, playerId, keisanResult, randomMax);
                 }
                 break;
-            case 66:        //ClubSenbatuGet
+            case cServerConnectManager.eConnectType.ClubSenbatuGet:
                 {
                     cGlobalData.AddDebugStr("ClubSenbatuGet ");
                     cSystem.ServerMgr.Connect_ClubSenbatuGet(this);
                 }
                 break;
-            case 26:        //CaptainEntry
+            case cServerConnectManager.eConnectType.CaptainEntry:
                 {
                     int player_id = connectData.DataList[0].GetData(0);
                     cGlobalData.AddDebugStr("CaptainEntry playerId:" + player_id);
@@ -292,7 +292,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
                 }
                 break;
             // The draft ids come from the selection control rather than from the queue data.
-            case 25:        //ProBallPlayerEntry
+            case cServerConnectManager.eConnectType.ProBallPlayerEntry:
                 {
                     List<int> player_id_list = sentakuCtr.GetSelectIdList();        //ドラフト選択者のidリストを取得
                     // With nothing selected, no request is sent. The entry is dropped, the draft
@@ -310,7 +310,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 	                }
                 }
                 break;
-            case 82:        //ClubPracticegameElect
+            case cServerConnectManager.eConnectType.ClubPracticegameElect:
                 {
                     // The id is only logged; the request itself takes no argument.
                     int id = connectData.DataList[0].GetData(0);
@@ -318,32 +318,32 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
                     cSystem.ServerMgr.Connect_ClubPracticegameElect(this);
                 }
                 break;
-            case 83:        //ClubPracticegameEntry
+            case cServerConnectManager.eConnectType.ClubPracticegameEntry:
                 {
                     int school_id = connectData.DataList[0].GetData(0);
                     cGlobalData.AddDebugStr("ClubPracticegameEntry schoolId:" + school_id);
                     cSystem.ServerMgr.Connect_ClubPracticegameEntry(this, school_id);
                 }
                 break;
-            case 84:        //ClubSchoolrankUpdate
+            case cServerConnectManager.eConnectType.ClubSchoolrankUpdate:
                 {
                     cGlobalData.AddDebugStr("ClubSchoolrankUpdate");
                     cSystem.ServerMgr.Connect_ClubSchoolrankUpdate(this);
                 }
                 break;
-            case 64:        //ClubDataSave
+            case cServerConnectManager.eConnectType.ClubDataSave:
                 {
                     cGlobalData.AddDebugStr("ClubDataSave");
                     cSystem.ServerMgr.Connect_ClubDataSave(this);
                 }
                 break;
-            case 27:        //ClubMainGet
+            case cServerConnectManager.eConnectType.ClubMainGet:
                 {
                     cGlobalData.AddDebugStr("ClubMainGet");
                     cSystem.ServerMgr.Connect_ClubMainGet(this);
                 }
                 break;
-            case 13:        //MachineBuy
+            case cServerConnectManager.eConnectType.MachineBuy:
                 {
                     //機材購入
                     int machineId = connectData.DataList[0].GetData(0);
@@ -362,7 +362,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 
     /// <summary>
     /// This removes the completed head entry and sends the next one. When the queue becomes empty,
-    /// a save request (64) is appended, so every chain ends with a save. The save reply does not
+    /// a save request (ClubDataSave) is appended, so every chain ends with a save. The save reply does not
     /// come back here, which prevents an endless loop.
     /// </summary>
     public void ConnectSuccess()
@@ -374,7 +374,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
             cGlobalData.eventName = string.Empty;
             //最後はデータセーブコネクトで無理矢理返す
             cEventConnectData eventConnectData = new cEventConnectData();
-            eventConnectData.SetConnectType(64);
+            eventConnectData.SetConnectType((int)cServerConnectManager.eConnectType.ClubDataSave);
             connectData.AddData(eventConnectData);
         }
         ConnectStart();

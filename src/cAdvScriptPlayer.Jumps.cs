@@ -198,7 +198,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 
 		int add_kizai_id = cGlobalData.kizaiData.GetKizaiId(eventkizaiType);
 		cAdvScriptPlayer.cEventConnectData connect = new cAdvScriptPlayer.cEventConnectData();
-		connect.SetConnectType(13);
+		connect.SetConnectType((int)cServerConnectManager.eConnectType.MachineBuy);
 		// The id sent is the base id of the type offset by the level gained; for example, a base
 		// of 100 going from level 1 to 3 sends 102.
 		connect.SetData(0, add_kizai_id + eventkizaiNewLevel - eventkizaiOldLevel);
@@ -326,7 +326,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 	public void JumpToShutujoStep()
 	{
 		cAdvScriptPlayer.cEventConnectData connect_data = new cAdvScriptPlayer.cEventConnectData();
-		connect_data.SetConnectType(66);
+		connect_data.SetConnectType((int)cServerConnectManager.eConnectType.ClubSenbatuGet);
 		connect_data.SetData(0, 1);
 		connectData.AddData(connect_data);
 		connectPlayNow = true;
@@ -395,7 +395,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 	public void AitekouSelect()
 	{
 		cAdvScriptPlayer.cEventConnectData connect_data = new cAdvScriptPlayer.cEventConnectData();
-		connect_data.SetConnectType(82);
+		connect_data.SetConnectType((int)cServerConnectManager.eConnectType.ClubPracticegameElect);
 		connect_data.SetData(0, 1);
 		connectData.AddData(connect_data);
 		connectPlayNow = true;
@@ -505,7 +505,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 				senshuData = cGlobalData.teamdata[0].teammember[cpuSenshuList[randomKeeper]];
 				cGlobalData.teamdata[0].captainId = senshuData.id;
 				cAdvScriptPlayer.cEventConnectData connect = new cAdvScriptPlayer.cEventConnectData();
-				connect.SetConnectType(26);
+				connect.SetConnectType((int)cServerConnectManager.eConnectType.CaptainEntry);
 				connect.SetData(0, senshuData.id);
 				connectData.AddData(connect);
 			}
@@ -719,7 +719,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 	public void JumpToRankupStep()
 	{
 		cAdvScriptPlayer.cEventConnectData gacha_convert = new cAdvScriptPlayer.cEventConnectData();
-		gacha_convert.SetConnectType(84);
+		gacha_convert.SetConnectType((int)cServerConnectManager.eConnectType.ClubSchoolrankUpdate);
 		connectData.AddData(gacha_convert);
 		connectPlayNow = true;
 		connectWait = false;
@@ -856,7 +856,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 		}
 
 		cAdvScriptPlayer.cEventConnectData connect = new cAdvScriptPlayer.cEventConnectData();
-		connect.SetConnectType(35);
+		connect.SetConnectType((int)cServerConnectManager.eConnectType.EventManagerFlagHoist);
 		connect.SetData(0, gokan);
 		connectData.AddData(connect);
 	}

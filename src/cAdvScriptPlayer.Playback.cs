@@ -1005,7 +1005,7 @@ if( OccurrenceCtrl == null ){
 			case "connectmainget":
 				{
 					cEventConnectData control = new cEventConnectData();
-					control.SetConnectType(27);
+					control.SetConnectType((int)cServerConnectManager.eConnectType.ClubMainGet);
 					this.connectData.AddData(control);
 
 					this.connectPlayNow = true;

@@ -488,12 +488,12 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
 
             OnNextEvent();
 
-            // Queued player status changes become one connect request of type 32. It is added
+            // Queued player status changes become one EventPlayerStatusUpdate connect request. It is added
             // after OnNextEvent has run.
             if (playerStatusUpdateList.Count > 0)
             {
                 cAdvScriptPlayer.cEventConnectData _data = new cAdvScriptPlayer.cEventConnectData();
-                _data.SetConnectType(32);
+                _data.SetConnectType((int)cServerConnectManager.eConnectType.EventPlayerStatusUpdate);
                 connectData.AddData(_data);
             }
 
@@ -971,7 +971,7 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
             }
 
             cAdvScriptPlayer.cEventConnectData _data = new cAdvScriptPlayer.cEventConnectData();
-            _data.SetConnectType(83);
+            _data.SetConnectType((int)cServerConnectManager.eConnectType.ClubPracticegameEntry);
 
             _data.SetData(0,aitekouId);
 
