@@ -220,8 +220,8 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
         {
             case cServerConnectManager.eConnectType.EventUserStatusUpdate:
                 {
-                    int status_type = connectData.DataList[0].GetData(0);
-                    int value = connectData.DataList[0].GetData(1);
+                    int status_type = connectData.DataList[0].GetData((int)cEventConnectData.eSTATUS_DATASET.STATUS_TYPE);
+                    int value = connectData.DataList[0].GetData((int)cEventConnectData.eSTATUS_DATASET.VALUE);
                     cGlobalData.AddDebugStr("EventUserStatusUpdate statusType:" + status_type + " value:" + value);
                     cSystem.ServerMgr.Connect_EventUserStatusUpdate(this, eventId, (cServerConnectManager.eUserStatusType)status_type, value);
                 }
@@ -248,14 +248,14 @@ public partial class cAdvScriptPlayer : cMonoBehaviourEx
                 break;
             case cServerConnectManager.eConnectType.EventItemGet:
                 {
-                    int itemType = connectData.DataList[0].GetData(0);
+                    int itemType = connectData.DataList[0].GetData((int)cEventConnectData.eSET_ITEM_DATASET.ITEM_PARA);
                     cGlobalData.AddDebugStr("EventItemGet itemType:" + itemType);
                     cSystem.ServerMgr.Connect_EventItemGet(this, eventId, itemType);
                 }
                 break;
             case cServerConnectManager.eConnectType.EventFlagHoist:
                 {
-                    int flgType = connectData.DataList[0].GetData(0);
+                    int flgType = connectData.DataList[0].GetData((int)cEventConnectData.eKIKAN_DATASET.TYPE);
                     cGlobalData.AddDebugStr("EventFlagHoist flgType:" + flgType);
                     cSystem.ServerMgr.Connect_EventFlagHoist(this, eventId, flgType);
                 }
