@@ -28,7 +28,7 @@ namespace Game.Tests
 			cGlobalData.boxCharDataTbl.AddRange(players);
 		}
 
-		// Job 16 (dormitory): a player picked for release leaves the box once the DormitoryRetire reply comes, and the
+		// Dormitory: a player picked for release leaves the box once the DormitoryRetire reply comes, and the
 		// reply's money is added.
 		[Fact]
 		public void DormitoryRetireReleasesThePickedPlayerForMoney()
@@ -51,7 +51,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 16 (dormitory): a capacity extension the server accepts raises the player slots by 3 for one diamond.
+		// Dormitory: a capacity extension the server accepts raises the player slots by 3 for one diamond.
 		[Fact]
 		public void CapacityExtendAddsThreeSlotsForADiamond()
 		{
@@ -79,7 +79,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 19 (strengthening): a material player is used up on the DormitoryBallPlayerEdit reply; its experience raises
+		// Strengthening: a material player is used up on the DormitoryBallPlayerEdit reply; its experience raises
 		// the target's levels through the level map, and the cost in Gz is paid.
 		[Fact]
 		public void StrengtheningRaisesTheLevelAndUsesTheMaterial()
@@ -119,7 +119,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 17 (new members): the picked player joins through JoiningEntry; the roster is reloaded, the new club member
+		// New members: the picked player joins through JoiningEntry; the roster is reloaded, the new club member
 		// takes the first empty batting-order slot, the order is sent, and the screen's graph goes on.
 		[Fact]
 		public void JoiningPlayerIsReloadedIntoTheOrder()
@@ -149,7 +149,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 21 (uniform editor): the Lobby's UniformGet reply becomes the user's uniform; the editor changes a copy, and
+		// Uniform editor: the Lobby's UniformGet reply becomes the user's uniform; the editor changes a copy, and
 		// once UniformEdit is accepted the edited uniform becomes the user's and a "saved" popup opens; a later edit whose
 		// save is refused leaves the user's uniform as saved.
 		[Fact]
@@ -192,7 +192,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 23 (principal's office): the TrophyList reply shows the trophies won and hides the others; tapping one
+		// Principal's office: the TrophyList reply shows the trophies won and hides the others; tapping one
 		// opens its popup with the name and description. The reply's principal_status shows the principal and his line
 		// (3), or hides both (0).
 		[Fact]
@@ -247,7 +247,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 23 (profile): the own profile shows the user's friend code; a typed comment passes the server's word check,
+		// Profile: the own profile shows the user's friend code; a typed comment passes the server's word check,
 		// is shown and kept, then saved with UserEdit.
 		[Fact]
 		public void ProfileCommentIsCheckedThenSaved()
@@ -281,7 +281,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 18 (manager list): the UnitList reply's managers become the box managers and the manager screen builds one
+		// Manager list: the UnitList reply's managers become the box managers and the manager screen builds one
 		// card per manager.
 		[Fact]
 		public void ManagerListBuildsACardPerManager()
@@ -309,7 +309,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 22 (facilities): the Lobby's MachineList reply fills the equipment data; the facilities panel names the
+		// Facilities: the Lobby's MachineList reply fills the equipment data; the facilities panel names the
 		// machine bought, shows "---" for one still at the starting level, and fills the durability gauges (18 of 24:
 		// red and yellow, blue only from 20).
 		[Fact]
