@@ -25,7 +25,7 @@ namespace Game.Tests
 			return team;
 		}
 
-		// Job 13: the Main scene's match engine plays nine innings between two generated clubs; every run it scores
+		// The Main scene's match engine plays nine innings between two generated clubs; every run it scores
 		// lands in the line score of its half-inning, each half-inning ends after exactly three outs for the pitcher, and
 		// no club is charged more earned runs than it gave up.
 		[Fact]
@@ -64,7 +64,7 @@ namespace Game.Tests
 			Assert.True(c.scoreall.Sum() > 0 && c.hitcount.Sum() > 0);
 		}
 
-		// Job 15 (local part): the auto lineup (the order screens' お任せ and the league's rebuild) benches an injured
+		// The auto lineup (the order screens' お任せ and the league's rebuild) benches an injured
 		// catcher for a healthy one and bats the pitcher ninth; swapping two starters moves each with his position, and
 		// SaveMyTeamData keeps the new order for the next load.
 		[Fact]
@@ -101,7 +101,7 @@ namespace Game.Tests
 			return anime;
 		}
 
-		// Job 33: the local league fills its list with ten generated rivals and gives the weekly rank bonus; five wins
+		// The local league fills its list with ten generated rivals and gives the weekly rank bonus; five wins
 		// offer a promotion match, accepting it may cost a rank (a 1-in-10 roll), and a picked rival is the next opponent.
 		[Fact]
 		public void LocalBigLeagueOffersPromotionRollsDemotionAndStartsTheMatch()
@@ -140,7 +140,7 @@ namespace Game.Tests
 			Assert.Equal(cGlobalData.GAME_TYPE_BIGREAG, cGlobalData.nowplayGameType);
 		}
 
-		// Job 31: the option page shows the current volumes on its sliders, moving the effects slider sets the SE, jingle
+		// The option page shows the current volumes on its sliders, moving the effects slider sets the SE, jingle
 		// and voice volumes, and the page's DORRELOR_ChangeVolume action writes the FSM's value into the save data.
 		[Fact]
 		public void OptionSlidersSetVolumesAndChangeVolumeKeepsThemInTheSaveData()
@@ -177,7 +177,7 @@ namespace Game.Tests
 			Assert.Equal(0.3f, cSystem.PrefMgr.SaveData.VolumeSE, 3);
 		}
 
-		// Job 31: the terms page (menu mode 7) shows its web view once the popup has opened; the back button closes the
+		// The terms page (menu mode 7) shows its web view once the popup has opened; the back button closes the
 		// popup and the web view, which stays hidden on the next frames.
 		[Fact]
 		public void BackButtonClosesTheTermsPage()
@@ -206,7 +206,7 @@ namespace Game.Tests
 			Assert.False(popup.activeSelf);
 		}
 
-		// Job 34: what the save file holds (user and device IDs, volumes) comes back on the next start of the app,
+		// What the save file holds (user and device IDs, volumes) comes back on the next start of the app,
 		// and the volumes are applied to the audio manager.
 		[Fact]
 		public void SaveFileIsRestoredAtBoot()
