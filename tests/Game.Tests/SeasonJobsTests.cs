@@ -43,7 +43,7 @@ namespace Game.Tests
 			return fsm;
 		}
 
-		// Job 9 (calendar): the next week after the last of March starts year 2 in April; the club is saved on the server
+		// Calendar: the next week after the last of March starts year 2 in April; the club is saved on the server
 		// with that date (GOTO), and the club info then read back sets KP, kiai and the match action (TRANSITION).
 		[Fact]
 		public void ScheduleNextSavesTheClubAndRereadsKpAndKiai()
@@ -83,7 +83,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 10 (training): the club is saved before the start and after the end; the end sends each training type with
+		// Training: the club is saved before the start and after the end; the end sends each training type with
 		// its players, and the reply's higher level raises the player's stat (one result plate: GOTO) and hurts another (an injured id
 		// not in the team is passed over).
 		[Fact]
@@ -127,7 +127,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 12 (match menu): ClubGameStart's reply becomes the opponent team, with its order rebuilt and the pitcher
+		// Match menu: ClubGameStart's reply becomes the opponent team, with its order rebuilt and the pitcher
 		// numbered 1 (graph TRANSITION); going to the match then uses the action's KP and loads Main.
 		[Fact]
 		public void GameStartSetsTheOpponentThenTheMatchUsesKpAndLoadsMain()
@@ -160,7 +160,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 14 (match result): a won match is sent as ClubGameEnd with the players who took part; a stat level in the reply
+		// Match result: a won match is sent as ClubGameEnd with the players who took part; a stat level in the reply
 		// opens the level-up popup, the club is saved on the server, and OK keeps the team and goes back to the Lobby.
 		// (The result screen is kept inactive: its OnEnable only draws the scoreboard and records the win set here.)
 		[Fact]
