@@ -16,7 +16,7 @@ namespace Game.Tests
 {
 	public class ServerJobsTests
 	{
-		// Job 2 (resources, masters, login): from Title's root its graph fetches the resource list (MsgPack as cIOManager
+		// Resources, masters, login: from Title's root its graph fetches the resource list (MsgPack as cIOManager
 		// writes it), downloads the two bundles and nine master files it names into the cache, keeps the manifest, loads
 		// every master (an empty one too), logs in (the session and user id are kept in Pref and cGlobalData, the id is shown) and goes on to Lobby.
 		[Fact]
@@ -49,7 +49,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 2, a download whose bytes do not match the list's SHA256: it is downloaded again from the server, and the
+		// A download whose bytes do not match the list's SHA256: it is downloaded again from the server, and the
 		// retry's right bytes are kept in the cache.
 		[Fact]
 		public void ChecksumMismatchDownloadsAgain()
@@ -126,7 +126,7 @@ namespace Game.Tests
 			return File.ReadAllBytes(path);
 		}
 
-		// Job 29 (missions): with no mission master yet, the list comes first, then the user's progress fills the menus.
+		// Missions: with no mission master yet, the list comes first, then the user's progress fills the menus.
 		[Fact]
 		public void MissionListThenProgressFillsTheMenus()
 		{
@@ -151,7 +151,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 28 (present box): one gift is claimed; the reply's diamond and money totals become the user's.
+		// Present box: one gift is claimed; the reply's diamond and money totals become the user's.
 		[Fact]
 		public void ReceivingAPresentSetsDiamondsAndMoney()
 		{
@@ -173,7 +173,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 6 (maintenance): while the server reports maintenance, its text is shown and the graph goes BACK.
+		// Maintenance: while the server reports maintenance, its text is shown and the graph goes BACK.
 		[Fact]
 		public void MaintenanceShowsTheServerTextAndStays()
 		{
@@ -192,7 +192,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 32 (Big League), entered as a new user does: Title downloads the Big League bundles, logs in and goes to Lobby,
+		// Big League, entered as a new user does: Title downloads the Big League bundles, logs in and goes to Lobby,
 		// Lobby goes to Big League, whose graph sends OnInitialize. UnitList's reply leads to the setting container prefab,
 		// whose manager table gives the user's manager (its SD animation bundle is bound), then ItemList (item counts set)
 		// and BigLeagueMain: rank, BP and the promotion deadline are kept, the rank picture is the atlas's sprite, the
@@ -260,7 +260,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 24 (friends): the friend list opens on the list tab with the friend code and the count of requests
+		// Friends: the friend list opens on the list tab with the friend code and the count of requests
 		// received, then tells the scene's graph to go on; opened again, it shows the same count.
 		[Fact]
 		public void FriendListShowsCodeAndRequestCount()
@@ -295,7 +295,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 24 (friends), a request sent: the FriendRequest reply opens the "request sent" message popup.
+		// Friends, a request sent: the FriendRequest reply opens the "request sent" message popup.
 		[Fact]
 		public void FriendRequestReplyOpensTheSentMessage()
 		{
@@ -312,7 +312,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 24 (friends), a search: a code that finds no user opens the "not found" message popup.
+		// Friends, a search: a code that finds no user opens the "not found" message popup.
 		[Fact]
 		public void FriendSearchWithNoUserOpensTheNotFoundMessage()
 		{
@@ -328,7 +328,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 6, how it is reached: a server error in a reply (here to a present claim) sends the player to Maintenance.
+		// Maintenance, how it is reached: a server error in a reply (here to a present claim) sends the player to Maintenance.
 		[Fact]
 		public void ServerErrorReplyLeadsToMaintenance()
 		{
