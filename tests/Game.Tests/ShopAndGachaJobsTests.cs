@@ -12,7 +12,7 @@ namespace Game.Tests
 			return "{\"id\":" + (sotaiid - 600) + ",\"sotaiid\":" + sotaiid + ",\"familyname\":\"山田\",\"name\":\"太郎\",\"rare\":\"SR\",\"lvunit\":" + lvunit + ",\"lvskill\":1}";
 		}
 
-		// Job 30 (news): the list shows the New mark on an unread item; opening it asks the server to mark it read,
+		// News: the list shows the New mark on an unread item; opening it asks the server to mark it read,
 		// and the next list, now read, shows the item without the mark. A tapped "Gacha" banner sends the Lobby to its Gacha screen.
 		[Fact]
 		public void OpeningNewsMarksItRead()
@@ -65,7 +65,7 @@ namespace Game.Tests
 			return plate.gameObject;
 		}
 
-		// Job 27 (shop, items): after ShopInfo, UnitList and ItemList two of the plate's item are bought; ShopPurchase
+		// Shop, items: after ShopInfo, UnitList and ItemList two of the plate's item are bought; ShopPurchase
 		// is sent with the goods id and count, the plate's stock falls and the diamonds are spent.
 		[Fact]
 		public void BuyingAnItemSendsShopPurchaseAndSpendsDiamonds()
@@ -103,7 +103,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 27 (shop, diamonds): the order is reserved on the server, but billing answers unpaid, so no receipt is
+		// Shop, diamonds: the order is reserved on the server, but billing answers unpaid, so no receipt is
 		// kept, no ShopDiamondPurchase is sent, no diamonds are credited and a failure message opens.
 		[Fact]
 		public void UnpaidDiamondPurchaseCreditsNothing()
@@ -157,7 +157,7 @@ namespace Game.Tests
 			return gacha;
 		}
 
-		// Job 25 (gacha): a diamond draw gives a new player; the diamonds are spent, the player joins the card box and
+		// Gacha: a diamond draw gives a new player; the diamonds are spent, the player joins the card box and
 		// the box is saved (SaveBoxSenshuData), so it is there again after a load.
 		[Fact]
 		public void GachaDrawAddsANewPlayerToTheSavedBox()
@@ -176,7 +176,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 25 (gacha): a draw whose reply carries an empty manager list still goes on to the reveal.
+		// Gacha: a draw whose reply carries an empty manager list still goes on to the reveal.
 		[Fact]
 		public void GachaDrawWithAnEmptyManagerListReachesTheReveal()
 		{
@@ -187,7 +187,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 25 (gacha): short of diamonds, a draw opens the diamond-shortage popup; after it was opened twice, one tap
+		// Gacha: short of diamonds, a draw opens the diamond-shortage popup; after it was opened twice, one tap
 		// on its button sends the Lobby to the diamond shop once.
 		[Fact]
 		public void DiamondShortagePopupSendsTheLobbyToTheShopOncePerTap()
@@ -232,7 +232,7 @@ namespace Game.Tests
 			return texts;
 		}
 
-		// Job 26 (auto-synthesis): a draw that repeats an owned player merges it; the gacha goes to the synthesis
+		// Auto-synthesis: a draw that repeats an owned player merges it; the gacha goes to the synthesis
 		// screen, which shows the limit break on the owned card and, once its animation has run, returns to the gacha.
 		[Fact]
 		public void DuplicateFromGachaIsMergedAndShown()
@@ -270,7 +270,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 35: a KP recovery notice is reserved while KP is short and goes to the device when the app is paused;
+		// A KP recovery notice is reserved while KP is short and goes to the device when the app is paused;
 		// with KP full it is cancelled. The result-screen banner ad is shown and hidden (i-mobile, the login's ad_no 1).
 		[Fact]
 		public void KpNoticeIsReservedAndCancelledAndTheBannerShowsAndHides()
@@ -298,7 +298,7 @@ namespace Game.Tests
 			Assert.False(IMobileSdkAdsUnityPlugin.Visible[view]);
 		}
 
-		// Job 11 (ADV script): a script's message is typed into the window, then its choice is shown; taking the
+		// ADV script: a script's message is typed into the window, then its choice is shown; taking the
 		// second choice jumps to that choice's label, 500 commands on, whose message follows, and the other branch is never shown.
 		[Fact]
 		public void AdvScriptShowsTextAndFollowsTheChoiceTaken()
@@ -331,7 +331,7 @@ namespace Game.Tests
 			Assert.DoesNotContain("よし！", window.text);
 		}
 
-		// Job 11, a practice match chosen by the script: the server lists five opponents; the four of highest rank are
+		// ADV script, a practice match chosen by the script: the server lists five opponents; the four of highest rank are
 		// offered, highest first.
 		[Fact]
 		public void AdvPracticeMatchOffersTheFourHighestOpponents()
