@@ -18,7 +18,7 @@ namespace Game.Tests
 			return server.Requests.Exists(r => r.StartsWith(path + " ") && System.Text.RegularExpressions.Regex.Unescape(r).Contains(text));
 		}
 
-		// Job 3: the support page opens in the web view at the WebView API + the GlobalSetting page key, with the user
+		// The support page opens in the web view at the WebView API + the GlobalSetting page key, with the user
 		// id and app version; the terms checkbox gates the way on (unchecked: SWITCH_2, checked: SWITCH_1 and the view closes).
 		[Fact]
 		public void SupportPageOpensAndTermsCheckboxGatesProgress()
@@ -49,7 +49,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 4: a typed user name is checked on the server for banned words, shown once it passes, then saved with UserEdit.
+		// A typed user name is checked on the server for banned words, shown once it passes, then saved with UserEdit.
 		[Fact]
 		public void NewUserNameIsCheckedThenSaved()
 		{
@@ -81,7 +81,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 4, prefecture and school on Title: the area list comes (SWITCH_1), a prefecture asks for its schools
+		// Prefecture and school on Title: the area list comes (SWITCH_1), a prefecture asks for its schools
 		// (GOTO, then the page buttons for one page), and the picked school and prefecture become the player's.
 		[Fact]
 		public void PrefectureThenSchoolArePicked()
@@ -118,7 +118,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 4, school song: a new user has none saved (id 0); the tapped song is highlighted, and OK sends it with
+		// School song: a new user has none saved (id 0); the tapped song is highlighted, and OK sends it with
 		// UserEdit and keeps it once the server answers.
 		[Fact]
 		public void FirstSchoolSongIsPickedAndSaved()
@@ -155,7 +155,7 @@ namespace Game.Tests
 			return hikitugi;
 		}
 
-		// Job 5: issuing a transfer code shows it; typing a code in moves the account here like a login (user, session
+		// Issuing a transfer code shows it; typing a code in moves the account here like a login (user, session
 		// and bonus kept); a DMM account's code is refused with its own message.
 		[Fact]
 		public void TransferCodeIsIssuedThenUsedLikeALogin()
@@ -198,7 +198,7 @@ namespace Game.Tests
 		}
 
 		// From Title the game loads the Lobby scene (through Transition); the home hub sits under it, kept inactive:
-		// its slide and banner set-up is not part of these jobs.
+		// its slide and banner set-up is not part of these tests.
 		static cSceneLobby ToLobby(LocalGameServer server, cSceneTitle title, out cSceneSougouMenu hub)
 		{
 			server.Replies["/v1/uniform_get"] = "{\"results\":null}";
@@ -215,7 +215,7 @@ namespace Game.Tests
 			return lobby;
 		}
 
-		// Job 7: the hub's Sogo reply sets the mission/info/present/friend badges (over 99 shows "99+", zero hides
+		// The hub's Sogo reply sets the mission/info/present/friend badges (over 99 shows "99+", zero hides
 		// the badge) and passes a date change on to the lobby; then the roster comes and the lobby graph goes on.
 		[Fact]
 		public void SogoReplySetsTheHubBadges()
@@ -242,7 +242,7 @@ namespace Game.Tests
 			}
 		}
 
-		// Job 8: the Login reply's bonus group is kept in cGlobalData.loginBonus; the hub sees it and opens the bonus
+		// The Login reply's bonus group is kept in cGlobalData.loginBonus; the hub sees it and opens the bonus
 		// (SWITCH_2), the screen tells today's and the next reward, and after the stamp and the wait the group is used up
 		// and the lobby goes back (GOTO).
 		[Fact]
