@@ -275,7 +275,7 @@ public class cGameAssetBundleLoad : cMonoBehaviourEx
                                 #region [[ サーバコネクトに関しての確認 ]]
                                 Library.DesignPattern.cSubjectData.cData sendData = subject.SubjectData[i];
                                 cServerConnectManager.eConnectType connecttype = (cServerConnectManager.eConnectType)((int)sendData.Argument[0]);
-                                bool endflg = (bool)sendData.Argument[2];
+                                bool isConnect = (bool)sendData.Argument[2];
                                 m_ConnectInfo.Type = connecttype;
                                 m_ConnectInfo.Data = sendData.Argument[1];
                                 // Copies the success flag from argument 2;

@@ -3151,7 +3151,7 @@ public class cGameMain : cActor {
                     switch (subject.SubjectData[i].Command) {
                         case telvarenDefine.eSendType.ConnectFinished:      //接続完了
                             cServerConnectManager.eConnectType checkType = (cServerConnectManager.eConnectType)subject.SubjectData[i].Argument[0];
-                            bool result = (bool)subject.SubjectData[i].Argument[2];
+                            bool isConnect = (bool)subject.SubjectData[i].Argument[2];
 
                             switch (checkType) {
                                 case cServerConnectManager.eConnectType.GameSave:  //チェック対象は

@@ -273,7 +273,7 @@ public class cHelp : cMonoBehaviourEx {
                     case Library.Common.telvarenDefine.eSendType.ConnectFinished:
                         {
                             cServerConnectManager.eConnectType typeNow = (cServerConnectManager.eConnectType)subject.SubjectData[i].Argument[0];
-                            bool bCereal = (bool)subject.SubjectData[i].Argument[2];
+                            bool isConnect = (bool)subject.SubjectData[i].Argument[2];
 
                             switch (typeNow)
                             {

@@ -277,7 +277,7 @@ public class cKouchousituController : cMonoBehaviourEx
                             {
                                 cServerConnectManager.eConnectType connectType = (cServerConnectManager.eConnectType)subject.SubjectData[i].Argument[0];
                                 // Argument[2] must exist and be a bool, or the cast throws.
-                                bool bOneMore = (bool)subject.SubjectData[i].Argument[2];
+                                bool isConnect = (bool)subject.SubjectData[i].Argument[2];
                                 switch (connectType)
                                 {
                                     // トロフィー一覧取得

@@ -402,14 +402,14 @@ public class cKoukaSentaku : cMonoBehaviourEx
                 for (int i = 0; i < subject.SubjectData.Count(); ++i)
                 {
                     cServerConnectManager.eConnectType type;
-                    bool ans;
+                    bool isConnect;
 
                     switch (subject.SubjectData[i].Command)
                     {
                         case telvarenDefine.eSendType.ConnectFinished:
                             type = (cServerConnectManager.eConnectType)subject.SubjectData[i].Argument[0];
                             // Read but not used afterwards.
-                            ans = (bool)subject.SubjectData[i].Argument[2];
+                            isConnect = (bool)subject.SubjectData[i].Argument[2];
 
                             switch (type)
                             {

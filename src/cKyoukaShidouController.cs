@@ -1505,7 +1505,7 @@ public class cKyoukaShidouController : cMonoBehaviourEx {
                                 // Argument 0 is the connection type, argument 1 is the response,
                                 // and argument 2 is a flag.
                                 cServerConnectManager.eConnectType m_Type = (cServerConnectManager.eConnectType)((int)subject.SubjectData[i].Argument[0]);
-                                bool cash_flg = (bool)subject.SubjectData[i].Argument[2];
+                                bool isConnect = (bool)subject.SubjectData[i].Argument[2];
 
                                 switch (m_Type)
                                 {

@@ -775,7 +775,7 @@ public class cMotionEdit : cMonoBehaviourEx
                         // Argument 0 holds the connect type, argument 1 the received data, and
                         // argument 2 a reset flag, which is read but not used here.
                         cServerConnectManager.eConnectType ConnectFinishedType = (cServerConnectManager.eConnectType)subject.SubjectData[i].Argument[0];
-                        bool Resetting = (bool)subject.SubjectData[i].Argument[2];
+                        bool isConnect = (bool)subject.SubjectData[i].Argument[2];
                         switch (ConnectFinishedType)
                         {
                             case cServerConnectManager.eConnectType.DormitoryAppearanceEdit:

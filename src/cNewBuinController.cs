@@ -2225,7 +2225,7 @@ public class cNewBuinController : cMonoBehaviourEx
                         cGlobalData.AddDebugStr("cNewBuinController telvarenDefine.eSendType.ConnectFinished");
 
                         cServerConnectManager.eConnectType connType = (cServerConnectManager.eConnectType)subject.SubjectData[i].Argument[0];
-                        bool bIsConnError = (bool)subject.SubjectData[i].Argument[2];
+                        bool isConnect = (bool)subject.SubjectData[i].Argument[2];
 
                         switch (connType)
                         {

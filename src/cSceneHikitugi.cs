@@ -659,8 +659,8 @@ public class cSceneHikitugi : cActor
                             // 通信種類を取得
                             cServerConnectManager.eConnectType type = (cServerConnectManager.eConnectType)(int)data.Argument[0];
 
-                            // リトライかどうか.
-                            bool retry = (bool)data.Argument[2];
+                            // サーバーへ接続したかどうか.
+                            bool isConnect = (bool)data.Argument[2];
 
                             switch (type)
                             {

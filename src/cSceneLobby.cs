@@ -1324,7 +1324,7 @@ public sealed class cSceneLobby : cScene
                             // Argument 0 holds the connection type and argument 1 the received
                             // data. Each handler checks the data for null itself.
                             var connectType = (cServerConnectManager.eConnectType)subject.SubjectData[i].Argument[0];
-                            var noConnectMessage = (bool)subject.SubjectData[i].Argument[2];
+                            var isConnect = (bool)subject.SubjectData[i].Argument[2];
                             switch (connectType)
                             {
                                 case cServerConnectManager.eConnectType.MachineList:

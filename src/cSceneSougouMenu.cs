@@ -2531,7 +2531,7 @@ public class cSceneSougouMenu : cMonoBehaviourEx {
                                 // The argument layout for ConnectFinished is [0] connection type,
                                 // [1] payload, and [2] the loading-mark flag.
                                 cServerConnectManager.eConnectType connectType = (cServerConnectManager.eConnectType)subject.SubjectData[i].Argument[0];
-                                bool isLoadingMark = (bool)subject.SubjectData[i].Argument[2];
+                                bool isConnect = (bool)subject.SubjectData[i].Argument[2];
 
                                 switch (connectType)
                                 {

@@ -411,7 +411,7 @@ public sealed class cSceneTitle : cScene
                         case telvarenDefine.eSendType.ConnectFinished:
                             
                             cServerConnectManager.eConnectType connectType = (cServerConnectManager.eConnectType)data.Argument[0];
-                            bool isReconnect = (bool)(data.Argument[2]);
+                            bool isConnect = (bool)(data.Argument[2]);
 
                             switch (connectType)
                             {

@@ -2683,7 +2683,7 @@ public class cSceneTrainingMain : cMonoBehaviourEx
                     case telvarenDefine.eSendType.ConnectFinished:
                         {
                             cServerConnectManager.eConnectType type = (cServerConnectManager.eConnectType)subject.SubjectData[i].Argument[0];
-                            bool throughFlg = (bool)subject.SubjectData[i].Argument[2];
+                            bool isConnect = (bool)subject.SubjectData[i].Argument[2];
                             switch (type)
                             {
                                 case cServerConnectManager.eConnectType.ClubTrainingStart:

@@ -358,7 +358,7 @@ public class cSceneUserNameController : cMonoBehaviourEx
 					case Library.Common.telvarenDefine.eSendType.ConnectFinished:
 						//サーバー接続した際
 						cServerConnectManager.eConnectType connectType = ((cServerConnectManager.eConnectType)subject.SubjectData[i].Argument[0]);
-						bool isOffline = ((bool)subject.SubjectData[i].Argument[2]);
+						bool isConnect = ((bool)subject.SubjectData[i].Argument[2]);
 						switch (connectType)
 						{
 							case cServerConnectManager.eConnectType.UserEdit:

@@ -2214,7 +2214,7 @@ public class cUniformEdit : cMonoBehaviourEx
                             // Argument 0 carries the finished request type, so only UniformEdit
                             // results are handled here.
                             var finishedConnectType = (cServerConnectManager.eConnectType)subject.SubjectData[i].Argument[0];
-                            var isReadonlyConnect = (bool)subject.SubjectData[i].Argument[2];
+                            var isConnect = (bool)subject.SubjectData[i].Argument[2];
 
                             switch (finishedConnectType)
                             {
