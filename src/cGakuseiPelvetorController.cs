@@ -3012,13 +3012,13 @@ public class cGakuseiPelvetorController : cMonoBehaviourEx
 			{
 				if ( pBuildupModelObj != null )
 				{
-					Vector3 piyo = pBuildupModelObj.transform.localPosition;
+					Vector3 modelPos = pBuildupModelObj.transform.localPosition;
 
 					// The model is moved off to x 2.4 while the result is shown; the start methods
 					// move it back to 0.
-					piyo.x = 2.4f;
+					modelPos.x = 2.4f;
 
-					pBuildupModelObj.transform.localPosition = piyo;
+					pBuildupModelObj.transform.localPosition = modelPos;
 				}
 
 				if ( buildupResultObj != null )
@@ -3092,11 +3092,11 @@ public class cGakuseiPelvetorController : cMonoBehaviourEx
 		//	演出中に復帰した時の為に位置を戻す
 		if ( pBuildupModelObj != null )
 		{
-			Vector3 piyo = pBuildupModelObj.transform.localPosition;
+			Vector3 modelPos = pBuildupModelObj.transform.localPosition;
 
-			piyo.x = 0f;
+			modelPos.x = 0f;
 
-			pBuildupModelObj.transform.localPosition = piyo;
+			pBuildupModelObj.transform.localPosition = modelPos;
 		}
 	}
 
@@ -3129,11 +3129,11 @@ public class cGakuseiPelvetorController : cMonoBehaviourEx
 		//	演出中に復帰した時の為に位置を戻す
 		if ( pBuildupModelObj != null )
 		{
-			Vector3 piyo = pBuildupModelObj.transform.localPosition;
+			Vector3 modelPos = pBuildupModelObj.transform.localPosition;
 
-			piyo.x = 0f;
+			modelPos.x = 0f;
 
-			pBuildupModelObj.transform.localPosition = piyo;
+			pBuildupModelObj.transform.localPosition = modelPos;
 		}
 	}
 
