@@ -864,9 +864,9 @@ public class cSceneSougouMenu : cMonoBehaviourEx {
         {
             if (this.firstTouchFlg == 1)
             {
-                Vector3 tpms;
-                tpms = (Vector3)cSystem.TouchMgr.getTouch();
-                this.nowTouchPosX = tpms.x;
+                Vector3 nowTouchPos;
+                nowTouchPos = (Vector3)cSystem.TouchMgr.getTouch();
+                this.nowTouchPosX = nowTouchPos.x;
 
                 // sa is the finger movement over the last frame before release. A move of 6 px or
                 // more counts as a flick. A negative sa means the finger moved right, which
@@ -971,9 +971,9 @@ public class cSceneSougouMenu : cMonoBehaviourEx {
         // ボタン押している場合
         if (this.firstTouchFlg == 1)
         {
-            Vector3 tpms;
-            tpms = (Vector3)cSystem.TouchMgr.getTouch();
-            this.nowTouchPosX = tpms.x;
+            Vector3 nowTouchPos;
+            nowTouchPos = (Vector3)cSystem.TouchMgr.getTouch();
+            this.nowTouchPosX = nowTouchPos.x;
 
             // スライド始動判定
             if (this.slideFlg == 0)
@@ -1395,9 +1395,9 @@ public class cSceneSougouMenu : cMonoBehaviourEx {
         {
             if (this.bnFirstTouchFlg == 1)
             {
-                Vector3 tpms;
-                tpms = (Vector3)cSystem.TouchMgr.getTouch();
-                this.bnNowTouchPosX = tpms.x;
+                Vector3 nowTouchPos;
+                nowTouchPos = (Vector3)cSystem.TouchMgr.getTouch();
+                this.bnNowTouchPosX = nowTouchPos.x;
 
                 float sa = this.bnOldOldTouchPosX - this.bnOldTouchPosX;
                 if (sa <= -BNAXL_JUDGE_X)
@@ -1478,9 +1478,9 @@ public class cSceneSougouMenu : cMonoBehaviourEx {
         // ボタン押している場合
         if (this.bnFirstTouchFlg == 1)
         {
-            Vector3 tpms;
-            tpms = (Vector3)cSystem.TouchMgr.getTouch();
-            this.bnNowTouchPosX = tpms.x;
+            Vector3 nowTouchPos;
+            nowTouchPos = (Vector3)cSystem.TouchMgr.getTouch();
+            this.bnNowTouchPosX = nowTouchPos.x;
 
             // スライド始動判定
             if (this.bnFirstTouchPosX - this.bnNowTouchPosX <= -this.BNSLIDE_JUDGE_X || this.bnFirstTouchPosX - this.bnNowTouchPosX >= this.BNSLIDE_JUDGE_X)
