@@ -266,7 +266,7 @@ public class GetMotionList : cScene
         cTeamDataCreator _creator = new cTeamDataCreator();
         // The same JSON is parsed twice so both teams start out identical but are separate objects
         // that can be edited independently.
-        string _gametest = _creator.CreateTeamDataRandom((int)cGlobalData.opponentrank, cGlobalData.opponentname);
+        string _gametest = _creator.CreateTeamDataRandom(cGlobalData.opponentrank, cGlobalData.opponentname);
 
         // 対戦
         cGlobalData.gameTeamData[0] = new cTeamData();
@@ -553,7 +553,7 @@ public class GetMotionList : cScene
 
         // 編成データ生成
         cTeamDataCreator _creator = new cTeamDataCreator();
-        string _gametest = _creator.CreateTeamDataRandom((int)cGlobalData.opponentrank, cGlobalData.opponentname);
+        string _gametest = _creator.CreateTeamDataRandom(cGlobalData.opponentrank, cGlobalData.opponentname);
 
         // 対戦
         cGlobalData.gameTeamData[0] = new cTeamData();

@@ -160,7 +160,7 @@ public class cFacePlateSpriteChanger : MonoBehaviour {
 	//-------------------------------------------------------------
 	public void SetPelvetorBuinPlate( cPelvetorBuinPlate plate, cCharactorData.Parameta para )
 	{
-		int _w_position = (int)para.mainposition;
+		int _w_position = para.mainposition;
 		plate.SetPositionImg(GetPlateColor( _w_position ) );
 		// Only positions 1 to 9 get a name image. The name list is zero-based, so position 1 reads
 		// index 0. Position 10 gets a colour but keeps whatever name image the plate already had.

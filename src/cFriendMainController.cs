@@ -267,7 +267,7 @@ public class cFriendMainController : cMonoBehaviourEx
     {
         if( m_TabObj != null )
         {
-            for( int i=0;i<(int)m_TabObj.Length; i++ )
+            for( int i=0;i<m_TabObj.Length; i++ )
             {
                 // A tab is matched to a mode by its array index, so m_TabObj must be ordered like
                 // eFriendListMode: ITIRAN at 0, IRAI at 1, KENSAKU at 2. Tabs beyond the enum

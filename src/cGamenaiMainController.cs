@@ -864,7 +864,7 @@ public class cGamenaiMainController : cMonoBehaviourEx
                 else if (school_rank.Equals("普通")) { cSystem.PrefMgr.UserData.Rank = 2; }
                 else if (school_rank.Equals("強豪")) { cSystem.PrefMgr.UserData.Rank = 3; }
                 else if (school_rank.Equals("名門")) { cSystem.PrefMgr.UserData.Rank = 4; }
-                cSystem.PrefMgr.UserData.RankPoint = (int)clubMainData.results.school_rank_exp;
+                cSystem.PrefMgr.UserData.RankPoint = clubMainData.results.school_rank_exp;
                 cSystem.PrefMgr.UserData.Level = clubMainData.results.lv;
                 cSystem.PrefMgr.UserData.Exp = clubMainData.results.exp;
                 cSystem.PrefMgr.UserData.MaxExp = clubMainData.results.next_exp;

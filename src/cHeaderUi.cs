@@ -176,7 +176,7 @@ public class cHeaderUi : MonoBehaviour
 	{
         // Frames at the high-speed rate skip the banner scroll and both stamina countdowns
         // entirely, so those timers only advance on normal-rate frames.
-        if (cSystem.SceneCtrl.GetFrameRate() == (int)telvarenDefine.HI_SPEED_FPS) {
+        if (cSystem.SceneCtrl.GetFrameRate() == telvarenDefine.HI_SPEED_FPS) {
             return;
         }
         if (eventNameFlg == 1)

@@ -381,7 +381,7 @@ public static class cManagerCharDataJson
 			//限界突破値が割り振られていたら加算する
 			if( lvunit >0 )
 			{
-				float increase_data = (int)statusdata;
+				float increase_data = statusdata;
 				// Integer percent of the already-truncated stat; the bonus is truncated again
 				// below.
 				increase_data = increase_data *lvunit/100;

@@ -1483,7 +1483,7 @@ public class cOrderSelectController : cActor
 			m_StateWindow3.UpdateStatusWindow();
 		}
 
-		int forcnt = (int)m_TeamData.teammember.Count;
+		int forcnt = m_TeamData.teammember.Count;
 
 		List<int> tempMember = new List<int>();
 		for( int i = 0; i < forcnt; i++ )

@@ -1108,7 +1108,7 @@ public sealed class cSceneLobby : cScene
                 if (i < orderListData.results.order.Length)
                 {
                     var info = orderListData.results.order[i];
-                    cGlobalData.teamdata[0].order[i].SetParameta(info.battingorder, info.charactorid, (int)info.mainposition, true);
+                    cGlobalData.teamdata[0].order[i].SetParameta(info.battingorder, info.charactorid, info.mainposition, true);
                     orderCount += 1;
                 }
                 else
@@ -1155,11 +1155,11 @@ public sealed class cSceneLobby : cScene
                     // slots wear battingorder plus 1: for example, slot 9 wears 10.
                     if (cGlobalData.teamdata[0].order[i].battingorder <= 8)
                     {
-                        data.SetNumber((int)cGlobalData.teamdata[0].order[i].mainposition);
+                        data.SetNumber(cGlobalData.teamdata[0].order[i].mainposition);
                     }
                     else
                     {
-                        data.SetNumber((int)cGlobalData.teamdata[0].order[i].battingorder + 1);
+                        data.SetNumber(cGlobalData.teamdata[0].order[i].battingorder + 1);
                     }
                 }
             }

@@ -1297,7 +1297,7 @@ public class cSceneShopController : cScene
             if ( nowKounyuShopData.type == ITEM_TYPE_ITEM )
             {
                 // 【ショップ】アイテムの購入最大数を購入してしまう不具合対応
-                int daiyaKounyuCount = (int)( cSystem.PrefMgr.UserData.Daiya / nowKounyuShopData.price );
+                int daiyaKounyuCount = ( cSystem.PrefMgr.UserData.Daiya / nowKounyuShopData.price );
                 kounyuCountMax = daiyaKounyuCount;
 
                 if ( subMode == eSubMode.ItemShop )
@@ -1687,7 +1687,7 @@ public class cSceneShopController : cScene
 
                 // This is integer division, so price must not be zero. For example, 50 diamonds at
                 // price 3 allows 16.
-                int maxCount = (int)( cSystem.PrefMgr.UserData.Daiya / nowKounyuShopData.price );
+                int maxCount = ( cSystem.PrefMgr.UserData.Daiya / nowKounyuShopData.price );
                 kounyuCountMax = maxCount;
 
                 // This is the room left under a cap of 1000 owned, after one more pack of count.

@@ -476,7 +476,7 @@ public class cSystem : cMonoBehaviourEx
         // The current value is saved so RestoreSleepTimeout can bring it back. A second call
         // before restoring overwrites the saved value with NeverSleep.
         m_SleepTimeout = Screen.sleepTimeout;
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     /// <summary>
@@ -569,8 +569,8 @@ public class cSystem : cMonoBehaviourEx
     {
         // When the timeout is already a concrete value it is saved and written back unchanged.
         // Only SystemSetting or NeverSleep gets replaced by the given time.
-        if (Screen.sleepTimeout != (int)SleepTimeout.SystemSetting &&
-            Screen.sleepTimeout != (int)SleepTimeout.NeverSleep)
+        if (Screen.sleepTimeout != SleepTimeout.SystemSetting &&
+            Screen.sleepTimeout != SleepTimeout.NeverSleep)
         {
             m_SleepTimeout = Screen.sleepTimeout;
             Screen.sleepTimeout = m_SleepTimeout;

@@ -17,7 +17,7 @@ public class cTitleSchoolNameListController : cItemControllerLimited
     int m_PageCapacity = 0;
     cClickItemEvent m_ClickItemEvent = new cClickItemEvent();
     // sprite:section, item:value
-    private Sprite[,] m_SpriteData = new Sprite[System.Enum.GetNames(typeof(eSpriteType)).Length, (int)telvarenDefine.SCHOOL_RANK_MAX];
+    private Sprite[,] m_SpriteData = new Sprite[System.Enum.GetNames(typeof(eSpriteType)).Length, telvarenDefine.SCHOOL_RANK_MAX];
 
     [System.Serializable]
     sealed class cClickItemEvent : UnityEvent<string, int, int>
@@ -34,7 +34,7 @@ public class cTitleSchoolNameListController : cItemControllerLimited
         m_PageCapacity = page_capacity;
         m_PageIndex = 0;
         // A null data array counts as empty, so no items are shown.
-        m_Max = Mathf.Clamp(data == null ? 0 : data.Length, 0, (int)page_capacity);
+        m_Max = Mathf.Clamp(data == null ? 0 : data.Length, 0, page_capacity);
         Reflesh(reset_school_value);
     }
 
@@ -82,11 +82,11 @@ public class cTitleSchoolNameListController : cItemControllerLimited
     {
         if (page == m_PageIndex)
             return;
-        m_PageIndex = Mathf.Clamp((int)page, 0, (int)(m_SchoolList == null ? 0 : m_SchoolList.GetLength(0)));
+        m_PageIndex = Mathf.Clamp(page, 0, (m_SchoolList == null ? 0 : m_SchoolList.GetLength(0)));
         // For a full page the count is m_PageCapacity, and for the last partial page it is the
         // remainder. For example, with 25 schools and a capacity of 10, page 1 gives 10 and page 2
         // gives 25 - 20 = 5.
-        m_Max = (int)(m_SchoolList == null ? 0 : ((m_SchoolList.Length / ((page + 1) * m_PageCapacity) <= 0) ? m_SchoolList.Length - page * m_PageCapacity : m_PageCapacity));
+        m_Max = (m_SchoolList == null ? 0 : ((m_SchoolList.Length / ((page + 1) * m_PageCapacity) <= 0) ? m_SchoolList.Length - page * m_PageCapacity : m_PageCapacity));
         Reflesh(true);
     }
 
@@ -124,8 +124,8 @@ public class cTitleSchoolNameListController : cItemControllerLimited
                         // to get the list index.
                         int idx = b.UniqueID + m_PageIndex * m_PageCapacity;
                         // A slot past the end of the list gets null data and no frame sprites.
-                        cSchollNameButton.cSchoolData data = ((m_SchoolList == null || m_SchoolList.Length <= (int)idx) ? null : m_SchoolList[(int)idx]);
-                        base.OnUpdateItem((int)b.UniqueID, b.gameObject);
+                        cSchollNameButton.cSchoolData data = ((m_SchoolList == null || m_SchoolList.Length <= idx) ? null : m_SchoolList[idx]);
+                        base.OnUpdateItem(b.UniqueID, b.gameObject);
                         b.SetSchoolData(this, b.UniqueID, data,
                         m_SpriteData == null || data == null ? null : m_SpriteData[(int)eSpriteType.Body, data.Rank - 1],
                         m_SpriteData == null || data == null ? null : m_SpriteData[(int)eSpriteType.Frame, data.Rank - 1]

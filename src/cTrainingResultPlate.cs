@@ -695,7 +695,7 @@ public class cTrainingResultPlate : cMonoBehaviourEx {
 		for (int levelup_type = 0; levelup_type < 6; levelup_type++) {
 			// Bit n of lvuptype means getExp[n] was gained for type n, so getExp needs six
 			// elements.
-			if (((int)lvuptype & (1 << levelup_type)) != 0) {
+			if ((lvuptype & (1 << levelup_type)) != 0) {
 				SetLevelupTypeOne(levelup_type, getExp[levelup_type]);
 			}
 		}

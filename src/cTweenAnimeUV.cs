@@ -104,7 +104,7 @@ public class cTweenAnimeUV : cUiTweener
 					// The zero checks avoid division by zero; a partition of 0 shows the whole
 					// texture on that axis. With a 4×4 grid, frame 6 gives x 0.5, y 0.25 mirrored
 					// to 0.5, and size 0.25 × 0.25.
-					float x = m_Partition.x != 0 ? (float)((int)value % m_Partition.x) / (float)m_Partition.x : 0;
+					float x = m_Partition.x != 0 ? (float)(value % m_Partition.x) / (float)m_Partition.x : 0;
 					float y = m_Partition.x != 0 && m_Partition.y != 0 ? (float)(value / m_Partition.x) / (float)m_Partition.y : 0;
 					float u = m_Partition.x != 0 ? (1f / (float)m_Partition.x) : 1;
 					float v = m_Partition.y != 0 ? (1f / (float)m_Partition.y) : 1;
@@ -128,7 +128,7 @@ public class cTweenAnimeUV : cUiTweener
 			{
 				for (int i = 0; i < m_pMesh.materials.Length; i++)
 				{
-					float x = ((int)value % m_Partition.x) / (float)m_Partition.x;
+					float x = (value % m_Partition.x) / (float)m_Partition.x;
 					float y = (value / m_Partition.x) / (float)m_Partition.y;
 					m_pMesh.materials[i].mainTextureOffset = new Vector2(x, y);
 					m_pMesh.materials[i].mainTextureScale = new Vector2(1f / m_Partition.x, 1f / m_Partition.y);

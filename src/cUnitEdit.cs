@@ -518,13 +518,13 @@ public class cUnitEdit : cMonoBehaviourEx {
     {
         // Returns to the values from when the screen opened and rebuilds the model; the button
         // labels are left as they are.
-        m_NowCharaParam.hair = (int)m_OldCharaParam[ 0 ];
-        m_NowCharaParam.eye = (int)m_OldCharaParam[ 1 ];
-        m_NowCharaParam.eyebro = (int)m_OldCharaParam[ 2 ];
-        m_NowCharaParam.nose = (int)m_OldCharaParam[ 3 ];
-        m_NowCharaParam.ear = (int)m_OldCharaParam[ 4 ];
-        m_NowCharaParam.mouth = (int)m_OldCharaParam[ 5 ];
-        m_NowCharaParam.skin = (int)m_OldCharaParam[ 6 ];
+        m_NowCharaParam.hair = m_OldCharaParam[ 0 ];
+        m_NowCharaParam.eye = m_OldCharaParam[ 1 ];
+        m_NowCharaParam.eyebro = m_OldCharaParam[ 2 ];
+        m_NowCharaParam.nose = m_OldCharaParam[ 3 ];
+        m_NowCharaParam.ear = m_OldCharaParam[ 4 ];
+        m_NowCharaParam.mouth = m_OldCharaParam[ 5 ];
+        m_NowCharaParam.skin = m_OldCharaParam[ 6 ];
 
         SetModelPartsAll();
     }

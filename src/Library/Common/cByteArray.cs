@@ -115,7 +115,7 @@ namespace Library.Common
 
         public int ReadInt()
         {
-            return (int)((((Buf[Pointer++]) & 0xff) << 24) | (((Buf[Pointer++])) << 16) | (((Buf[Pointer++])) << 8) | ((Buf[Pointer++]) & 0xff));
+            return ((((Buf[Pointer++]) & 0xff) << 24) | (((Buf[Pointer++])) << 16) | (((Buf[Pointer++])) << 8) | ((Buf[Pointer++]) & 0xff));
         }
 
         public float ReadFloat()
