@@ -1821,7 +1821,7 @@ public class cBaseBallMain
 
             // Each finisher level takes 0.5% off the cost. Example: use 40 at lvfinisher 10 gives
             // 40 × 0.95 = 38.
-            usePoint *= (1f - (float)(lvfinisher * 0.5f) * 0.01f);
+            usePoint *= (1f - (lvfinisher * 0.5f) * 0.01f);
         }
 
         if (SkillPlay.ContainsKey(charaid) && SkillPlay[charaid])

@@ -717,7 +717,7 @@ public static class cManagerCharData
 			{
 				// Linear interpolation from base at level 1 to max at maxlv, for example base 100,
 				// max 300, level 25 of 50 gives round(200*24/49+100) = 198.
-				statusBase = Mathf.Round((float)((float)(maxdata - basedata) * (float)(nowlv - 1) / (float)(maxlv - 1) + basedata));
+				statusBase = Mathf.Round((float)(maxdata - basedata) * (float)(nowlv - 1) / (float)(maxlv - 1) + basedata);
 			}
 
 			// A value of -1 means use the stored lvunit; any other value, including 0, is used as

@@ -672,7 +672,7 @@ public class cSystem : cMonoBehaviourEx
             aspectH = wk;
         }
 
-        return new Vector2((float)aspectW / (float)screenSize.w, (float)aspectH / (float)screenSize.h);
+        return new Vector2(aspectW / (float)screenSize.w, aspectH / (float)screenSize.h);
     }
 
     /// <summary>
