@@ -573,7 +573,7 @@ public class cAudioManager : Library.DesignPattern.cSingleton<cAudioManager>
 
         // Every play-ID lookup below returns 0 or does nothing for ID_NONE, an unknown ID, or a
         // destroyed source.
-        var src = m_PlaySoundList[id] as AudioSource;
+        var src = m_PlaySoundList[id];
 
         if (src != null)
         {
@@ -807,7 +807,7 @@ public class cAudioManager : Library.DesignPattern.cSingleton<cAudioManager>
         }
 
         // Httpアクセス関連のエラーチェック
-        if (telvarenUtility.CheckNotifyConnectError((cMonoBehaviourEx)subject, null, false, null, null) == false)
+        if (telvarenUtility.CheckNotifyConnectError(subject, null, false, null, null) == false)
         {
             return false;
         }

@@ -292,7 +292,7 @@ public sealed class cDebugManager : cSingleton<cDebugManager> {
 					StringBuilder l_OutBuilder = new StringBuilder();
 					foreach(var l_Item in l_aszInfo) {
 						if(l_Item is string) {
-							l_OutBuilder.AppendLine((string)l_Item);
+							l_OutBuilder.AppendLine(l_Item);
 						}
 					}
 					m_ConnectValues.text = l_OutBuilder.ToString();
@@ -489,9 +489,9 @@ public sealed class cDebugManager : cSingleton<cDebugManager> {
 				case eForceFlag.NetworkSimulation: {
 					eNetworkSimulationValue l_eValue = m_ForceFlagNetwork ? (eNetworkSimulationValue)m_ForceFlagNetwork.value : eNetworkSimulationValue.None;
 					return
-						(l_eValue == eNetworkSimulationValue.NotReachabile) ? (NetworkReachability)NetworkReachability.NotReachable :
-						(l_eValue == eNetworkSimulationValue.ReachableViaCarrierDataNetwork) ? (NetworkReachability)NetworkReachability.ReachableViaCarrierDataNetwork :
-						(l_eValue == eNetworkSimulationValue.ReachableViaLocalAreaNetwork) ? (NetworkReachability)NetworkReachability.ReachableViaLocalAreaNetwork :
+						(l_eValue == eNetworkSimulationValue.NotReachabile) ? NetworkReachability.NotReachable :
+						(l_eValue == eNetworkSimulationValue.ReachableViaCarrierDataNetwork) ? NetworkReachability.ReachableViaCarrierDataNetwork :
+						(l_eValue == eNetworkSimulationValue.ReachableViaLocalAreaNetwork) ? NetworkReachability.ReachableViaLocalAreaNetwork :
 						Application.internetReachability;
 				}
 			}

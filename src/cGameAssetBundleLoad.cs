@@ -225,7 +225,7 @@ public class cGameAssetBundleLoad : cMonoBehaviourEx
                                 if (objData != null)
                                 {
                                     UnityEngine.Object _obj;
-                                    _obj = UnityEngine.Object.Instantiate(objData as UnityEngine.Object) as UnityEngine.Object;
+                                    _obj = UnityEngine.Object.Instantiate(objData as UnityEngine.Object);
                                     // Type 0 entries are GameObjects that need their renderer
                                     // shaders reattached after instantiation.
                                     if (m_AssetList[m_LoadCount].m_Type == 0)

@@ -904,7 +904,7 @@ public class cGamenaiMainController : cMonoBehaviourEx
                 // action type and KP cost stay in effect for the buttons and the KP checks.
                 if (clubMainData.results.action != null)
                 {
-                    cGlobalData.actionCodeType = (telvarenDefine.eActionCodeType)clubMainData.results.action.code;
+                    cGlobalData.actionCodeType = clubMainData.results.action.code;
                     cGlobalData.actionKp = clubMainData.results.action.kp;      // サーバーから渡された行動時必要KP
                 }
             }

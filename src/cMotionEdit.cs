@@ -514,7 +514,7 @@ public class cMotionEdit : cMonoBehaviourEx
     /// <param name="name"></param>
     public void TransitionFSM(string name)
     {
-        PlayMakerFSM m_fsm = GetComponent<PlayMakerFSM>() as PlayMakerFSM;
+        PlayMakerFSM m_fsm = GetComponent<PlayMakerFSM>();
         if (m_fsm != null) m_fsm.SendEvent(name);
     }
 

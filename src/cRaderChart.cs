@@ -15,7 +15,7 @@ public class cRaderChart : MonoBehaviour {
 
 		// Assumes m_RaderObject holds at least six entries; a shorter array throws here.
 		for( int i=0; i<6; i++ ){
-			script = ( cMeshCreater)m_RaderObject[i].GetComponent<cMeshCreater>();
+			script = m_RaderObject[i].GetComponent<cMeshCreater>();
 			if( script != null ){
 				script.m_RaderScaleLength = m_RaderScaleLength;
 				if( script.m_Level != null ){
@@ -54,13 +54,13 @@ public class cRaderChart : MonoBehaviour {
 		cMeshCreater script;
 
 		for( int i=0; i<6; i++ ){
-			script = ( cMeshCreater)m_RaderObject[raderIndex[ i,0 ]].GetComponent<cMeshCreater>();
+			script = m_RaderObject[raderIndex[ i,0 ]].GetComponent<cMeshCreater>();
 			if( script != null ){
 				script.m_Level[0] = _data[i];
 			}
 			script = null;
 
-			script = ( cMeshCreater)m_RaderObject[raderIndex[ i,1 ]].GetComponent<cMeshCreater>();
+			script = m_RaderObject[raderIndex[ i,1 ]].GetComponent<cMeshCreater>();
 			if( script != null ){
 				script.m_Level[1] = _data[i];
 			}

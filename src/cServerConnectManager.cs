@@ -71,7 +71,7 @@ public partial class cServerConnectManager : Library.DesignPattern.cSingleton<cS
 		try
 		{
 			// The enum is cast to int only so that the debug trace shows its numeric value.
-			int aType = (int)(eConnectType)type;
+			int aType = (int)type;
 
 			cGlobalData.AddDebugStr( "ConvertByJson 0000 eType:" + aType );
 
