@@ -265,7 +265,7 @@ public class cGraphicAutoBind : cAutoBind
             }
             else
             {
-                Debug.LogWarning("[WARNING] cGraphicAutoBind => " + m_AssetBundleName + "の" + m_AssetName + "が読み込めません。(" + telvarenUtility.GetHierarchyName(this as Component) + ")");
+                Debug.LogWarning("[WARNING] cGraphicAutoBind => " + m_AssetBundleName + "の" + m_AssetName + "が読み込めません。(" + telvarenUtility.GetHierarchyName(this) + ")");
             }
             m_RequestObject = true;
         }

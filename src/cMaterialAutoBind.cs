@@ -134,7 +134,7 @@ public class cMaterialAutoBind : cAutoBind
             }
             else
             {
-                Debug.LogWarning("[WARNING] cMaterialAutoBind => " + m_AssetBundleName + "の" + m_AssetName + "が読み込めません。(" + Library.Common.telvarenUtility.GetHierarchyName(this as Component) + ")");
+                Debug.LogWarning("[WARNING] cMaterialAutoBind => " + m_AssetBundleName + "の" + m_AssetName + "が読み込めません。(" + Library.Common.telvarenUtility.GetHierarchyName(this) + ")");
             }
             // Set even when no config exists, so a failed lookup is not retried.
             m_RequestObject = true;

@@ -706,7 +706,7 @@ public sealed class cSceneBigLeague : cScene
 		}
 
 		m_TutorialMode.SetTutorialMode(12);
-		((Component)m_TutorialMode).SafeSetActivate(true);
+		m_TutorialMode.SafeSetActivate(true);
 	}
 
 	private void OnTutorialOrder()
@@ -717,7 +717,7 @@ public sealed class cSceneBigLeague : cScene
 		}
 
 		m_TutorialMode.SetTutorialMode(8);
-		((Component)m_TutorialMode).SafeSetActivate(true);
+		m_TutorialMode.SafeSetActivate(true);
 	}
 	/// <summary>
 	/// Reward queue with one list per eRewardType, indexed by the enum value. The enum must stay
