@@ -551,8 +551,7 @@ public sealed class cDatabaseManager : cSingleton<cDatabaseManager>
 			}
 
 			var text = message[m];
-			var t = (Library.Common.telvarenDefine.eDomainText)elem;
-			switch (t)
+			switch (elem)
 			{
 				case Library.Common.telvarenDefine.eDomainText.OfficialURL:
 					this.OfficialURL = text;
