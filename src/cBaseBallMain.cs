@@ -907,7 +907,7 @@ public class cBaseBallMain
                 {
                     m_GameStatus.outrunner |= 1;
                     // 併殺
-                    if ((int)m_GameStatus.result.kind == 0 && m_GameStatus.result.ball < cGameLotData.eBATTEDBALL.RIGHTAREA)
+                    if (m_GameStatus.result.kind == cGameLotData.eBATTEDKIND.GROUNDER && m_GameStatus.result.ball < cGameLotData.eBATTEDBALL.RIGHTAREA)
                     {
                         runner = System.Convert.ToInt32("001", 2);
                         m_GameStatus.runnerdata[0] = m_GameStatus.result.batterrun;
@@ -934,7 +934,7 @@ public class cBaseBallMain
                 else if (runner == 2)
                 {
                     // 悪送球発生
-                    if ((int)m_GameStatus.result.kind == 0 && m_GameStatus.result.ball < cGameLotData.eBATTEDBALL.RIGHTAREA && m_GameStatus.runnerdata[1] >= RUNNER_RUN_THRESHOLD)
+                    if (m_GameStatus.result.kind == cGameLotData.eBATTEDKIND.GROUNDER && m_GameStatus.result.ball < cGameLotData.eBATTEDBALL.RIGHTAREA && m_GameStatus.runnerdata[1] >= RUNNER_RUN_THRESHOLD)
                     {
                         // Only the runner bit changes here. The batter is out, so slot 0 is left
                         // unchanged.
@@ -949,7 +949,7 @@ public class cBaseBallMain
                 // ランナー3塁
                 else if (runner == 4)
                 {
-                    if ((int)m_GameStatus.result.kind == 0)     //kindtypeが0　ゴロの時の悪送球
+                    if (m_GameStatus.result.kind == cGameLotData.eBATTEDKIND.GROUNDER)     //kindtypeが0　ゴロの時の悪送球
                     {
                         if (m_GameStatus.result.ball < cGameLotData.eBATTEDBALL.RIGHTAREA && m_GameStatus.runnerdata[2] >= RUNNER_RUN_THRESHOLD)
                         {
@@ -974,7 +974,7 @@ public class cBaseBallMain
                 {
                     m_GameStatus.outrunner |= 1;
                     // 併殺
-                    if ((int)m_GameStatus.result.kind == 0 && m_GameStatus.result.ball < cGameLotData.eBATTEDBALL.RIGHTAREA)
+                    if (m_GameStatus.result.kind == cGameLotData.eBATTEDKIND.GROUNDER && m_GameStatus.result.ball < cGameLotData.eBATTEDBALL.RIGHTAREA)
                     {
                         if (m_GameStatus.runnerdata[1] >= RUNNER_RUN_THRESHOLD)
                         {
@@ -1005,7 +1005,7 @@ public class cBaseBallMain
                 else if (runner == 5)
                 {
                     m_GameStatus.outrunner |= 1;
-                    if ((int)m_GameStatus.result.kind == 0)     //kindtypeが0　ゴロの時の悪送球
+                    if (m_GameStatus.result.kind == cGameLotData.eBATTEDKIND.GROUNDER)     //kindtypeが0　ゴロの時の悪送球
                     {
                         if (m_GameStatus.result.ball < cGameLotData.eBATTEDBALL.RIGHTAREA)
                         {
@@ -1047,7 +1047,7 @@ public class cBaseBallMain
                 else if (runner == 6)
                 {
                     m_GameStatus.outrunner |= 1;
-                    if ((int)m_GameStatus.result.kind == 0)     //kindtypeが0　ゴロの時の悪送球
+                    if (m_GameStatus.result.kind == cGameLotData.eBATTEDKIND.GROUNDER)     //kindtypeが0　ゴロの時の悪送球
                     {
                         //悪送球
                         if (m_GameStatus.result.ball < cGameLotData.eBATTEDBALL.RIGHTAREA)
@@ -1093,7 +1093,7 @@ public class cBaseBallMain
                 else if (runner == 7)
                 {
                     m_GameStatus.outrunner |= 1;
-                    if ((int)m_GameStatus.result.kind == 0)     //kindtypeが0　ゴロの時の悪送球
+                    if (m_GameStatus.result.kind == cGameLotData.eBATTEDKIND.GROUNDER)     //kindtypeが0　ゴロの時の悪送球
                     {
                         //悪送球
                         if (m_GameStatus.result.ball < cGameLotData.eBATTEDBALL.RIGHTAREA)
