@@ -52,7 +52,7 @@ public sealed class cOrderItem : cMonoBehaviourEx
                 // position, each member carries their position with them. When either slot has
                 // position 0, only the members move, and each slot keeps its own position and
                 // marker.
-                if (((int)value1.RealDefencePosition == 0) || ((int)value2.RealDefencePosition == 0))
+                if ((value1.RealDefencePosition == cCharactorData.ePOSITION.BATTER) || (value2.RealDefencePosition == cCharactorData.ePOSITION.BATTER))
                 {
                     value1.Set(value2.MemberInfo, value2.MemberID, value2.UniformNumber);
                     value2.Set(memberInfo, memberId, uniformNumber);
@@ -69,7 +69,7 @@ public sealed class cOrderItem : cMonoBehaviourEx
             // slots. When either slot has position 0, nothing changes.
             case cOrderController.eDragMode.Defenced:
             {
-                if (((int)value1.RealDefencePosition != 0) && ((int)value2.RealDefencePosition != 0))
+                if ((value1.RealDefencePosition != cCharactorData.ePOSITION.BATTER) && (value2.RealDefencePosition != cCharactorData.ePOSITION.BATTER))
                 {
                     var position = value1.RealDefencePosition;
                     value1.Set(memberInfo, memberId, uniformNumber, value2.RealDefencePosition);
