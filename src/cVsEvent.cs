@@ -357,7 +357,7 @@ public class cVsEvent : cMonoBehaviourEx {
 
 		// Detail values 0 and 4 or above send the ball on to a fielding marker; other values end
 		// with a catch and finish one second later.
-		if( (int)m_GameMain.AutoModeData.m_Detail >= 4 || (int)m_GameMain.AutoModeData.m_Detail == 0 )
+		if( m_GameMain.AutoModeData.m_Detail >= cGameMain.eDetail.HIT1 || m_GameMain.AutoModeData.m_Detail == cGameMain.eDetail.OUT )
 		{
     		Vector3[] path = new Vector3[2];
 			path[0] = this.gameObject.transform.position;
@@ -421,7 +421,7 @@ public class cVsEvent : cMonoBehaviourEx {
 		var pich = m_PicherNode.transform.GetChild(0);
 		var anim = pich.GetComponent<Animator>();
 
-		if ( (int)m_GameMain.GameSpeed == 0 ) {
+		if ( m_GameMain.GameSpeed == cGameMain.eAutoGameSpeed.SLOW ) {
 			anim.SetBool("IsHiSpeed", false);
 			anim.Play("Wait");
 		}
@@ -446,7 +446,7 @@ public class cVsEvent : cMonoBehaviourEx {
 		var pich = m_PicherNode.transform.GetChild(0);
 		var anim = pich.GetComponent<Animator>();
 
-		if( (int)m_GameMain.GameSpeed == 0 ) {
+		if( m_GameMain.GameSpeed == cGameMain.eAutoGameSpeed.SLOW ) {
 			anim.SetBool("IsHiSpeed", false);
 			anim.Play("Wait");
 		}
