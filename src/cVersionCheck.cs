@@ -91,7 +91,7 @@ public class cVersionCheck
         if (current == null || check == null)
         {
             Debug.LogWarning("[cVersionCheck] バージョン情報の取得に失敗しました。");
-            return 0;
+            return VERSION_NOW;
         }
 
         for (int index = 0, max = Mathf.Min(current.Length, check.Length);
