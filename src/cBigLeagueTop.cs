@@ -192,7 +192,7 @@ public sealed class cBigLeagueTop : cActor
         {
             case eBPRecoverType.None:
                 {
-                    return cGlobalData.itemData.itemDataList.Find(x => x.GetEffect() == 3 && x.GetCount() > 0);
+                    return cGlobalData.itemData.itemDataList.Find(x => x.GetEffect() == cItemDataBase.EFFECT_RECOVERY_BP && x.GetCount() > 0);
                 }
             case eBPRecoverType.Max:
             case eBPRecoverType.Three:
@@ -200,7 +200,7 @@ public sealed class cBigLeagueTop : cActor
             case eBPRecoverType.Four:
             case eBPRecoverType.One:
                 {
-                    return cGlobalData.itemData.itemDataList.Find( x => x.GetEffect () == 3 && x.GetCount () > 0 && x.GetValue () == (int)_type );
+                    return cGlobalData.itemData.itemDataList.Find( x => x.GetEffect () == cItemDataBase.EFFECT_RECOVERY_BP && x.GetCount () > 0 && x.GetValue () == (int)_type );
                 }
             default:
                 {
