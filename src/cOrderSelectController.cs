@@ -551,26 +551,26 @@ public class cOrderSelectController : cActor
 			{
 				// battingorder picks the plate, not the array index i: 0 to 8 go to the order
 				// column and 9 to 17 to bench plate battingorder - 9.
-				if( _battingorder < 9 )
+				if( _battingorder < ORDERMEMBER_MAX )
 				{
 					m_OrderName[_battingorder].text = _charadata.GetFamilyName();
 					m_OrderNamePlate[_battingorder].sprite = GetNamePlateSprite( _charadata.mainposition );
 					m_OrderPosition[_battingorder].sprite = GetPositionSprite( m_MyTeamData[i].mainposition );
 				}
-				else if( _battingorder >= 9 )
+				else if( _battingorder >= ORDERMEMBER_MAX )
 				{
-					m_SubName[_battingorder - 9].text = _charadata.GetFamilyName();
-					m_SubNamePlate[_battingorder - 9].sprite = GetNamePlateSprite( _charadata.mainposition );
-					m_SubOrderObject[_battingorder - 9].SetActive( true );
+					m_SubName[_battingorder - ORDERMEMBER_MAX].text = _charadata.GetFamilyName();
+					m_SubNamePlate[_battingorder - ORDERMEMBER_MAX].sprite = GetNamePlateSprite( _charadata.mainposition );
+					m_SubOrderObject[_battingorder - ORDERMEMBER_MAX].SetActive( true );
 				}
 			}
 			else
 			{
 				// A bench row whose character is not found is hidden by its row index i, not by
 				// its battingorder.
-				if( i >= 9 )
+				if( i >= ORDERMEMBER_MAX )
 				{
-					m_SubOrderObject[i - 9].SetActive( false );
+					m_SubOrderObject[i - ORDERMEMBER_MAX].SetActive( false );
 				}
 				Debug.Log( "charadata None :: i = " + i + " :: id = " + m_MyTeamData[i].charactorid );
 			}
@@ -869,15 +869,15 @@ public class cOrderSelectController : cActor
 		{
 			m_OrderPosition[m_TouchNo[0] - POSITION_START].color = new Color( 1f, 1f, 1f, 1f );
 		}
-		else if( m_TouchNo[0] >= 0 && m_TouchNo[0] < 9 )
+		else if( m_TouchNo[0] >= 0 && m_TouchNo[0] < ORDERMEMBER_MAX )
 		{
 			m_OrderNamePlate[m_TouchNo[0]].color = new Color( 1f, 1f, 1f, 1f );
 			m_OrderName[m_TouchNo[0]].color = new Color( 0f, 0f, 0f, 1f );
 		}
 		else if( m_TouchNo[0] >= 0 )
 		{
-			m_SubNamePlate[m_TouchNo[0] - 9].color = new Color( 1f, 1f, 1f, 1f );
-			m_SubName[m_TouchNo[0] - 9].color = new Color( 0f, 0f, 0f, 1f );
+			m_SubNamePlate[m_TouchNo[0] - ORDERMEMBER_MAX].color = new Color( 1f, 1f, 1f, 1f );
+			m_SubName[m_TouchNo[0] - ORDERMEMBER_MAX].color = new Color( 0f, 0f, 0f, 1f );
 		}
 
 		m_TouchNo[0] = -1;
@@ -897,15 +897,15 @@ public class cOrderSelectController : cActor
 				{
 					m_OrderPosition[m_TouchNo[0] - POSITION_START].color = new Color( 1f, 1f, 1f, 1f );
 				}
-				else if( m_TouchNo[0] >= 0 && m_TouchNo[0] < 9 )
+				else if( m_TouchNo[0] >= 0 && m_TouchNo[0] < ORDERMEMBER_MAX )
 				{
 					m_OrderNamePlate[m_TouchNo[0]].color = new Color( 1f, 1f, 1f, 1f );
 					m_OrderName[m_TouchNo[0]].color = new Color( 0f, 0f, 0f, 1f );
 				}
 				else if( m_TouchNo[0] >= 0 )
 				{
-					m_SubNamePlate[m_TouchNo[0] - 9].color = new Color( 1f, 1f, 1f, 1f );
-					m_SubName[m_TouchNo[0] - 9].color = new Color( 0f, 0f, 0f, 1f );
+					m_SubNamePlate[m_TouchNo[0] - ORDERMEMBER_MAX].color = new Color( 1f, 1f, 1f, 1f );
+					m_SubName[m_TouchNo[0] - ORDERMEMBER_MAX].color = new Color( 0f, 0f, 0f, 1f );
 				}
 				m_ChangeObject.SetActive( false );
 			}
@@ -918,15 +918,15 @@ public class cOrderSelectController : cActor
 			{
 				m_OrderPosition[m_TouchNo[0] - POSITION_START].color = new Color( 1f, 1f, 1f, 1f );
 			}
-			else if( m_TouchNo[0] >= 0 && m_TouchNo[0] < 9 )
+			else if( m_TouchNo[0] >= 0 && m_TouchNo[0] < ORDERMEMBER_MAX )
 			{
 				m_OrderNamePlate[m_TouchNo[0]].color = new Color( 1f, 1f, 1f, 1f );
 				m_OrderName[m_TouchNo[0]].color = new Color( 0f, 0f, 0f, 1f );
 			}
 			else if( m_TouchNo[0] >= 0 )
 			{
-				m_SubNamePlate[m_TouchNo[0] - 9].color = new Color( 1f, 1f, 1f, 1f );
-				m_SubName[m_TouchNo[0] - 9].color = new Color( 0f, 0f, 0f, 1f );
+				m_SubNamePlate[m_TouchNo[0] - ORDERMEMBER_MAX].color = new Color( 1f, 1f, 1f, 1f );
+				m_SubName[m_TouchNo[0] - ORDERMEMBER_MAX].color = new Color( 0f, 0f, 0f, 1f );
 			}
 
 			m_TouchNo[0] = -1;
@@ -988,15 +988,15 @@ public class cOrderSelectController : cActor
 					}
 				}
 
-				if( no >= 0 && no < 9 )
+				if( no >= 0 && no < ORDERMEMBER_MAX )
 				{
 					m_OrderNamePlate[no].color = new Color( 1f, 1f, 1f, 0.5f );
 					m_OrderName[no].color = new Color( 0f, 0f, 0f, 0.5f );
 				}
 				else if( no >= 0 )
 				{
-					m_SubNamePlate[no - 9].color = new Color( 1f, 1f, 1f, 0.5f );
-					m_SubName[no - 9].color = new Color( 0f, 0f, 0f, 0.5f );
+					m_SubNamePlate[no - ORDERMEMBER_MAX].color = new Color( 1f, 1f, 1f, 0.5f );
+					m_SubName[no - ORDERMEMBER_MAX].color = new Color( 0f, 0f, 0f, 0.5f );
 				}
 
 			}
@@ -1046,22 +1046,22 @@ public class cOrderSelectController : cActor
 				bool bench = true;
 				// The bench flag is true only when both slots are in the starting nine; any swap
 				// touching a bench slot (9 to 17) passes false.
-				if( no >= 9 || m_TouchNo[0] >= 9 )
+				if( no >= ORDERMEMBER_MAX || m_TouchNo[0] >= ORDERMEMBER_MAX )
 				{
 					bench = false;
 				}
 
 				cOrderFormData.ChangeData( m_MyTeamData, no, m_TouchNo[0], bench );
 
-				if( m_TouchNo[0] < 9 )
+				if( m_TouchNo[0] < ORDERMEMBER_MAX )
 				{
 					m_OrderNamePlate[m_TouchNo[0]].color = new Color( 1f, 1f, 1f, 1f );
 					m_OrderName[m_TouchNo[0]].color = new Color( 0f, 0f, 0f, 1f );
 				}
 				else
 				{
-					m_SubNamePlate[m_TouchNo[0] - 9].color = new Color( 1f, 1f, 1f, 1f );
-					m_SubName[m_TouchNo[0] - 9].color = new Color( 0f, 0f, 0f, 1f );
+					m_SubNamePlate[m_TouchNo[0] - ORDERMEMBER_MAX].color = new Color( 1f, 1f, 1f, 1f );
+					m_SubName[m_TouchNo[0] - ORDERMEMBER_MAX].color = new Color( 0f, 0f, 0f, 1f );
 				}
 
 				PlaySE( eAUDIO_SE.SE_001 );
@@ -1122,7 +1122,7 @@ public class cOrderSelectController : cActor
 				{
 					//入り込んだとこが控えの所じゃないとき
 					//前選択が控えの場合は大丈夫
-					if( m_TouchNo[0] < 9 || ( m_TouchNo[0] >= 9 && no < 9 ) )
+					if( m_TouchNo[0] < ORDERMEMBER_MAX || ( m_TouchNo[0] >= ORDERMEMBER_MAX && no < ORDERMEMBER_MAX ) )
 					{
 						m_TouchEventOrder = eTOUCH_EVENT.SECOND_SELECT;
 						Debug.Log( "PointerEnter :: no = " + no );
@@ -1378,15 +1378,15 @@ public class cOrderSelectController : cActor
 				//選手の情報を保存して現在選択中の選手の情報を加算・変更
 				m_ChangeCharactorID[0] = m_MyTeamData[ m_TouchNo[0] ].charactorid;
 
-				if( m_TouchNo[0] < 9 )
+				if( m_TouchNo[0] < ORDERMEMBER_MAX )
 				{
 					m_OrderNamePlate[m_TouchNo[0]].color = new Color( 1f, 1f, 1f, 1f );
 					m_OrderName[m_TouchNo[0]].color = new Color( 0f, 0f, 0f, 1f );
 				}
 				else
 				{
-					m_SubNamePlate[m_TouchNo[0] - 9].color = new Color( 1f, 1f, 1f, 1f );
-					m_SubName[m_TouchNo[0] - 9].color = new Color( 0f, 0f, 0f, 1f );
+					m_SubNamePlate[m_TouchNo[0] - ORDERMEMBER_MAX].color = new Color( 1f, 1f, 1f, 1f );
+					m_SubName[m_TouchNo[0] - ORDERMEMBER_MAX].color = new Color( 0f, 0f, 0f, 1f );
 				}
 
 				PlaySE( eAUDIO_SE.SE_001 );
