@@ -381,7 +381,7 @@ public class cStatigOrder : MonoBehaviour
 
 			if( cData != null )
 			{
-				if( no < 9 )
+				if( no < ORDERMEMBER_MAX )
 				{
 					// 名前
 					m_OrderName[no].text 		= cData.GetFamilyName();
@@ -391,22 +391,22 @@ public class cStatigOrder : MonoBehaviour
 					// ポジション
 					m_OrderPosition[no].sprite 	= m_OrderData.GetPositionSprite( this.m_MyTeamData[i].mainposition );
 				}
-				else if( no >= 9 )
+				else if( no >= ORDERMEMBER_MAX )
 				{
 					// 名前
-					m_SubName[no-9].text 		= cData.GetFamilyName();
+					m_SubName[no-ORDERMEMBER_MAX].text 		= cData.GetFamilyName();
 					// 名前プレート
-					m_SubNamePlate[no-9].sprite = m_OrderData.GetNamePlateSprite( cData.mainposition );
-					m_SubOrderObject[no-9].SetActive( true );
+					m_SubNamePlate[no-ORDERMEMBER_MAX].sprite = m_OrderData.GetNamePlateSprite( cData.mainposition );
+					m_SubOrderObject[no-ORDERMEMBER_MAX].SetActive( true );
 				}
 			}
 			else
 			{
 				// Hiding by array index here assumes bench entries sit at index 9 and up with
 				// battingorder equal to their index.
-				if( i >= 9 )
+				if( i >= ORDERMEMBER_MAX )
 				{
-					m_SubOrderObject[i-9].SetActive( false );
+					m_SubOrderObject[i-ORDERMEMBER_MAX].SetActive( false );
 				}
 
 				Debug.Log( "charadata None :: i = "+i+" :: id = "+this.m_MyTeamData[ i ].charactorid );
