@@ -74,7 +74,7 @@ public class cKizaiController : MonoBehaviour
 		int taiq = 0;
 		string kizaiLvS = "---";
 		// Slots 0-2 take level sprites from toshulevelSprTbl and slots 3-5 from yashulevelSprTbl.
-		for ( int i=0; i<6; i++ ) {
+		for ( int i=0; i<cKizaiData.KIZAI_TYPE_MAX; i++ ) {
 			if ( kizaiLvList != null ) {		
 				if(i<3){
 					if(toshulevelSprTbl != null){
@@ -108,13 +108,13 @@ public class cKizaiController : MonoBehaviour
 			if ( kizaiGaugeListB != null ) {
 				// Durability is out of 24: taiq 18 gives a fill of 0.75 on all three gauges before
 				// the thresholds below.
-				kizaiGaugeListB[ i ].fillAmount = ( 1.0f * taiq) / 24;
+				kizaiGaugeListB[ i ].fillAmount = ( 1.0f * taiq) / cKizaiData.KIZAI_TAIKYU_MAX;
 			}
 			if ( kizaiGaugeListY != null ) {
-				kizaiGaugeListY[ i ].fillAmount = ( 1.0f * taiq) / 24;
+				kizaiGaugeListY[ i ].fillAmount = ( 1.0f * taiq) / cKizaiData.KIZAI_TAIKYU_MAX;
 			}
 			if ( kizaiGaugeListR != null ) {
-				kizaiGaugeListR[ i ].fillAmount = ( 1.0f * taiq) / 24;
+				kizaiGaugeListR[ i ].fillAmount = ( 1.0f * taiq) / cKizaiData.KIZAI_TAIKYU_MAX;
 			}
 			// The blue layer shows only at 20 or more and the yellow only at 12 or more, so below
 			// 12 only the red layer shows.
