@@ -1869,7 +1869,7 @@ public sealed class cSceneBigLeague : cScene
 					TransitionFSM("SWITCH_1");
 				}
 				else if(cSystem.PrefMgr.SaveData.BattleResult == telvarenDefine.eWingFlag.Draw
-					|| cSystem.PrefMgr.SaveData.BattleResult == 0)
+					|| cSystem.PrefMgr.SaveData.BattleResult == telvarenDefine.eWingFlag.Error)
 				{
 					/// 引き分けやロードに失敗するケースを考慮して念のため用意
 					InitDrawOrLoseResult(res.ChallengeRemainDate);
