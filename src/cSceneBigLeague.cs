@@ -706,7 +706,7 @@ public sealed class cSceneBigLeague : cScene
 		}
 
 		m_TutorialMode.SetTutorialMode(12);
-		((Component)m_TutorialMode).SafeSetActivate(true);
+		m_TutorialMode.SafeSetActivate(true);
 	}
 
 	private void OnTutorialOrder()
@@ -717,7 +717,7 @@ public sealed class cSceneBigLeague : cScene
 		}
 
 		m_TutorialMode.SetTutorialMode(8);
-		((Component)m_TutorialMode).SafeSetActivate(true);
+		m_TutorialMode.SafeSetActivate(true);
 	}
 	/// <summary>
 	/// Reward queue with one list per eRewardType, indexed by the enum value. The enum must stay
@@ -1869,7 +1869,7 @@ public sealed class cSceneBigLeague : cScene
 					TransitionFSM("SWITCH_1");
 				}
 				else if(cSystem.PrefMgr.SaveData.BattleResult == telvarenDefine.eWingFlag.Draw
-					|| cSystem.PrefMgr.SaveData.BattleResult == 0)
+					|| cSystem.PrefMgr.SaveData.BattleResult == telvarenDefine.eWingFlag.Error)
 				{
 					/// 引き分けやロードに失敗するケースを考慮して念のため用意
 					InitDrawOrLoseResult(res.ChallengeRemainDate);
