@@ -278,7 +278,7 @@ public class cGameAssetBundleLoad : cMonoBehaviourEx
                                 bool isConnect = (bool)sendData.Argument[2];
                                 m_ConnectInfo.Type = connecttype;
                                 m_ConnectInfo.Data = sendData.Argument[1];
-                                // Copies the success flag from argument 2;
+                                // Copies the connect flag from argument 2;
                                 // telvarenUtility.CheckNotifyConnectError then decides whether Notify
                                 // returns false.
                                 m_ConnectInfo.IsConnect = (bool)sendData.Argument[2];

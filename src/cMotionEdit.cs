@@ -773,7 +773,7 @@ public class cMotionEdit : cMonoBehaviourEx
                     case telvarenDefine.eSendType.ConnectFinished:
                         cGlobalData.AddDebugStr("cUnitEdit telvarenDefine.eSendType.ConnectFinished");
                         // Argument 0 holds the connect type, argument 1 the received data, and
-                        // argument 2 a reset flag, which is read but not used here.
+                        // argument 2 whether the request went to the server, which is read but not used here.
                         cServerConnectManager.eConnectType ConnectFinishedType = (cServerConnectManager.eConnectType)subject.SubjectData[i].Argument[0];
                         bool isConnect = (bool)subject.SubjectData[i].Argument[2];
                         switch (ConnectFinishedType)

@@ -2529,7 +2529,7 @@ public class cSceneSougouMenu : cMonoBehaviourEx {
                         case telvarenDefine.eSendType.ConnectFinished:
                             {
                                 // The argument layout for ConnectFinished is [0] connection type,
-                                // [1] payload, and [2] the loading-mark flag.
+                                // [1] payload, and [2] whether the request went to the server.
                                 cServerConnectManager.eConnectType connectType = (cServerConnectManager.eConnectType)subject.SubjectData[i].Argument[0];
                                 bool isConnect = (bool)subject.SubjectData[i].Argument[2];
 
