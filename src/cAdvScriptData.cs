@@ -993,7 +993,7 @@ public class cAdvScriptData
             num2--;
             if (this.cmdDataList.Count <= this.cmdIndex)
             {
-                // When the label is missing from a shorter list, the cursor stops on the last
+                // When the label is missing from the list, the cursor stops on the last
                 // command: Count 10 gives 9, and an empty list gives -1.
                 this.cmdIndex = this.cmdDataList.Count - 1;
                 break;

@@ -61,7 +61,7 @@ public class cPelvetorManagerPlateResult : cPelvetorManagerPlate
         }
         for (int loop = 0; loop < 5; loop++) {
             //足される側
-            if(maneStType >= 0 && maneStType <= 4 && loop == maneStType) {
+            if(loop == maneStType) {
                 levelupTypeExp[maneStType] += getExp;
             }
                 

@@ -380,13 +380,12 @@ public class cTouchManager : Library.DesignPattern.cSingleton<cTouchManager>
         public Vector2 getKeyPos(Vector2 point)
         {
             TOUCH_INFO info;
-            float dist = 0f;
+            float dist = -1f;
             float dist2 = 0f;
             float x = 0;
             float y = 0;
             float rx = 0;
             float ry = 0;
-            dist = -1f;
 
             // Returns the input point unchanged when the stored count is outside 0..10.
             if (m_iTouchCount < 0 || m_iTouchCount >= TOUCH_INFO_MAX)
@@ -1220,7 +1219,7 @@ public class cTouchManager : Library.DesignPattern.cSingleton<cTouchManager>
     // ＵＩシステムからタッチ用のＲｅｃｔを変換し出力する
     //
     // aRect アンカーレイアウト用Rect(左下原点)
-    // 戻り値 タッチ用のRect(左上原点)
+    // 戻り値 タッチ用のRect(左下原点)
     //─────────────────────────────────────────
     public Rect ConvertRectTransform(RectTransform aRect)
     {
