@@ -111,7 +111,7 @@ public class cGamenaiMainIconRotate : MonoBehaviour {
                     tmp_Depth[i] = (int)(rate * depthQuality);
                 }
 
-                int[] tmp_Sort = Library.Common.telvarenMath.QuickSort(ref tmp_Depth, Library.Common.eOrderType.Descending);
+                int[] tmp_Sort = Library.Common.telvarenMath.QuickSort(ref tmp_Depth, Library.Common.eOrderType.Ascending);
                 int currentDepth = baseDepth;
                 for (int i = 0; i < tmp_Sort.Length; i++) {
                     for (int j = 0; j < iconList.Length; j++) {
@@ -120,8 +120,8 @@ public class cGamenaiMainIconRotate : MonoBehaviour {
                             pos = j + 1;
                         }
                         
-                        // The sorted result is used here as item indices, ordered by descending
-                        // depth.
+                        // The sorted result is used here as item indices, ordered by ascending
+                        // depth, so the front item is placed last and drawn on top.
                         if (j == tmp_Sort[i]) {
                             iconList[pos].transform.SetSiblingIndex(currentDepth);
                             //もう一個あるので

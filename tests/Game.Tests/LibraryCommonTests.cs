@@ -14,5 +14,15 @@ namespace Game.Tests
             Assert.Equal(0x78563412, cBitConverterEx.ToInt32(buf, 1, cBitConverterEx.Endian.Little));
             Assert.Equal(new byte[] { 0x00, 0x12, 0x34, 0x56, 0x78 }, buf);
         }
+
+        [Fact]
+        public void QuickSortSortsInTheOrderAsked()
+        {
+            int[] num = { 3, 1, 2 };
+            Assert.Equal(new[] { 1, 2, 0 }, telvarenMath.QuickSort(ref num, eOrderType.Ascending));
+            Assert.Equal(new[] { 1, 2, 3 }, num);
+            telvarenMath.QuickSort(ref num, eOrderType.Descending);
+            Assert.Equal(new[] { 3, 2, 1 }, num);
+        }
     }
 }

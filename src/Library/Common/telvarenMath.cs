@@ -255,16 +255,16 @@ namespace Library.Common
 					int lii = ii;
 					int ljj = jj;
 
-					// With Ascending, values >= x gather left of the returned index and values < x
+					// With Ascending, values < x gather left of the returned index and values >= x
 					// to its right; Descending does the reverse.
 					for( ; lii <= ljj; lii++, ljj--)
 					{		
 						switch(ttype){
-						case eOrderType.Descending:
+						case eOrderType.Ascending:
 							for( ; lii <= jj && nn[lii] < x; lii++);
 							for( ; ljj >= ii && nn[ljj] >= x; ljj--);
 							break;
-						case eOrderType.Ascending:
+						case eOrderType.Descending:
 							for( ; lii <= jj && nn[lii] >= x; lii++);
 							for( ; ljj >= ii && nn[ljj] < x; ljj--);
 							break;
