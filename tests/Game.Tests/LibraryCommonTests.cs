@@ -1,5 +1,6 @@
 using System;
 using Library.Common;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -23,6 +24,15 @@ namespace Game.Tests
             Assert.Equal(new[] { 1, 2, 3 }, num);
             telvarenMath.QuickSort(ref num, eOrderType.Descending);
             Assert.Equal(new[] { 3, 2, 1 }, num);
+        }
+
+        [Fact]
+        public void MultiplyVector3ByMatrixUsesTheOriginalComponents()
+        {
+            // A quarter turn about z: (1, 2, 3) becomes (-2, 1, 3).
+            var v = new Vector3(1f, 2f, 3f);
+            telvarenMath.MultiplyVector3(ref v, new Matrix4x4 { m01 = -1f, m10 = 1f, m22 = 1f });
+            Assert.Equal(new Vector3(-2f, 1f, 3f), v);
         }
     }
 }

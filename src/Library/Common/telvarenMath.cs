@@ -99,9 +99,10 @@ namespace Library.Common
 		/// <param name="left">Vecter3の左辺値</param>
 		/// <param name="right">Vecter3の右辺値</param>
 		public static void MultiplyVector3(ref Vector3 left, Matrix4x4 right){
-			left.x = right.m00*left.x + right.m01*left.y + right.m02*left.z;
-			left.y = right.m10*left.x + right.m11*left.y + right.m12*left.z;
-			left.z = right.m20*left.x + right.m21*left.y + right.m22*left.z;
+			Vector3 src = left;
+			left.x = right.m00*src.x + right.m01*src.y + right.m02*src.z;
+			left.y = right.m10*src.x + right.m11*src.y + right.m12*src.z;
+			left.z = right.m20*src.x + right.m21*src.y + right.m22*src.z;
 		}
 
 		/// <summary>
