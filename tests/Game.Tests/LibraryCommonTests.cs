@@ -34,5 +34,12 @@ namespace Game.Tests
             telvarenMath.MultiplyVector3(ref v, new Matrix4x4 { m01 = -1f, m10 = 1f, m22 = 1f });
             Assert.Equal(new Vector3(-2f, 1f, 3f), v);
         }
+
+        [Fact]
+        public void Bezier4WithEvenlySpacedPointsIsAStraightLine()
+        {
+            // Coefficient 0 puts the control points at 1 and 2 on the way from 0 to 3.
+            Assert.Equal(1.5f, telvarenMath.Bezier4(0f, 3f, 0.5f, 0f, 1f / 3f, 2f / 3f, true, true), 4);
+        }
     }
 }

@@ -372,7 +372,7 @@ namespace Library.Common
 			if(!accelerate1)p1 = new Vector2(tb,ta);
 			if(!accelerate2)p2 = new Vector2(td,tc);
 		    
-		    return (new Vector2(start,start)*Mathf.Pow(1-amount,3) + 3 * p1 * amount * (float)Math.Pow(1-amount,2) + 3 * p2 * amount *(float)Math.Pow(amount,2)*(1-amount) + new Vector2(end,end) * Mathf.Pow(amount,3)).y;
+		    return (new Vector2(start,start)*Mathf.Pow(1-amount,3) + 3 * p1 * amount * (float)Math.Pow(1-amount,2) + 3 * p2 * (float)Math.Pow(amount,2)*(1-amount) + new Vector2(end,end) * Mathf.Pow(amount,3)).y;
 		}
 
 		/// <summary>
