@@ -41,5 +41,15 @@ namespace Game.Tests
             // Coefficient 0 puts the control points at 1 and 2 on the way from 0 to 3.
             Assert.Equal(1.5f, telvarenMath.Bezier4(0f, 3f, 0.5f, 0f, 1f / 3f, 2f / 3f, true, true), 4);
         }
+
+        [Fact]
+        public void RoundGoesToTheNearestWholeNumber()
+        {
+            Assert.Equal(2, telvarenMath.Round(2.3f));
+            Assert.Equal(3, telvarenMath.Round(2.5f));
+            Assert.Equal(0, telvarenMath.Round(0.4f));
+            Assert.Equal(1, telvarenMath.Round(0.6f));
+            Assert.Equal(-3, telvarenMath.Round(-2.7f));
+        }
     }
 }

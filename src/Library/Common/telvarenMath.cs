@@ -555,7 +555,7 @@ namespace Library.Common
 		/// <param name="value"></param>
 		/// <returns></returns>
 		public static int Round(float value){
-		    return (int)((value/(int)value >= 0.5f)?value+1:value);
+		    return (int)((Math.Abs(value-(int)value) >= 0.5f)?value+Math.Sign(value):value);
 		}
 		
 		/// <summary>
