@@ -51,5 +51,14 @@ namespace Game.Tests
             Assert.Equal(1, telvarenMath.Round(0.6f));
             Assert.Equal(-3, telvarenMath.Round(-2.7f));
         }
+
+        [Fact]
+        public void ModfReturnsTheFraction()
+        {
+            Assert.Equal(0.75f, telvarenMath.Modf(3.75f, out int ip));
+            Assert.Equal(3, ip);
+            Assert.Equal(0.5f, telvarenMath.Modf(0.5f, out ip));
+            Assert.Equal(0, ip);
+        }
     }
 }

@@ -411,9 +411,9 @@ namespace Library.Common
 		/// <param name="value"></param>
 		/// <param name="ip"></param>
 		/// <returns></returns>
-		public static int Modf(float value,out int ip){
+		public static float Modf(float value,out int ip){
 		    ip = (int)value;
-		    return (int)(value%ip);
+		    return value - ip;
 		}
 
 		/// <summary>
