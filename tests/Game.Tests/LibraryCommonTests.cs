@@ -60,5 +60,14 @@ namespace Game.Tests
             Assert.Equal(0.5f, telvarenMath.Modf(0.5f, out ip));
             Assert.Equal(0, ip);
         }
+
+        [Fact]
+        public void LerpStartsAtTheFirstValue()
+        {
+            var a = new Vector3(0f, 0f, 0f);
+            var b = new Vector3(4f, 8f, 0f);
+            Assert.Equal(a, telvarenMath.Lerp(a, b, 0f));
+            Assert.Equal(new Vector3(1f, 2f, 0f), telvarenMath.Lerp(a, b, 0.25f));
+        }
     }
 }

@@ -595,7 +595,7 @@ namespace Library.Common
 		/// <param name="t"></param>
 		/// <returns></returns>
 		public static Vector3 Lerp(Vector3 value1,Vector3 value2,float t){
-			return value1*(t) + value2*(1.0f-t);
+			return value1*(1.0f-t) + value2*(t);
 		}
 	}
 }
