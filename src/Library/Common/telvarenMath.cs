@@ -99,9 +99,10 @@ namespace Library.Common
 		/// <param name="left">Vecter3の左辺値</param>
 		/// <param name="right">Vecter3の右辺値</param>
 		public static void MultiplyVector3(ref Vector3 left, Matrix4x4 right){
-			left.x = right.m00*left.x + right.m01*left.y + right.m02*left.z;
-			left.y = right.m10*left.x + right.m11*left.y + right.m12*left.z;
-			left.z = right.m20*left.x + right.m21*left.y + right.m22*left.z;
+			Vector3 src = left;
+			left.x = right.m00*src.x + right.m01*src.y + right.m02*src.z;
+			left.y = right.m10*src.x + right.m11*src.y + right.m12*src.z;
+			left.z = right.m20*src.x + right.m21*src.y + right.m22*src.z;
 		}
 
 		/// <summary>
@@ -255,16 +256,16 @@ namespace Library.Common
 					int lii = ii;
 					int ljj = jj;
 
-					// With Ascending, values >= x gather left of the returned index and values < x
+					// With Ascending, values < x gather left of the returned index and values >= x
 					// to its right; Descending does the reverse.
 					for( ; lii <= ljj; lii++, ljj--)
 					{		
 						switch(ttype){
-						case eOrderType.Descending:
+						case eOrderType.Ascending:
 							for( ; lii <= jj && nn[lii] < x; lii++);
 							for( ; ljj >= ii && nn[ljj] >= x; ljj--);
 							break;
-						case eOrderType.Ascending:
+						case eOrderType.Descending:
 							for( ; lii <= jj && nn[lii] >= x; lii++);
 							for( ; ljj >= ii && nn[ljj] < x; ljj--);
 							break;
@@ -371,7 +372,7 @@ namespace Library.Common
 			if(!accelerate1)p1 = new Vector2(tb,ta);
 			if(!accelerate2)p2 = new Vector2(td,tc);
 		    
-		    return (new Vector2(start,start)*Mathf.Pow(1-amount,3) + 3 * p1 * amount * (float)Math.Pow(1-amount,2) + 3 * p2 * amount *(float)Math.Pow(amount,2)*(1-amount) + new Vector2(end,end) * Mathf.Pow(amount,3)).y;
+		    return (new Vector2(start,start)*Mathf.Pow(1-amount,3) + 3 * p1 * amount * (float)Math.Pow(1-amount,2) + 3 * p2 * (float)Math.Pow(amount,2)*(1-amount) + new Vector2(end,end) * Mathf.Pow(amount,3)).y;
 		}
 
 		/// <summary>
@@ -410,9 +411,9 @@ namespace Library.Common
 		/// <param name="value"></param>
 		/// <param name="ip"></param>
 		/// <returns></returns>
-		public static int Modf(float value,out int ip){
+		public static float Modf(float value,out int ip){
 		    ip = (int)value;
-		    return (int)(value%ip);
+		    return value - ip;
 		}
 
 		/// <summary>
@@ -554,7 +555,7 @@ namespace Library.Common
 		/// <param name="value"></param>
 		/// <returns></returns>
 		public static int Round(float value){
-		    return (int)((value/(int)value >= 0.5f)?value+1:value);
+		    return (int)((Math.Abs(value-(int)value) >= 0.5f)?value+Math.Sign(value):value);
 		}
 		
 		/// <summary>
@@ -594,7 +595,7 @@ namespace Library.Common
 		/// <param name="t"></param>
 		/// <returns></returns>
 		public static Vector3 Lerp(Vector3 value1,Vector3 value2,float t){
-			return value1*(t) + value2*(1.0f-t);
+			return value1*(1.0f-t) + value2*(t);
 		}
 	}
 }
