@@ -2044,9 +2044,9 @@ public class cGameMain : cActor {
             if (cIC != null) {
                 int checker = 0;
                 int count = 0;
-                // The player pitches when ining % 2 equals m_PlayerTeam, and m_PlayerCommand
+                // The player pitches when ining % 2 differs from m_PlayerTeam, and m_PlayerCommand
                 // records 1 for pitching and 0 for batting.
-                if (countdata.ining % 2 == m_PlayerTeam) {
+                if (countdata.ining % 2 != m_PlayerTeam) {
                     checker = (int)cInstructionCommand.CommandActive.PITCHER;
                     m_PlayerCommand = 1;
                 } else {

@@ -64,6 +64,39 @@ namespace Game.Tests
 			Assert.True(c.scoreall.Sum() > 0 && c.hitcount.Sum() > 0);
 		}
 
+		// The command window shows its batting panel (m_Command[1], the one for CommandActive.BATTER) in the half-innings
+		// where cBaseBallMain bats the player's gameTeamData[0], and its pitching panel in the rival's.
+		[Fact]
+		public void CommandWindowOffersBattingWhileThePlayerBats()
+		{
+			EngineLoop.Reset();
+			new GameObject("System").AddComponent<cSystem>();
+			cSystem.SceneDefine = ScriptableObject.CreateInstance<cStringKeyValueSetting>();
+			cGlobalData.tutorialId = cGlobalData.TUTORIAL_FINISH;
+			cGlobalData.playerteam = 0;
+			Random.InitState(3);
+			cGlobalData.gameTeamData[0] = Team(5, "先攻高校");
+			cGlobalData.gameTeamData[1] = Team(5, "後攻高校");
+			var main = new GameObject("BaseBallGameMain").AddComponent<cGameMain>();
+			main.m_BaseBall = new cBaseBallMain { GameData = new cBaseBallMain.Count() };
+			var kiai = Wire(main, "m_KiaiGauge", new GameObject("Kiai").AddComponent<cKiaiGauge>());
+			kiai.gameObject.SetActive(false);
+			var window = Wire(main, "m_InstructionCommand", new GameObject("Command")).AddComponent<cInstructionCommand>();
+			GameObject[] panels = Wire(window, "m_Command", new[] { new GameObject("Pitching"), new GameObject("Batting") });
+			Wire(window, "m_SpecialButtonColor", panels.Select(p => p.AddComponent<Image>()).ToArray());
+			Wire(window, "m_ButtonUse", panels.Select(p => p.AddComponent<UnityEngine.EventSystems.EventTrigger>()).ToArray());
+			Wire(window, "m_ButtonSound", panels.Select(p => p.AddComponent<cPlaySound>()).ToArray());
+			Wire(window, "m_DontUseText", new[] { new GameObject("NoPitching"), new GameObject("NoBatting") });
+
+			main.CommandSelectActive();
+			Assert.True(panels[1].activeSelf);
+			Assert.False(panels[0].activeSelf);
+			main.m_BaseBall.GameData.ining = 1;
+			main.CommandSelectActive();
+			Assert.True(panels[0].activeSelf);
+			Assert.False(panels[1].activeSelf);
+		}
+
 		// The auto lineup (the order screens' お任せ and the league's rebuild) benches an injured
 		// catcher for a healthy one and bats the pitcher ninth; swapping two starters moves each with his position, and
 		// SaveMyTeamData keeps the new order for the next load.
