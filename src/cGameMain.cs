@@ -71,6 +71,7 @@ public class cGameMain : cActor {
     [SerializeField]
     private cMemberChange m_MemberChange;
     private int m_PlayerCommand;    //プレイヤーの選択したコマンド保存用
+    [SerializeField]
     private GameObject m_TitleChanger;
     private GameObject m_PrefecturesNameChanger;
     [SerializeField]
