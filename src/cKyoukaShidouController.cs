@@ -459,9 +459,9 @@ public class cKyoukaShidouController : cMonoBehaviourEx {
                 {
                     SetParameta(m_KyoukaSensyu, m_ExpSum);
                     // Cost is the target's current level times the per-level constant times the
-                    // number of materials; e.g. level 10, constant 100 and 3 materials cost 3000
-                    // Gz. It does not depend on the experience gained.
-                    getExpSum = m_KyoukaSensyu.lvfst * cSystem.DatabaseMgr.GetConstValue().composition_cost_per_level * (m_SelectSensyuDataTbl.Count + m_SelectManagerDataTbl.Count + m_SelectCoachDataTbl.Count);
+                    // number of player and coach materials, the ones sent; e.g. level 10, constant
+                    // 100 and 3 materials cost 3000 Gz. It does not depend on the experience gained.
+                    getExpSum = m_KyoukaSensyu.lvfst * cSystem.DatabaseMgr.GetConstValue().composition_cost_per_level * (m_SelectSensyuDataTbl.Count + m_SelectCoachDataTbl.Count);
                 }
                 else
                 {
@@ -836,7 +836,7 @@ public class cKyoukaShidouController : cMonoBehaviourEx {
             if (m_SelectSensyuDataTbl.Count > 0 || m_SelectManagerDataTbl.Count > 0 || m_SelectCoachDataTbl.Count > 0)
             {
                 SetParameta(m_KyoukaSensyu, m_ExpSum);
-                getExpSum = m_KyoukaSensyu.lvfst * cSystem.DatabaseMgr.GetConstValue().composition_cost_per_level * (m_SelectSensyuDataTbl.Count + m_SelectManagerDataTbl.Count + m_SelectCoachDataTbl.Count);
+                getExpSum = m_KyoukaSensyu.lvfst * cSystem.DatabaseMgr.GetConstValue().composition_cost_per_level * (m_SelectSensyuDataTbl.Count + m_SelectCoachDataTbl.Count);
             }
             else
             {
@@ -1268,8 +1268,8 @@ public class cKyoukaShidouController : cMonoBehaviourEx {
             base_ballplayersidTbl[i] = m_SelectSensyuDataTbl[i].id;
         }
 
-         // Only player and coach IDs are sent. Selected managers are not part of the request, yet
-         // they are still removed from the box on success.
+         // Only player and coach IDs are sent. Selected managers are not part of the request, so
+         // they are neither charged for nor removed from the box on success.
          max = m_SelectCoachDataTbl.Count;
 
          int[] coachesdTbl = new int[max];
@@ -1390,13 +1390,9 @@ public class cKyoukaShidouController : cMonoBehaviourEx {
                 m_SelectCoachDataTbl.Clear();
             }
 
-            //マネージャー破棄
+            // Managers were not sent, so they stay in the box; only their selection is cleared.
             if (m_SelectManagerDataTbl.Count > 0)
             {
-                for (int i = 0; i < m_SelectManagerDataTbl.Count; i++)
-                {
-                    cGlobalData.boxManagerDataTbl.Remove(m_SelectManagerDataTbl[i]);
-                }
                 m_SelectManagerDataTbl.Clear();
             }
 

@@ -80,7 +80,8 @@ namespace Game.Tests
 		}
 
 		// Strengthening: a material player is used up on the DormitoryBallPlayerEdit reply; its experience raises
-		// the target's levels through the level map, and the cost in Gz is paid.
+		// the target's levels through the level map, and the cost in Gz is paid. A manager picked too is not sent:
+		// it stays in the box and is not charged for.
 		[Fact]
 		public void StrengtheningRaisesTheLevelAndUsesTheMaterial()
 		{
@@ -104,8 +105,18 @@ namespace Game.Tests
 				cCharactorData.Parameta target = Player(21), material = Player(22);
 				Box(target, material);
 				LocalGameServer.Set(kyouka, "m_KyoukaSensyu", target);
-				LocalGameServer.Set(kyouka, "m_GzSum", 300);
-				kyouka.GetSelectTableSensyu().Add(material);
+				cSystem.DatabaseMgr.StartCoroutine(cSystem.DatabaseMgr.InitConstValues(LitJson.JsonMapper.ToObject<cServerConnectManager.cReceiveMasterConstList>(
+					"{\"results\":{\"composition_cost_per_level\":300}}")));
+				cSystem.DatabaseMgr.StartCoroutine(cSystem.DatabaseMgr.InitRaritys(LitJson.JsonMapper.ToObject<cServerConnectManager.cReceiveMasterRarityList>(
+					"{\"results\":{\"rarities\":{\"ballplayer\":[{\"rare\":\"N\",\"base_exp\":100}],\"manager\":[{\"rare\":\"N\",\"base_exp\":100}]}}}")));
+				Assert.True(LocalGameServer.Wait(() => cSystem.DatabaseMgr.GetRarity("N", 1) != null && cSystem.DatabaseMgr.GetConstValue() != null));
+				LocalGameServer.Set(kyouka, "m_SozaiFaceObject", new[] { new GameObject("Face0"), new GameObject("Face1") });
+				LocalGameServer.Set(kyouka, "m_SozaiFace", new cFacePlate[2]);
+				cManagerCharData.Parameta manager = JsonUtility.FromJson<cManagerCharDataJson.Parameta>("{\"id\":31,\"familyname\":\"一\",\"rare\":\"N\"}").CreateParam();
+				cGlobalData.boxManagerDataTbl.Clear();
+				cGlobalData.boxManagerDataTbl.Add(manager);
+				kyouka.OnSetSozaiData(new List<cCharactorData.Parameta> { material }, new List<cManagerCharData.Parameta> { manager },
+					new List<cServerConnectManager.cReceiveCoachList.cResultInfo.cCoachInfo>());
 				cSystem.PrefMgr.UserData.Money = 1000;
 
 				kyouka.OK_Press();
@@ -115,6 +126,7 @@ namespace Game.Tests
 				Assert.Equal(250, target.exppow);
 				Assert.Equal(700, cSystem.PrefMgr.UserData.Money);
 				Assert.Same(target, cGlobalData.boxCharDataTbl[0]);
+				Assert.Equal(new[] { manager }, cGlobalData.boxManagerDataTbl);
 				Assert.True(Sent(server, "/v1/dormitory_ball_player_edit", "\"base_ballplayers\":[22]"));
 			}
 		}
