@@ -608,12 +608,12 @@ public class cUniformEdit : cMonoBehaviourEx
                     Material[] tmpMat = null;
 
                     MeshRenderer mrend = m_BaseModel.transform.GetChild(0)
-                        .FindChild(m_ItemData[i].path).GetComponent<MeshRenderer>();
+                        .FindChild(m_ItemData[(int)tmp[_val].data].path).GetComponent<MeshRenderer>();
 
                     if (mrend == null)
                     {
                         SkinnedMeshRenderer srend = m_BaseModel.transform.GetChild(0)
-                            .FindChild(m_ItemData[i].path).GetComponent<SkinnedMeshRenderer>();
+                            .FindChild(m_ItemData[(int)tmp[_val].data].path).GetComponent<SkinnedMeshRenderer>();
 
                         if (srend != null)
                         {

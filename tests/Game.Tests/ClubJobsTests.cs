@@ -192,6 +192,55 @@ namespace Game.Tests
 			}
 		}
 
+		// A model part at path under root, drawn by a skinned renderer with the named materials.
+		static SkinnedMeshRenderer Part(Transform root, string path, params string[] materials)
+		{
+			foreach (string name in path.Split('/'))
+			{
+				Transform next = root.Find(name);
+				if (next == null) { next = new GameObject(name).transform; next.SetParent(root); }
+				root = next;
+			}
+			var renderer = root.gameObject.AddComponent<SkinnedMeshRenderer>();
+			renderer.sharedMaterials = System.Array.ConvertAll(materials, m => { var mat = (Material)System.Activator.CreateInstance(typeof(Material), true); mat.name = m; return mat; });
+			return renderer;
+		}
+
+		// Uniform editor: picking the uniform's colour item looks up that item's part alone (this model has only the
+		// body), and a palette button recolours that item's material on the model.
+		[Fact]
+		public void UniformColourEditRecoloursTheModel()
+		{
+			EngineLoop.Reset();
+			var go = new GameObject("UniformEdit");
+			go.SetActive(false);
+			var edit = go.AddComponent<cUniformEdit>();
+			foreach (string f in new[] { "m_ItemListContent", "m_ScrollView", "m_RGBBar", "m_LineSelect" }) LocalGameServer.Set(edit, f, new GameObject(f));
+			var list = new GameObject("ScrollList");
+			LocalGameServer.Set(edit, "m_ScrollListContent", list);
+			foreach (string f in new[] { "m_R", "m_G", "m_B" }) LocalGameServer.Set(edit, f, new GameObject(f).AddComponent<Slider>());
+			foreach (string f in new[] { "m_RFill", "m_GFill", "m_BFill", "m_ColorImage" }) LocalGameServer.Set(edit, f, new GameObject(f).AddComponent<Image>());
+			var palette = new GameObject("ColorButton", typeof(Button), typeof(cSetListButtonStatus));
+			new GameObject("Panel", typeof(Image)).transform.SetParent(palette.transform);
+			LocalGameServer.Set(edit, "m_BaseScrollButton", palette);
+			var modeBar = new GameObject("ModeBar");
+			new GameObject("ModeChangeButton").transform.SetParent(modeBar.transform);
+			LocalGameServer.Set(edit, "m_UIObjList", new[] { null, modeBar, null });
+			var baseModel = new GameObject("BaseModel");
+			var model = new GameObject("Model").transform;
+			model.SetParent(baseModel.transform);
+			LocalGameServer.Set(edit, "m_BaseModel", baseModel);
+			SkinnedMeshRenderer body = Part(model, "Root/body", "body_mt", "pants_mt");
+
+			edit.LoadEdit();
+			edit.ChangeValue((int)cUniformEdit.eItem.UNIFORM);
+			edit.OnClickListButton(0);	// 色: the uniform's base colour
+			list.transform.GetChild(1).GetComponent<Button>().onClick.Invoke();	// red
+
+			Assert.Equal(Color.red, body.materials[0].color);
+			Assert.Equal(Color.white, body.materials[1].color);
+		}
+
 		// Principal's office: the TrophyList reply shows the trophies won and hides the others; tapping one
 		// opens its popup with the name and description. The reply's principal_status shows the principal and his line
 		// (3), or hides both (0).
