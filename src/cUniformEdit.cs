@@ -163,7 +163,7 @@ public class cUniformEdit : cMonoBehaviourEx
     /// <summary>
     /// 複数オブジェクトを変更させるコールバック用のデータ
     /// </summary>
-    cCallMaterialAndColor m_DesignChangedEvent = new cCallMaterialAndColor();
+    cCallMaterialAndColor m_DesignChangedEvent;
 
     /// <summary>
     /// アイテム一覧
@@ -571,7 +571,7 @@ public class cUniformEdit : cMonoBehaviourEx
         GameObject createObj = null;
 
         //色変える用の色生成
-        m_DesignChangedEvent.RemoveAllListeners();
+        m_DesignChangedEvent = null;
 
         switch (m_ItemData[(int)tmp[_val].data].content)
         {
@@ -824,6 +824,7 @@ public class cUniformEdit : cMonoBehaviourEx
                 SetEditMode();
                 break;
             case 5:    // ライン色設定
+                m_DesignChangedEvent = new cCallMaterialAndColor();
                 for (int i = 0; i < m_ColorValue.Length; i++)
                 {
                     //ボタン生成
@@ -1052,9 +1053,8 @@ public class cUniformEdit : cMonoBehaviourEx
                 break;
         }
 
-        // m_DesignChangedEvent is created with the field and never reassigned, so the Invoke
-        // branch is the one taken here. It reaches only the listeners added for a line colour
-        // (content 5).
+        // m_DesignChangedEvent is set only while a line colour (content 5) is picked, and its
+        // listeners recolour that line. Otherwise it is null and the material or logo is set.
         if (m_Material == null)
         {
             if (m_DesignChangedEvent != null)

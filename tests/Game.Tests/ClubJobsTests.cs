@@ -207,7 +207,8 @@ namespace Game.Tests
 		}
 
 		// Uniform editor: picking the uniform's colour item looks up that item's part alone (this model has only the
-		// body), and a palette button recolours that item's material on the model.
+		// body), and a palette button recolours that item's material on the model. The RGB sliders then change the
+		// picked base colour, line colour or logo colour.
 		[Fact]
 		public void UniformColourEditRecoloursTheModel()
 		{
@@ -231,6 +232,8 @@ namespace Game.Tests
 			model.SetParent(baseModel.transform);
 			LocalGameServer.Set(edit, "m_BaseModel", baseModel);
 			SkinnedMeshRenderer body = Part(model, "Root/body", "body_mt", "pants_mt");
+			var headLogo = new GameObject("HeadLogo").AddComponent<Text>();
+			LocalGameServer.Set(edit, "m_HeadLogo", headLogo);
 
 			edit.LoadEdit();
 			edit.ChangeValue((int)cUniformEdit.eItem.UNIFORM);
@@ -239,6 +242,16 @@ namespace Game.Tests
 
 			Assert.Equal(Color.red, body.materials[0].color);
 			Assert.Equal(Color.white, body.materials[1].color);
+
+			edit.OnChangeValueG(255);
+			edit.OnClickListButton(1);	// ライン色
+			edit.OnChangeValueB(0);
+			edit.ChangeValue((int)cUniformEdit.eItem.CAP);
+			edit.OnClickListButton(2);	// 文字色: the cap's logo
+			edit.OnChangeValueR(0);
+			Assert.Equal(new Color(1, 1, 0, 1), body.materials[0].color);
+			Assert.Equal(0f, body.materials[0].GetColor("_StickColor").b);
+			Assert.Equal(0f, headLogo.color.r);
 		}
 
 		// Principal's office: the TrophyList reply shows the trophies won and hides the others; tapping one
