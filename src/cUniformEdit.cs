@@ -1423,8 +1423,9 @@ public class cUniformEdit : cMonoBehaviourEx
 
         for (int i = 0; i < m_ItemData.Length; i++)
         {
-            // Text entries have no model part to colour and are skipped.
-            if (m_ItemData[i].path == string.Empty)
+            // Text entries have no model part to colour, and line-type entries (content 3) hold no
+            // colour, so both are skipped.
+            if (m_ItemData[i].path == string.Empty || m_ItemData[i].content == 3)
             {
                 continue;
             }
@@ -1446,7 +1447,10 @@ public class cUniformEdit : cMonoBehaviourEx
                                       (byte)UnityEngine.Random.Range(0, 255),
                                       (byte)UnityEngine.Random.Range(0, 255), 255);
 
-                    materials[j].color = tmp;
+                    // A line colour (content 5) shares its base entry's material, so it goes to
+                    // "_StickColor", as in SetUniformData.
+                    if (m_ItemData[i].content == 5) materials[j].SetColor("_StickColor", tmp);
+                    else materials[j].color = tmp;
 
                     m_EditStatus.colorData[i] = tmp;
 

@@ -208,7 +208,7 @@ namespace Game.Tests
 
 		// Uniform editor: picking the uniform's colour item looks up that item's part alone (this model has only the
 		// body), and a palette button recolours that item's material on the model. The RGB sliders then change the
-		// picked base colour, line colour or logo colour.
+		// picked base colour, line colour or logo colour. Random colours keep each part's base and line colours as stored.
 		[Fact]
 		public void UniformColourEditRecoloursTheModel()
 		{
@@ -252,6 +252,12 @@ namespace Game.Tests
 			Assert.Equal(new Color(1, 1, 0, 1), body.materials[0].color);
 			Assert.Equal(0f, body.materials[0].GetColor("_StickColor").b);
 			Assert.Equal(0f, headLogo.color.r);
+
+			Part(model, "Root/Hip/Body/Chest/Neck/Face/hat/hat1", "cap_mt");	// the random button colours the cap too
+			edit.OnRandomButton();
+			var status = (cUniformEdit.EditStatus)typeof(cUniformEdit).GetField("m_EditStatus", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(edit);
+			Assert.Equal((Color)status.colorData[(int)cUniformEdit.eColorData.UNIBASE], body.materials[0].color);
+			Assert.Equal((Color)status.colorData[(int)cUniformEdit.eColorData.UNILINE], body.materials[0].GetColor("_StickColor"));
 		}
 
 		// Principal's office: the TrophyList reply shows the trophies won and hides the others; tapping one
