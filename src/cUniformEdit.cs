@@ -163,7 +163,7 @@ public class cUniformEdit : cMonoBehaviourEx
     /// <summary>
     /// 複数オブジェクトを変更させるコールバック用のデータ
     /// </summary>
-    cCallMaterialAndColor m_DesignChangedEvent = new cCallMaterialAndColor();
+    cCallMaterialAndColor m_DesignChangedEvent;
 
     /// <summary>
     /// アイテム一覧
@@ -571,7 +571,7 @@ public class cUniformEdit : cMonoBehaviourEx
         GameObject createObj = null;
 
         //色変える用の色生成
-        m_DesignChangedEvent.RemoveAllListeners();
+        m_DesignChangedEvent = null;
 
         switch (m_ItemData[(int)tmp[_val].data].content)
         {
@@ -608,12 +608,12 @@ public class cUniformEdit : cMonoBehaviourEx
                     Material[] tmpMat = null;
 
                     MeshRenderer mrend = m_BaseModel.transform.GetChild(0)
-                        .FindChild(m_ItemData[i].path).GetComponent<MeshRenderer>();
+                        .FindChild(m_ItemData[(int)tmp[_val].data].path).GetComponent<MeshRenderer>();
 
                     if (mrend == null)
                     {
                         SkinnedMeshRenderer srend = m_BaseModel.transform.GetChild(0)
-                            .FindChild(m_ItemData[i].path).GetComponent<SkinnedMeshRenderer>();
+                            .FindChild(m_ItemData[(int)tmp[_val].data].path).GetComponent<SkinnedMeshRenderer>();
 
                         if (srend != null)
                         {
@@ -824,6 +824,7 @@ public class cUniformEdit : cMonoBehaviourEx
                 SetEditMode();
                 break;
             case 5:    // ライン色設定
+                m_DesignChangedEvent = new cCallMaterialAndColor();
                 for (int i = 0; i < m_ColorValue.Length; i++)
                 {
                     //ボタン生成
@@ -1052,9 +1053,8 @@ public class cUniformEdit : cMonoBehaviourEx
                 break;
         }
 
-        // m_DesignChangedEvent is created with the field and never reassigned, so the Invoke
-        // branch is the one taken here. It reaches only the listeners added for a line colour
-        // (content 5).
+        // m_DesignChangedEvent is set only while a line colour (content 5) is picked, and its
+        // listeners recolour that line. Otherwise it is null and the material or logo is set.
         if (m_Material == null)
         {
             if (m_DesignChangedEvent != null)
@@ -1423,8 +1423,9 @@ public class cUniformEdit : cMonoBehaviourEx
 
         for (int i = 0; i < m_ItemData.Length; i++)
         {
-            // Text entries have no model part to colour and are skipped.
-            if (m_ItemData[i].path == string.Empty)
+            // Text entries have no model part to colour, and line-type entries (content 3) hold no
+            // colour, so both are skipped.
+            if (m_ItemData[i].path == string.Empty || m_ItemData[i].content == 3)
             {
                 continue;
             }
@@ -1446,7 +1447,10 @@ public class cUniformEdit : cMonoBehaviourEx
                                       (byte)UnityEngine.Random.Range(0, 255),
                                       (byte)UnityEngine.Random.Range(0, 255), 255);
 
-                    materials[j].color = tmp;
+                    // A line colour (content 5) shares its base entry's material, so it goes to
+                    // "_StickColor", as in SetUniformData.
+                    if (m_ItemData[i].content == 5) materials[j].SetColor("_StickColor", tmp);
+                    else materials[j].color = tmp;
 
                     m_EditStatus.colorData[i] = tmp;
 

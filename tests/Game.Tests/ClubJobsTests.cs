@@ -204,6 +204,74 @@ namespace Game.Tests
 			}
 		}
 
+		// A model part at path under root, drawn by a skinned renderer with the named materials.
+		static SkinnedMeshRenderer Part(Transform root, string path, params string[] materials)
+		{
+			foreach (string name in path.Split('/'))
+			{
+				Transform next = root.Find(name);
+				if (next == null) { next = new GameObject(name).transform; next.SetParent(root); }
+				root = next;
+			}
+			var renderer = root.gameObject.AddComponent<SkinnedMeshRenderer>();
+			renderer.sharedMaterials = System.Array.ConvertAll(materials, m => { var mat = (Material)System.Activator.CreateInstance(typeof(Material), true); mat.name = m; return mat; });
+			return renderer;
+		}
+
+		// Uniform editor: picking the uniform's colour item looks up that item's part alone (this model has only the
+		// body), and a palette button recolours that item's material on the model. The RGB sliders then change the
+		// picked base colour, line colour or logo colour. Random colours keep each part's base and line colours as stored.
+		[Fact]
+		public void UniformColourEditRecoloursTheModel()
+		{
+			EngineLoop.Reset();
+			var go = new GameObject("UniformEdit");
+			go.SetActive(false);
+			var edit = go.AddComponent<cUniformEdit>();
+			foreach (string f in new[] { "m_ItemListContent", "m_ScrollView", "m_RGBBar", "m_LineSelect" }) LocalGameServer.Set(edit, f, new GameObject(f));
+			var list = new GameObject("ScrollList");
+			LocalGameServer.Set(edit, "m_ScrollListContent", list);
+			foreach (string f in new[] { "m_R", "m_G", "m_B" }) LocalGameServer.Set(edit, f, new GameObject(f).AddComponent<Slider>());
+			foreach (string f in new[] { "m_RFill", "m_GFill", "m_BFill", "m_ColorImage" }) LocalGameServer.Set(edit, f, new GameObject(f).AddComponent<Image>());
+			var palette = new GameObject("ColorButton", typeof(Button), typeof(cSetListButtonStatus));
+			new GameObject("Panel", typeof(Image)).transform.SetParent(palette.transform);
+			LocalGameServer.Set(edit, "m_BaseScrollButton", palette);
+			var modeBar = new GameObject("ModeBar");
+			new GameObject("ModeChangeButton").transform.SetParent(modeBar.transform);
+			LocalGameServer.Set(edit, "m_UIObjList", new[] { null, modeBar, null });
+			var baseModel = new GameObject("BaseModel");
+			var model = new GameObject("Model").transform;
+			model.SetParent(baseModel.transform);
+			LocalGameServer.Set(edit, "m_BaseModel", baseModel);
+			SkinnedMeshRenderer body = Part(model, "Root/body", "body_mt", "pants_mt");
+			var headLogo = new GameObject("HeadLogo").AddComponent<Text>();
+			LocalGameServer.Set(edit, "m_HeadLogo", headLogo);
+
+			edit.LoadEdit();
+			edit.ChangeValue((int)cUniformEdit.eItem.UNIFORM);
+			edit.OnClickListButton(0);	// 色: the uniform's base colour
+			list.transform.GetChild(1).GetComponent<Button>().onClick.Invoke();	// red
+
+			Assert.Equal(Color.red, body.materials[0].color);
+			Assert.Equal(Color.white, body.materials[1].color);
+
+			edit.OnChangeValueG(255);
+			edit.OnClickListButton(1);	// ライン色
+			edit.OnChangeValueB(0);
+			edit.ChangeValue((int)cUniformEdit.eItem.CAP);
+			edit.OnClickListButton(2);	// 文字色: the cap's logo
+			edit.OnChangeValueR(0);
+			Assert.Equal(new Color(1, 1, 0, 1), body.materials[0].color);
+			Assert.Equal(0f, body.materials[0].GetColor("_StickColor").b);
+			Assert.Equal(0f, headLogo.color.r);
+
+			Part(model, "Root/Hip/Body/Chest/Neck/Face/hat/hat1", "cap_mt");	// the random button colours the cap too
+			edit.OnRandomButton();
+			var status = (cUniformEdit.EditStatus)typeof(cUniformEdit).GetField("m_EditStatus", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(edit);
+			Assert.Equal((Color)status.colorData[(int)cUniformEdit.eColorData.UNIBASE], body.materials[0].color);
+			Assert.Equal((Color)status.colorData[(int)cUniformEdit.eColorData.UNILINE], body.materials[0].GetColor("_StickColor"));
+		}
+
 		// Principal's office: the TrophyList reply shows the trophies won and hides the others; tapping one
 		// opens its popup with the name and description. The reply's principal_status shows the principal and his line
 		// (3), or hides both (0).
