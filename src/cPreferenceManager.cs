@@ -1414,7 +1414,7 @@ public sealed class cPreferenceManager : cSingleton<cPreferenceManager>
             
             string hash = cSystem.IOMgr.GetHash<cSaveDataInfo>(SaveData);
 
-            if (SaveData.Hash.Equals(hash) == false)
+            if (SaveData.Hash.Equals(hash) == true)
             {
                 int version = -1;
                 if ((int.TryParse(cSystem.GlobalDefine.GetValue("SAVE_DATA_VERSION"), out version) == true
@@ -1437,7 +1437,12 @@ public sealed class cPreferenceManager : cSingleton<cPreferenceManager>
             }
             else
             {
-                Debug.LogError("[LOAD] ロード完了 (" + file_name + ")");
+                Debug.LogError("[ERROR] セーブデータのハッシュ値が一致しません。(" + file_name + ")");
+                // 改ざんされたデータは使わず作り直す
+                SaveData = null;
+                yield return Ninja.JumpToUnity;
+                yield return StartCoroutine(Action_Save(null));
+                yield return Ninja.JumpBack;
             }
         }
         else

@@ -207,7 +207,8 @@ namespace Game.Tests
 		}
 
 		// What the save file holds (user and device IDs, volumes) comes back on the next start of the app,
-		// and the volumes are applied to the audio manager.
+		// and the volumes are applied to the audio manager; a file edited outside the game fails its hash and
+		// is replaced by new data.
 		[Fact]
 		public void SaveFileIsRestoredAtBoot()
 		{
@@ -231,6 +232,15 @@ namespace Game.Tests
 				Assert.Equal(4321, cSystem.PrefMgr.SaveData.UserID);
 				Assert.Equal(device, cSystem.PrefMgr.SaveData.DeviceID);
 				Assert.Equal(0.25f, cSystem.AudioMgr.GetVolume(cAudioManager.eSoundType.BGM));
+
+				string path = cSystem.IOMgr.GetDirectory(cIOManager.eDirectory.Persitent) + "save" + Library.Common.telvarenDefine.BIN_EXTENSION;
+				var edited = cSystem.IOMgr.Read<cPreferenceManager.cSaveDataInfo>(path, true);
+				edited.UserID = 1;
+				cSystem.IOMgr.Write(path, edited, true);
+				EngineLoop.Reset();
+				new GameObject("System").AddComponent<cSystem>();
+				Assert.True(LocalGameServer.Wait(() => cSystem.PrefMgr.IsLoadedSaveData));
+				Assert.Equal(0, cSystem.PrefMgr.SaveData.UserID);
 			}
 			finally { Directory.Delete(EngineLoop.DataRoot, true); EngineLoop.DataRoot = root; }
 		}
