@@ -462,7 +462,7 @@ public class cSceneHikitugi : cActor
 	private char OnInputEmojiValidate(char e)
 	{
 		// utf8 に変換.
-		var utf8 = System.Convert.ToUInt64(e);
+		var utf8 = System.Convert.ToUInt64(BitConverter.ToString(System.Text.Encoding.UTF8.GetBytes(e.ToString())).Replace("-", string.Empty), 16);
 
 		// 絵文字チェック.
 		if (m_EmojiCodeData.ContainsKey(utf8))

@@ -155,8 +155,9 @@ namespace Game.Tests
 			return hikitugi;
 		}
 
-		// Issuing a transfer code shows it; typing a code in moves the account here like a login (user, session
-		// and bonus kept); a DMM account's code is refused with its own message.
+		// An emoji typed into the password is dropped; issuing a transfer code shows it; typing a code in moves
+		// the account here like a login (user, session and bonus kept); a DMM account's code is refused with its
+		// own message.
 		[Fact]
 		public void TransferCodeIsIssuedThenUsedLikeALogin()
 		{
@@ -171,7 +172,8 @@ namespace Game.Tests
 				var fsm = LocalGameServer.Graph(hikitugi, "TRANSITION", "SWITCH_1", "SWITCH_2");
 				EngineLoop.RunFrames(1);
 
-				password.text = "secret123";
+				password.text = "secret\u2764123";
+				Assert.Equal("secret123", password.text);
 				hikitugi.OnConnectUserMoveIssue();
 				Assert.True(LocalGameServer.Wait(() => fsm.ActiveStateName != "Run"));
 				Assert.Equal("TRANSITION", fsm.ActiveStateName);
