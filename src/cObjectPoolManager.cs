@@ -407,9 +407,9 @@ public class cObjectPoolManager : cSingleton<cObjectPoolManager>
 		//「登録済みアセット」＆「リソースファイルの情報があり」の条件を満たした場合
 		if (this.PoolObject[assetBundle].ContainsKey(asset) && this.PoolObject[assetBundle][asset] != null)
 		{
-			// Without forthLoad an existing entry is reused. Loaded data fires LoadComplete again
-			// for the new caller, and an entry still loading is returned as it is. Only an entry
-			// in an error state falls through to a reload.
+			// Without forthLoad an existing entry is reused. Loaded data runs this call's
+			// loadComplete for the new caller, and an entry still loading is returned as it is.
+			// Only an entry in an error state falls through to a reload.
 			if (!forthLoad)
 			{
 				//一度参照されているものなら終了
@@ -417,9 +417,9 @@ public class cObjectPoolManager : cSingleton<cObjectPoolManager>
 				if (this.PoolObject[assetBundle][asset].Data != null)
 				{
 					//二重登録防止のため、登録時の処理を実行
-					this.PoolObject[assetBundle][asset].Invoke(cObjectPoolData.eEvntType.LoadComplete);
+					if (loadComplete != null) { loadComplete(this.PoolObject[assetBundle][asset]); }
 					// The callbacks passed in this call are not attached to a reused entry. Only
-					// the entry's own LoadComplete runs.
+					// this call's loadComplete runs, not the entry's own.
 					return this.PoolObject[assetBundle][asset];
 				}
 				//読み込み中なら終了
@@ -513,7 +513,7 @@ public class cObjectPoolManager : cSingleton<cObjectPoolManager>
 			if (!forthLoad)
 			{
 				//二重登録防止のため、登録時の処理を実行
-				this.PoolObject[NONE_ASSET_BUNDLE][key].Invoke(cObjectPoolData.eEvntType.LoadComplete);
+				if (loadComplete != null) { loadComplete(this.PoolObject[NONE_ASSET_BUNDLE][key]); }
 				// Unlike the bundle overload, a duplicate returns null here, not the existing
 				// entry. Callers must use the LoadComplete callback or GetObjectPoolData to reach
 				// it.

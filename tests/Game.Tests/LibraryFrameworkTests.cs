@@ -106,6 +106,19 @@ namespace Game.Tests
 			Assert.Same(made, cIOManager.Instance);
 		}
 
+		// A second request for an already loaded pool asset runs the new caller's callback, not the first one's again.
+		[Fact]
+		public void PoolRequestForALoadedAssetRunsTheNewCallersCallback()
+		{
+			EngineLoop.Reset();
+			var calls = new List<string>();
+			cObjectPoolManager.Instance.SetObjectPool("ui", "icon", typeof(object), false, d => calls.Add("first"), isrequestroad: false).SetLoadData(new object[] { "icon" });
+
+			cObjectPoolManager.Instance.SetObjectPool("ui", "icon", typeof(object), false, d => calls.Add("second"));
+
+			Assert.Equal(new[] { "first", "second" }, calls);
+		}
+
 		// The save file round-trips encrypted, and its hash ignores the Hash it carries (the load check).
 		[Fact]
 		public void SaveFileReadsBackAndItsHashIgnoresTheStoredHash()
