@@ -118,9 +118,9 @@ public class cOpponentTeamData : MonoBehaviour
 				}else{
 					// Positions 2 to 9 are the eight members summed into averagepow, averagetec
 					// and averagerun.
-					averagepow += member.GetNowFstNonInjury();
-					averagetec += member.GetNowBrkNonInjury();
-					averagerun += member.GetNowStaNonInjury();
+					averagepow += member.GetNowPowNonInjury();
+					averagetec += member.GetNowTecNonInjury();
+					averagerun += member.GetNowRunNonInjury();
 				}
 			}
 			//平均出す

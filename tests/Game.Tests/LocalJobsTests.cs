@@ -102,7 +102,8 @@ namespace Game.Tests
 		}
 
 		// The local league fills its list with ten generated rivals and gives the weekly rank bonus; five wins
-		// offer a promotion match, accepting it may cost a rank (a 1-in-10 roll), and a picked rival is the next opponent.
+		// offer a promotion match, accepting it may cost a rank (a 1-in-10 roll), a rival's power average is his eight
+		// fielders' power, and a picked rival is the next opponent.
 		[Fact]
 		public void LocalBigLeagueOffersPromotionRollsDemotionAndStartsTheMatch()
 		{
@@ -133,6 +134,8 @@ namespace Game.Tests
 			Assert.Equal(2, cGlobalData.kachiboshi);
 
 			var rival = list.transform.GetChild(3).GetComponent<cOpponentTeamData>();
+			cTeamData rivalTeam = rival.GetUsetData().teamdata;
+			Assert.Equal(Enumerable.Range(2, 8).Sum(p => rivalTeam.GetOrderMemberToPosition(p).GetNowPowNonInjury()) / 8, rival.averagepow);
 			rival.OnStartCallBack();
 			big.OnGotoShiai();
 			Assert.Equal("テスト3", cGlobalData.bigreagopponentUsereData.username);
