@@ -69,7 +69,7 @@ public class cTweenAnimeUV : cUiTweener
 
 				Vector2 pos = new Vector2();
 				Rect uv = m_pImage.uvRect;
-				pos.x = (m_ReverseReferenceX ? 1 - uv.x : uv.x) * m_Partition.x;
+				pos.x = (m_ReverseReferenceX ? 1 - uv.x - uv.width : uv.x) * m_Partition.x;
 				pos.y = (m_ReverseReferenceY ? uv.y : 1 - uv.y - uv.height) * m_Partition.y;
 
 				// Frame number from the UV rect, counted row by row. With a 4×2 grid and
@@ -110,7 +110,7 @@ public class cTweenAnimeUV : cUiTweener
 					float v = m_Partition.y != 0 ? (1f / (float)m_Partition.y) : 1;
 					if (m_ReverseReferenceX)
 					{
-						x = 1 - x;
+						x = 1 - x - u;
 					}
 					// y is mirrored unless m_ReverseReferenceY is set, while x is mirrored only
 					// when m_ReverseReferenceX is set.

@@ -40,5 +40,22 @@ namespace Game.Tests
 			Assert.True(EngineLoop.RunUntil(() => !tween.enabled, 200));
 			Assert.Equal(new Rect(0.75f, 0f, 0.25f, 0.5f), image.uvRect);
 		}
+
+		// Mirrored in x, the sheet counts its columns from the right, so its last cell is the bottom left one.
+		[Fact]
+		public void AnimeUVMirroredInXEndsOnTheBottomLeftCell()
+		{
+			EngineLoop.Reset();
+			var go = new GameObject("Sheet");
+			var image = go.AddComponent<RawImage>();
+			var anime = go.AddComponent<cTweenAnimeUV>();
+			LocalGameServer.Set(anime, "m_Partition", new Point(4, 2));
+			LocalGameServer.Set(anime, "m_ReverseReferenceX", true);
+
+			var tween = cTweenAnimeUV.Begin(go, 0.5f, 0);
+
+			Assert.True(EngineLoop.RunUntil(() => !tween.enabled, 200));
+			Assert.Equal(new Rect(0f, 0f, 0.25f, 0.5f), image.uvRect);
+		}
 	}
 }
