@@ -150,6 +150,12 @@ public class cUnitEdit : cMonoBehaviourEx {
         {
             m_NowCharaParam = new cCharactorData.Parameta();
         }
+        // With no selection, a copy of these parameters becomes the global edit character, which
+        // saving updates.
+        if (cGlobalData.editSelectCharactor == null)
+        {
+            cGlobalData.editSelectCharactor = (cCharactorData.Parameta)m_NowCharaParam.Clone();
+        }
 
 		int[] work_param = { m_NowCharaParam.hair, m_NowCharaParam.eye, m_NowCharaParam.eyebro, m_NowCharaParam.nose, m_NowCharaParam.ear, m_NowCharaParam.mouth, m_NowCharaParam.skin };
 		// This array is replaced, not shared with the live params, so later edits leave the
@@ -711,8 +717,8 @@ public class cUnitEdit : cMonoBehaviourEx {
         // 通信成功
         if ( success == true )
         {
-            // Needs cGlobalData.editSelectCharactor to be non-null; when the screen opened with
-            // none, this throws.
+            // cGlobalData.editSelectCharactor is set in OnEnable even when the screen opened with
+            // none selected.
             cGlobalData.editSelectCharactor.hair = m_NowCharaParam.hair;
             cGlobalData.editSelectCharactor.eye = m_NowCharaParam.eye;
             cGlobalData.editSelectCharactor.eyebro = m_NowCharaParam.eyebro;

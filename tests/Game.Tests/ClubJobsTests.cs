@@ -192,6 +192,53 @@ namespace Game.Tests
 			}
 		}
 
+		// Looks editor opened with no selected player: the default looks are edited, and once DormitoryAppearanceEdit
+		// is sent a "saved" popup opens and the edit player holds the saved looks.
+		[Fact]
+		public void LooksEditedWithNoSelectedPlayerAreSaved()
+		{
+			using (var server = new LocalGameServer())
+			{
+				server.Replies["/v1/dormitory_appearance_edit"] = "{\"results\":{}}";
+				server.Replies["/v1/uniform_get"] = "{}";
+				server.Boot<cSceneFriend>("Lobby");
+				var lobby = new GameObject("SceneLobby").AddComponent<cSceneLobby>();
+				LocalGameServer.Set(lobby, "m_GeneralPurposePopup", LocalGameServer.Popup());
+				cGlobalData.editSelectCharactor = null;
+				var go = new GameObject("UnitEdit");
+				go.SetActive(false);
+				var edit = go.AddComponent<cUnitEdit>();
+				Text[] numbers = new Text[7], names = new Text[7];
+				var parts = new cExcelData_PartsList[7];
+				for (int i = 0; i < 7; i++)
+				{
+					numbers[i] = new GameObject("No" + i).AddComponent<Text>();
+					names[i] = new GameObject("Name" + i).AddComponent<Text>();
+					parts[i] = ScriptableObject.CreateInstance<cExcelData_PartsList>();
+				}
+				LocalGameServer.Set(edit, "m_ItemBText1List", numbers);
+				LocalGameServer.Set(edit, "m_ItemBText2List", names);
+				LocalGameServer.Set(edit, "m_EditPartsList", parts);
+				LocalGameServer.Set(edit, "m_ItemButtonList", new cButtonTouchEffect[0]);
+				LocalGameServer.Set(edit, "m_FaceSkinTexture", new Texture2D[1]);
+				Transform face = new GameObject("Model").transform;
+				foreach (string name in "Root/Hip/Body/Chest/Neck/Face".Split('/')) { var child = new GameObject(name).transform; child.SetParent(face); face = child; }
+				edit.Model = face.root.gameObject;
+				go.SetActive(true);
+				var hair = new GameObject("Parts").AddComponent<cEditParts>();
+				LocalGameServer.Set(hair, "m_NoText", new GameObject("PartsNo").AddComponent<Text>());
+				hair.SetPartsNo(3);
+
+				edit.OnSelectParts(hair);
+				edit.SaveEditData();
+
+				Assert.True(LocalGameServer.Wait(() => lobby.CurrentPopupCount == 1));
+				Assert.Equal(3, cGlobalData.editSelectCharactor.hair);
+				Assert.True(Sent(server, "/v1/dormitory_appearance_edit", "\"hair\":3"));
+				cGlobalData.editSelectCharactor = null;
+			}
+		}
+
 		// Principal's office: the TrophyList reply shows the trophies won and hides the others; tapping one
 		// opens its popup with the name and description. The reply's principal_status shows the principal and his line
 		// (3), or hides both (0).
