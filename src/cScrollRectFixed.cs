@@ -223,12 +223,12 @@ public class cScrollRectFixed : ScrollRect, IEventSystemHandler, IPointerDownHan
             float contentY  = this.vertical ? content.sizeDelta.y : content.sizeDelta.x;
             float content_pos = this.vertical ? content.anchoredPosition.y : content.anchoredPosition.x;
             float dist      = 0.01f ;// 0<->minEl の限界距離
-            // With clamped movement, a swipe at either end of the content does nothing rather than
-            // tween past the limit.
+            // With clamped movement, a swipe at either end of the content only snaps to the item
+            // boundary rather than tween past the limit.
             if( this.movementType == MovementType.Clamped){
                 if(content_pos <= dist
                    || content_pos >= contentY - dist - InfinityScroll.ItemScale){
-                    return;
+                    pos         = this.AnchoredPosition - remainder;
                 }
             }
 

@@ -50,6 +50,28 @@ namespace Game.Tests
 			Assert.Equal(1, up);
 		}
 
+		// A quick swipe at the top of a clamped cScrollRectFixed list snaps: the swipe ends and the snapped event runs.
+		[Fact]
+		public void ClampedScrollSwipedAtItsStartSnaps()
+		{
+			EngineLoop.Reset();
+			var scroll = new GameObject("Scroll", typeof(RectTransform)).AddComponent<cScrollRectFixed>();
+			scroll.movementType = ScrollRect.MovementType.Clamped;
+			var content = new GameObject("Content", typeof(RectTransform));
+			content.transform.SetParent(scroll.transform, false);
+			LocalGameServer.Set(content.AddComponent<cInfiniteScroll>(), "m_ItemBase", new GameObject("Item", typeof(RectTransform)).transform);
+			int snapped = 0;
+			scroll.AddSnapedEvent(item => snapped++);
+			var pointer = new PointerEventData(EventSystem.current);
+
+			scroll.OnPointerDown(pointer);
+			scroll.OnEndDrag(pointer);
+
+			Assert.True(EngineLoop.RunUntil(() => !scroll.IsSwipe, 200));
+			Assert.Equal(1, snapped);
+			Assert.Equal(Vector2.zero, content.GetComponent<RectTransform>().anchoredPosition);
+		}
+
 		// Each of the Quality passes adds a copy: six vertices at Quality 8 become 54, the originals last.
 		[Fact]
 		public void OutlineCopiesVerticesPerQualityPass()
