@@ -221,7 +221,8 @@ public class cScrollRectFixed : ScrollRect, IEventSystemHandler, IPointerDownHan
             pos             = this.AnchoredPosition + (sign2 - remainder);
 
             float contentY  = this.vertical ? content.sizeDelta.y : content.sizeDelta.x;
-            float content_pos = this.vertical ? content.anchoredPosition.y : content.anchoredPosition.x;
+            // Distance scrolled from the start: items run down in y and right in x, so x is negated.
+            float content_pos = this.vertical ? content.anchoredPosition.y : -content.anchoredPosition.x;
             float dist      = 0.01f ;// 0<->minEl の限界距離
             // With clamped movement, a swipe at either end of the content only snaps to the item
             // boundary rather than tween past the limit.

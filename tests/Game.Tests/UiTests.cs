@@ -72,6 +72,33 @@ namespace Game.Tests
 			Assert.Equal(Vector2.zero, content.GetComponent<RectTransform>().anchoredPosition);
 		}
 
+		// A quick leftward swipe in the middle of a clamped horizontal list moves it on one item.
+		[Fact]
+		public void ClampedHorizontalScrollSwipedInTheMiddleMovesOneItem()
+		{
+			EngineLoop.Reset();
+			var scroll = new GameObject("Scroll", typeof(RectTransform)).AddComponent<cScrollRectFixed>();
+			scroll.movementType = ScrollRect.MovementType.Clamped;
+			var content = new GameObject("Content", typeof(RectTransform)).GetComponent<RectTransform>();
+			content.SetParent(scroll.transform, false);
+			var infinite = content.gameObject.AddComponent<cInfiniteScroll>();
+			infinite.Direction = cInfiniteScroll.eDirection.Horizontal;
+			LocalGameServer.Set(infinite, "m_ItemBase", new GameObject("Item", typeof(RectTransform)).transform);
+			scroll.horizontal = true;
+			scroll.vertical = false;
+			content.anchorMin = content.anchorMax = content.pivot = new Vector2(0f, 0.5f);
+			content.sizeDelta = new Vector2(300f, 100f);
+			content.anchoredPosition = new Vector2(-100f, 0f);
+			var pointer = new PointerEventData(EventSystem.current);
+
+			scroll.OnPointerDown(pointer);
+			scroll.velocity = new Vector2(-500f, 0f);
+			scroll.OnEndDrag(pointer);
+
+			Assert.True(EngineLoop.RunUntil(() => !scroll.IsSwipe, 200));
+			Assert.Equal(new Vector2(-200f, 0f), content.anchoredPosition);
+		}
+
 		// Each of the Quality passes adds a copy: six vertices at Quality 8 become 54, the originals last.
 		[Fact]
 		public void OutlineCopiesVerticesPerQualityPass()
