@@ -1449,8 +1449,14 @@ public class cUniformEdit : cMonoBehaviourEx
 
                     // A line colour (content 5) shares its base entry's material, so it goes to
                     // "_StickColor", as in SetUniformData.
-                    if (m_ItemData[i].content == 5) materials[j].SetColor("_StickColor", tmp);
-                    else materials[j].color = tmp;
+                    if (m_ItemData[i].content == 5)
+                    {
+                        materials[j].SetColor("_StickColor", tmp);
+                    }
+                    else
+                    {
+                        materials[j].color = tmp;
+                    }
 
                     m_EditStatus.colorData[i] = tmp;
 
